@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class State_Level_isPlaying_endless : FSM_GameState
+{
+    public override void onActivate()
+    {
+       
+    }
+
+	public override void onDeactivate()
+	{
+    
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EnemyBulletSpawner_Anticipation : EnemyBulletSpawner
+{
+	[HideInInspector]
+	public bool hasPlayedAnticipation;
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ElevatorSideSteamTrigger : MonoBehaviour 
+{
+	public tk2dSpriteAnimator fireSteamAnim;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class State_worm_isSquashed : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

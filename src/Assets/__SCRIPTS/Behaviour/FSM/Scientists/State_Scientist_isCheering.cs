@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class State_Scientist_isCheering : FSM_GameState {
+
+	private Scientist_Base baseScript;
+	
+	void Awake(){
+		baseScript = transform.parent.parent.GetComponent<Scientist_Base>();
+	}
+
+	public override void onActivate (){
+		baseScript.setAnimState(Scientist_Base.animStates.isCheering);
+	}
+	
+	public override void onDeactivate (){
+		
+	}
+}

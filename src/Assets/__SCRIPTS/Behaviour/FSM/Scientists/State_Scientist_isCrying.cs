@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class State_Scientist_isCrying : FSM_GameState {
+
+	private Scientist_Base baseScript;
+	
+	void Awake(){
+		baseScript = transform.parent.parent.GetComponent<Scientist_Base>();
+	}
+	
+	public override void onActivate (){
+		baseScript.setAnimState(Scientist_Base.animStates.isCrying);
+	}
+	
+	public override void onDeactivate (){
+		
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class EnemyBullet_Settings_Acid : EnemyBullet_Settings_Base
+{
+
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UIControllerSelectorEndlessUpgradeIcons : UIControllerSelector {
+	
+	public override void activate() {
+		base.activate();
+		
+		UpgradeIconEndless selScript = GetComponent<UpgradeIconEndless>();
+		selScript.showInfoBox();
+	}
+}

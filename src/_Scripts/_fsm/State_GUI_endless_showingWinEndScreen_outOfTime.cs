@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class State_GUI_endless_showingWinEndScreen_outOfTime : State_GUI_endless_showingWinEndScreen {
+
+	public override void setYouDiedText () {
+		uiScript.winMenuScript.youDiedText.text = "OUT OF TIME";
+	}
+}

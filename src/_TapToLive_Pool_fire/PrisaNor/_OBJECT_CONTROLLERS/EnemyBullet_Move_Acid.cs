@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EnemyBullet_Move_Acid : EnemyBullet_Move_Base {
+	
+	
+}

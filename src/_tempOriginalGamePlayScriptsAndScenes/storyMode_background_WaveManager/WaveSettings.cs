@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class WaveSettings
+{
+    public string waveName;
+    
+    public SubWaveSettings[] allSubWaves;
+}
