@@ -235,7 +235,7 @@ public class EndlessManager : MonoBehaviour {
 
 		foreach(HarryController harryController in LevelManager.Instance.allHarryCtrlScripts){
 			int playerNumber = 0;
-			if(GameManager.Instance.currentPlayers == GameManager.players.single){
+			if(GameManager.Instance.currentPlayers == GameManager.players.singlePlayer){
 				playerNumber = 1;
 			}else{
 				playerNumber = harryController.playerNumber;
@@ -283,7 +283,7 @@ public class EndlessManager : MonoBehaviour {
 		fsmManager.enabled = true;
 
 		// init weapon crates
-		if(GameManager.Instance.currentPlayers == GameManager.players.single){
+		if(GameManager.Instance.currentPlayers == GameManager.players.singlePlayer){
 			StartCoroutine(spawnWeaponCrate("weaponCrateSpawnRangeSingle", 1));
 		}else{
 			StartCoroutine(spawnWeaponCrate("weaponCrateSpawnRangePlayer_1", 1));

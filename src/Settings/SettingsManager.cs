@@ -328,7 +328,7 @@ public class SettingsManager : MonoBehaviour
         switch (inputType)
         {
             case GameManager.upgradeables.machineGun:
-                if (GameManager.Instance.currentGameMode == GameManager.gameModes.campaign)
+                if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade)
                 {
                     machineGunUpgradeLevel = (int) GameManager.Instance.allWeaponUnlocks[0].currentLevel;
                 }
@@ -342,7 +342,7 @@ public class SettingsManager : MonoBehaviour
                 machineGunSpreadTotal = machineGunSpread + machineGunSpreadAPL * machineGunUpgradeLevel;
                 break;
             case GameManager.upgradeables.railGun:
-                if (GameManager.Instance.currentGameMode == GameManager.gameModes.campaign)
+                if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade)
                 {
                     railGunUpgradeLevel = (int) GameManager.Instance.allWeaponUnlocks[1].currentLevel;
                 }
@@ -355,7 +355,7 @@ public class SettingsManager : MonoBehaviour
                 railGunShockRateTotal = railGunShockRateBase + railGunShockRateAPL * railGunUpgradeLevel;
                 break;
             case GameManager.upgradeables.rocketLauncher:
-                if (GameManager.Instance.currentGameMode == GameManager.gameModes.campaign)
+                if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade)
                 {
                     rocketLauncherUpgradeLevel = (int) GameManager.Instance.allWeaponUnlocks[2].currentLevel;
                 }
@@ -370,7 +370,7 @@ public class SettingsManager : MonoBehaviour
                 rocketLauncherReloadTotal = rocketLauncherReloadBase + rocketLauncherReloadAPL * rocketLauncherUpgradeLevel;
                 break;
             case GameManager.upgradeables.gatlingGun:
-                if (GameManager.Instance.currentGameMode == GameManager.gameModes.campaign)
+                if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade)
                 {
                     gatlingGunUpgradeLevel = (int)GameManager.Instance.allWeaponUnlocks[3].currentLevel;
                 }
@@ -385,7 +385,7 @@ public class SettingsManager : MonoBehaviour
                 gatlingGunSpreadTotal = gatlingGunSpread + gatlingGunSpreadAPL * gatlingGunUpgradeLevel;
                 break;
             case GameManager.upgradeables.lightningGun:
-                if (GameManager.Instance.currentGameMode == GameManager.gameModes.campaign)
+                if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade)
                 {
                     lightningGunUpgradeLevel = (int)GameManager.Instance.allWeaponUnlocks[4].currentLevel;
                 }
@@ -400,7 +400,7 @@ public class SettingsManager : MonoBehaviour
                 lightningGunSearchRadiusTotal = lightningGunSearchRadius + lightningGunSearchRadiusAPL * lightningGunUpgradeLevel;
                 break;
             case GameManager.upgradeables.speedPowerup:
-                if (GameManager.Instance.currentGameMode == GameManager.gameModes.campaign)
+                if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade)
                 {
                     speedUpUpgradeLevel = (int)GameManager.Instance.allPowerupUnlocks[0].currentLevel;
                 }
@@ -412,7 +412,7 @@ public class SettingsManager : MonoBehaviour
                 speedUpDurationTotal = speedUpDuration + speedUpDurationAPL * speedUpUpgradeLevel;
                 break;
             case GameManager.upgradeables.freezePowerup:
-                if (GameManager.Instance.currentGameMode == GameManager.gameModes.campaign)
+                if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade)
                 {
                     freezeUpgradeLevel = (int)GameManager.Instance.allPowerupUnlocks[1].currentLevel;
                 }
@@ -424,7 +424,7 @@ public class SettingsManager : MonoBehaviour
                 freezeHoldForTotal = freezeHoldFor + freezeHoldForAPL * freezeUpgradeLevel;
                 break;
             case GameManager.upgradeables.rocketsPowerup:
-                if (GameManager.Instance.currentGameMode == GameManager.gameModes.campaign)
+                if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade)
                 {
                     rocketsUpgradeLevel = (int)GameManager.Instance.allPowerupUnlocks[2].currentLevel;
                 }

@@ -752,7 +752,7 @@ public class Enemy_BouncingBlob_Base : EnemyMain_Settings_Base {
 		}
 		if(currentStage > 1 && splitInto>0){
 
-			if(GameManager.Instance.currentGameMode == GameManager.gameMode.normal && UIManager.Instance.fsmManager.currentState.GetType() != typeof(State_GUI_showingSmoke)){
+			if(GameManager.Instance.currentGameMode == GameManager.gameMode.arcade && UIManager.Instance.fsmManager.currentState.GetType() != typeof(State_GUI_showingSmoke)){
 				splitBlob(currentStage-1);
 			}
 			if(GameManager.Instance.currentGameMode == GameManager.gameMode.endless && UIManager.Instance.fsmManager.currentState.GetType() != typeof(State_GUI_endless_showingCheering)){

@@ -107,7 +107,7 @@ public class InputManagerANS : MonoBehaviour {
 				Application.platform == RuntimePlatform.Android) {
 
 				//set player input device
-				if (GameManager.Instance.currentPlayers == GameManager.players.onePlayer) {
+				if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 					inputDevice = InControl.InputManager.ActiveDevice;
 				} else {
 
@@ -178,7 +178,7 @@ public class InputManagerANS : MonoBehaviour {
 
 			if (inputDevice != null) {
 				if (inputDevice.LeftBumper.WasPressed || inputDevice.RightBumper.WasPressed) {
-					if (harryCtrlScript.currentPunishPower != HarryController.punishPowers.none)
+					if (harryCtrlScript.currentPunishPower != HarryController.punishingPowers.none)
 						harryCtrlScript.callPunishState ();
 				}
 			}
@@ -214,7 +214,7 @@ public class InputManagerANS : MonoBehaviour {
 
 				if (inputDevice.Action3.WasPressed && harryCtrlScript.harryIsGameOver == false) {
 
-					if (GameManager.Instance.currentPlayers == GameManager.players.onePlayer) {
+					if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 						UIManager.Instance.callPowerup (harryCtrlScript);
 					}
 
@@ -540,7 +540,7 @@ public class InputManagerANS : MonoBehaviour {
 	bool canReleasePowerup() {
 		bool canPressPowerup = true;
 
-		if (GameManager.Instance.currentGameMode == GameManager.gameMode.twoMinuteMode) {
+		if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade) {
 			if (UIManager.Instance.fsmManager.currentState.GetType () != typeof(State_GUI_updateGUI)) {
 				canPressPowerup = false;
 			}

@@ -14,7 +14,7 @@ public class State_Marine_init : FSM_GameState {
 	public override void onActivate() {
 		baseScript.canFire = false;
 
-		if (baseScript.currentSpawnMode == Marine_Base.spawnModes.running) {
+		if (baseScript.currentSpawnMode == Marine_Base.spawnModes.runningIn) {
 				baseScript.charCollScript.enabled = true;
 				baseScript.setAnimState (Marine_Base.animStates.isPullingOutGun);
 				baseScript.mainAnimator.AnimationCompleted = delegate(tk2dSpriteAnimator A_1, tk2dSpriteAnimationClip A_2) {

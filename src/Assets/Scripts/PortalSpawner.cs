@@ -511,7 +511,7 @@ public string _____SETUP_________ = "_________________________";
 	}
 
 	public virtual IEnumerator showAlertCircle () {
-		if (GameManager.Instance.currentGameMode == GameManager.gameMode.story) {
+		if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade) {
 			alertCircle.SetActive(true);
 			alertCircleArrow.SetActive(true);
 		}
@@ -526,7 +526,7 @@ public string _____SETUP_________ = "_________________________";
 		}
 		yield return new WaitForSeconds(alertTime);
 		openDoor ();
-		if (GameManager.Instance.currentGameMode == GameManager.gameMode.story) {
+		if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade) {
 			alertCircle.SetActive(false);
 			alertCircleArrow.SetActive(false);
 		}

@@ -25,7 +25,7 @@ public class State_Harry_initialize : FSM_GameState
 		//PLAYER SWITCH
 		if(GameManager.Instance.allHarrySuitsAreUnlocked == true)
 		{
-			if(GameManager.Instance.currentPlayers == GameManager.players.onePlayer)
+			if(GameManager.Instance.currentPlayers == GameManager.players.singlePlayer)
 			{
 				switch(GameManager.Instance.currentLevelDifficulty)
         		{
@@ -99,7 +99,7 @@ public class State_Harry_initialize : FSM_GameState
 
 
 		//initialize harry
-		if(GameManager.Instance.currentPlayers == GameManager.players.onePlayer)
+		if(GameManager.Instance.currentPlayers == GameManager.players.singlePlayer)
 		{
 			harryMoveScript.targetPos 					= GameObject.Find("HarryTargetPos").transform;
 		}

@@ -17,7 +17,7 @@ public class State_GUI_endless_init : FSM_GameState {
 		UIManager.Instance.currentStartStageLoopSFX= SoundManager.Instance.playSoundMusic(UIManager.Instance.startStageLoopSFX , 0.10f , true , true);
 		
 		//show/hide singleplayer Harry Token
-		if (GameManager.Instance.currentPlayers == GameManager.amountOfPlayers.single) {
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 			// make sure single player GUI is visible
 			foreach (GameObject elem in UIManager.Instance.allSinglePlayerUIElements) {
 				elem.SetActive(true);

@@ -140,7 +140,7 @@ public class UIManager_endless : UIManager
 			}
 		}
 		
-		if (GameManager.Instance.currentPlayers == GameManager.players.onePlayer) {
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 			switch(inputHarryCtrlScript.currentWeaponType) {
 				case HarryController.weaponTypes.machineGun:
 					SpriteHelper.playClip( fireIcon, "Icon_FireWeapon" );
@@ -195,7 +195,7 @@ public class UIManager_endless : UIManager
 	
 	public override void callWeaponNotification(HarryController inputHarryCtrlScript = null)
 	{
-		if( GameManager.Instance.currentPlayers == GameManager.players.onePlayer ) {
+		if( GameManager.Instance.currentPlayers == GameManager.players.singlePlayer ) {
 			showWeaponNotificationText();
 			showSideNotification( weaponNotificationMover, new Vector3( -740, -310, 25 ), sideBarMoveInMoveOutTime, "moveOutWeaponNotification" );
 		}
@@ -259,7 +259,7 @@ public class UIManager_endless : UIManager
 	public void showReadyMenu()
 	{
 		pauseVignette.SetActive( false );
-		if( GameManager.Instance.currentPlayers == GameManager.players.onePlayer ) {
+		if( GameManager.Instance.currentPlayers == GameManager.players.singlePlayer ) {
 			readyMenuPlayerOne.SetActive (true);
 			moveMenu( readyMenuPlayerOne, new Vector3( 0, 0, difficultyMenuObj.transform.localPosition.z ), 0.3f, iTween.EaseType.easeOutExpo, "", gameObject );
 		}
@@ -295,7 +295,7 @@ public class UIManager_endless : UIManager
 	
 	public override void callWinMenu( HarryController inputHarryCtrlScript = null )
 	{
-		if( GameManager.Instance.currentPlayers == GameManager.players.onePlayer ) {
+		if( GameManager.Instance.currentPlayers == GameManager.players.singlePlayer ) {
 			if( inputHarryCtrlScript == null ) {
 				fsmManager.changeState<State_GUI_endless_showingWinEndScreen_outOfTime>();
 			} else {
@@ -410,7 +410,7 @@ public class UIManager_endless : UIManager
 	
 	public override void setHarryHealth( HarryController inputHarryCtrlScript, float amount )
 	{
-		if (GameManager.Instance.currentPlayers == GameManager.players.onePlayer) {
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 			allHealthTankScripts[inputHarryCtrlScript.playerNumber].harryCtrlScript = inputHarryCtrlScript;
 			allHealthTankScripts[inputHarryCtrlScript.playerNumber].setHarryHealth(amount);
 		}
@@ -436,7 +436,7 @@ public class UIManager_endless : UIManager
 	
 	public override void updateHarryHealth( HarryController inputHarryCtrlScript, float amount )
 	{
-		if (GameManager.Instance.currentPlayers == GameManager.players.onePlayer) {
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 			allHealthTankScripts[inputHarryCtrlScript.playerNumber].harryCtrlScript = inputHarryCtrlScript;
 			allHealthTankScripts[inputHarryCtrlScript.playerNumber].updateHarryHealth(amount);
 		}

@@ -13,12 +13,12 @@ public class State_GUI_updateGUI : FSM_GameState
 
     public override void onActivate()
     {
-        Enemy_Boss_01.bossKilled += callBossDestroyed;
+        Enemy_BouncingBlob_Boss_01.bossKilled += callBossDestroyed;
     }
 
     public override void onDeactivate()
     {
-        Enemy_Boss_01.bossKilled -= callBossDestroyed;
+        Enemy_BouncingBlob_Boss_01.bossKilled -= callBossDestroyed;
     }
 
 

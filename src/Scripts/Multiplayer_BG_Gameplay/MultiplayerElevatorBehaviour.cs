@@ -63,7 +63,7 @@ public class MultiplayerElevatorBehaviour : MonoBehaviour {
 		harryCtrlScript = getHarry();
 		currentCurve = elevatorRaiseCurve;
 
-		otherElevator = getHarry(false).getElevator();
+		otherElevator = getHarry(false).getElevator(true);
 	}
 
 	private bool finishHimIsActive = false;

@@ -90,7 +90,7 @@ public class EndlessUpgradeMenuBehaviour : MonoBehaviour
 	public void updateAllUpgradeIcons()
 	{
 		
-		if(GameManager.Instance.currentPlayers == GameManager.players.onePlayer)
+		if(GameManager.Instance.currentPlayers == GameManager.players.singlePlayer)
 		{
 			userNameText.text = _GameCenterManager.Instance.getPlayerUsername();
 		}

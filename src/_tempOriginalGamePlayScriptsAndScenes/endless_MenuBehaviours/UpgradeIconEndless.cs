@@ -291,7 +291,7 @@ public class UpgradeIconEndless : MonoBehaviour
 				if(perkType == HarryController.perkTypes.health)
 				{
 					if(GameManager.Instance.currentLevelDifficulty == GameManager.levelDifficulties.medium ||
-						GameManager.Instance.currentLevelDifficulty == GameManager.levelDifficulties.none)
+						GameManager.Instance.currentLevelDifficulty == GameManager.levelDifficulties.easy)
 					{
 						//one player, medium
 						EndlessManager.Instance.livesTotal = 4;

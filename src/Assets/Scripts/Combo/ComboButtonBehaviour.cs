@@ -57,7 +57,7 @@ public class ComboButtonBehaviour : MonoBehaviour {
 	}
 
 	public void updateComboMeter() {
-		if (GameManager.Instance.currentGameMode == GameManager.gameMode.story) {
+		if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade) {
 			updateMeter();
 		}
 		if (GameManager.Instance.currentGameMode == GameManager.gameMode.endless && !EndlessManager.Instance.waveScript.pauseIsOn) {

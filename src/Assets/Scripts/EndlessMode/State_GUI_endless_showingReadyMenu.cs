@@ -68,7 +68,7 @@ public class State_GUI_endless_showingReadyMenu : FSM_GameState
 		//activate both harry
 		activateHarrys();
 		//move ready menu out for current amount of players
-		if(GameManager.Instance.currentPlayers == GameManager.players.onePlayer)
+		if(GameManager.Instance.currentPlayers == GameManager.players.singlePlayer)
 		{
 			uiScript.moveMenu(uiScript.readyMenuPlayerOne, 
 			             new Vector3(0, 1500.0f, uiScript.readyMenuPlayerOne.transform.localPosition.z), 

@@ -10,7 +10,7 @@ public class HealthTankBehaviour : MonoBehaviour {
 		harryCtrlScript.harryHealthLevel = Mathf.Clamp(harryCtrlScript.harryHealthLevel, 0, (int)GameManager.Instance.totalHealthTanks);
 		setHealthTanks((int)harryCtrlScript.harryHealthLevel);
 		Transform healthTankParent = allHealthTanks[0].transform.parent;
-		if (GameManager.Instance.currentPlayers == GameManager.playerNumbers.singlePlayer) {
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 			switch ((int)GameManager.Instance.totalHealthTanks) {
 			case 1:
 				healthTankParent.localPosition = new Vector3(235, healthTankParent.localPosition.y, healthTankParent.localPosition.z);
@@ -43,7 +43,7 @@ public class HealthTankBehaviour : MonoBehaviour {
 	public void updateHarryHealth(float amount) {
 		harryCtrlScript.harryHealthLevel += amount;
 		harryCtrlScript.harryHealthLevel = Mathf.Clamp(harryCtrlScript.harryHealthLevel, 0, (int)GameManager.Instance.totalHealthTanks);
-		if (GameManager.Instance.currentPlayers == GameManager.playerNumbers.singlePlayer) {
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 			if (harryCtrlScript.harryHealthLevel <= 1) {
 				UIManager.Instance.showDeathScreen();
 				UIManager.Instance.setDeathScreenFadeSpeed(0.3f);
@@ -59,7 +59,7 @@ public class HealthTankBehaviour : MonoBehaviour {
 	}
 
 	public void setHealthTanks(int numberOfTanks) {
-		if (GameManager.Instance.currentPlayers == GameManager.playerNumbers.singlePlayer && numberOfTanks <= 0 && GameManager.Instance.currentGameMode == GameManager.gameMode.story
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer && numberOfTanks <= 0 && GameManager.Instance.currentGameMode == GameManager.gameMode.arcade
 		    && UIManager.Instance.fsmManager.currentState.GetType() != typeof(State_GUI_showingHarryDeadScreen) && UIManager.Instance.fsmManager.currentState.GetType() != typeof(State_GUI_showingSmoke)) {
 			StartCoroutine(UIManager.Instance.callHarryDeathMenuAfter(0.3f));
 		}
@@ -76,7 +76,7 @@ public class HealthTankBehaviour : MonoBehaviour {
 			allEmptyHealthTanks[i].SetActive(true);
 		}
 		
-		if (GameManager.Instance.currentLevelDifficulty == GameManager.levelDifficulties.hard && GameManager.Instance.currentGameMode == GameManager.gameMode.story) {
+		if (GameManager.Instance.currentLevelDifficulty == GameManager.levelDifficulties.hard && GameManager.Instance.currentGameMode == GameManager.gameMode.arcade) {
 			for (int i = 0; i < allHealthTanks.Length; i++) {
 				
 				allHealthTanks[i].SetActive(false);

@@ -34,7 +34,7 @@ public class HealthTankBehaviourEndless : MonoBehaviour {
 			maxHearts += 1;
 		}
 		harryCtrlScript.harryHealthLevel = Mathf.Clamp(harryCtrlScript.harryHealthLevel, 0, maxHearts);
-		if (GameManager.Instance.currentPlayers == GameManager.playerNumbers.singlePlayer) {
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 			if (harryCtrlScript.harryHealthLevel <= 1) {
 				UIManager.Instance.showDeathScreen();
 				UIManager.Instance.setDeathScreenFadeSpeed(0.3f);

@@ -313,7 +313,7 @@ public class LeaderBoardScores : LeaderBoard
             requestedLeaderboard = leaderBoardName;
 
            
-            if (GameManager.Instance.currentGameMode == GameManager.gameModes.normal)
+            if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade)
             {
                 requestedLeaderboard = GameManager.Instance.getCurrentLevelAndroidLeaderboardID();
             }

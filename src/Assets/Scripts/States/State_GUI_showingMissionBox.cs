@@ -24,7 +24,7 @@ public class State_GUI_showingMissionBox : FSM_GameState {
 
 		if (LevelManager.Instance.currentLevelMode != LevelManager.levelModes.tutorialLevel) {
 
-			if (GameManager.Instance.currentPlayers == GameManager.players.onePlayer) {
+			if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 				LevelManager.Instance.harryCtrlScript.fsmManager.changeState<State_Harry_isIdle>();
 			} else {
 				foreach (HarryController harryCtrlScript in LevelManager.Instance.allHarryCtrlScripts) {
@@ -43,7 +43,7 @@ public class State_GUI_showingMissionBox : FSM_GameState {
 	public override void onDeactivate() {
 		if (UIManager.Instance.currentStartStageLoopSFX != null) {
 			SoundManager.Instance.StopAllCoroutines();
-			StartCoroutine(SoundManager.Instance.fadeSound(UIManager.Instance.currentStartStageLoopSFX, UIManager.Instance.currentStartStageLoopSFX.volume, 2.0f, 1f, 0, SoundManager.fadeTypes.fadeOut, false));
+			StartCoroutine(SoundManager.Instance.fadeSound(UIManager.Instance.currentStartStageLoopSFX, UIManager.Instance.currentStartStageLoopSFX.volume, 2.0f, 1f, 0, SoundManager.fadeTypes.fadeOut, false, false));
 
 		}
 		if (LevelManager.Instance.currentLevelMode != LevelManager.levelModes.tutorialLevel) {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using PathologicalGames;
 
 public class HarryController : MonoBehaviour
 {
@@ -443,7 +444,7 @@ public class HarryController : MonoBehaviour
 			}
 			else if (UIManager.Instance.levelTimeHasFinished)
 			{
-				if (GameManager.Instance.currentPlayers == GameManager.players.onePlayer)
+				if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer)
 				{
 					SpriteHelper.playClip(this.currentDeathAnimator, "Choke");
 				}
@@ -573,7 +574,7 @@ public class HarryController : MonoBehaviour
 			UIManager.Instance.updateHarryHealth(this, damage);
 			if (this.harryHealthLevel <= 0f)
 			{
-				if (GameManager.Instance.currentGameMode == GameManager.gameMode.single)
+				if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade)
 				{
 					CameraShake.Instance.startShake(new Vector3(60f, 90f, 0f), 0.25f);
 					this.fsmManager.changeState<State_Harry_isDead>();
@@ -657,7 +658,7 @@ public class HarryController : MonoBehaviour
 		PowerupBubbleBehaviour component = coll.GetComponent<PowerupBubbleBehaviour>();
 		if (component.currentPowerupType == PowerupBubbleBehaviour.powerupType.coin)
 		{
-			if (GameManager.Instance.currentGameMode == GameManager.gameMode.single)
+			if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade)
 			{
 				UIManager.Instance.updateScoreText(this, (int)GameManager.Instance.coinValue, false);
 				UIManager.Instance.updateMoneyText(this, (int)GameManager.Instance.coinValue);
@@ -776,7 +777,7 @@ public class HarryController : MonoBehaviour
 	}
 	private void callTouchedWeaponCrate(Collider coll)
 	{
-		if (GameManager.Instance.currentGameMode == GameManager.gameMode.single)
+		if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade)
 		{
 			this.touchedWeaponCrate(coll);
 		}
@@ -787,7 +788,7 @@ public class HarryController : MonoBehaviour
 	}
 	private void touchedWeaponCrate(Collider coll)
 	{
-		if (GameManager.Instance.currentGameMode == GameManager.gameMode.single)
+		if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade)
 		{
 			WeaponCrate component = coll.transform.GetComponent<WeaponCrate>();
 			if (component.isGrounded && !UIManager.Instance.levelTimeHasFinished)
@@ -805,7 +806,7 @@ public class HarryController : MonoBehaviour
 		if (GameManager.Instance.currentGameMode == GameManager.gameMode.endless)
 		{
 			HarryController.weaponTypes weaponTypes = EndlessManager.Instance.getRandomWeaponType(1);
-			if (GameManager.Instance.currentPlayers == GameManager.players.onePlayer)
+			if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer)
 			{
 				weaponTypes = EndlessManager.Instance.getRandomWeaponType(1);
 			}
@@ -871,7 +872,7 @@ public class HarryController : MonoBehaviour
 	}
 	public void getRandomPowerup()
 	{
-		if (GameManager.Instance.currentGameMode == GameManager.gameMode.single)
+		if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade)
 		{
 			this.currentPowerup = this.getRandomPowerupEnum();
 		}
@@ -889,7 +890,7 @@ public class HarryController : MonoBehaviour
 			{
 				switch (GameManager.Instance.currentPlayers)
 				{
-				case GameManager.players.onePlayer:
+				case GameManager.players.singlePlayer:
 					if (current.currentLevel[1] > 0)
 					{
 						list.Add(current.powerupType);

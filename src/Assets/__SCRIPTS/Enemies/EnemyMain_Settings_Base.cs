@@ -253,7 +253,7 @@ public class EnemyMain_Settings_Base : MonoBehaviour {
 	}
 
 	public virtual void callOutOfTimeDestruction(){
-		if(GameManager.Instance.currentGameMode == GameManager.gameMode.challenge){
+		if(GameManager.Instance.currentGameMode == GameManager.gameMode.arcade){
 			callEnemyDestruction(false, true, null);
 		}
 		if(GameManager.Instance.currentGameMode == GameManager.gameMode.endless){
@@ -326,7 +326,7 @@ public class EnemyMain_Settings_Base : MonoBehaviour {
 
 		}
 		if(GameManager.Instance.currentPlayers == GameManager.players.singlePlayer){
-			if(GameManager.Instance.currentGameMode == GameManager.gameMode.challenge){
+			if(GameManager.Instance.currentGameMode == GameManager.gameMode.arcade){
 				callExtraWaves();
 			}
 		}

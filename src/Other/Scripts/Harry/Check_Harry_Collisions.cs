@@ -40,7 +40,7 @@ public class CheckCharacterCollisions : MonoBehaviour {
 				}
 
 
-                if( hit.transform.tag == "floor" && GameManager.Instance.currentPlayers == GameManager.availablePlayers.single )
+                if( hit.transform.tag == "floor" && GameManager.Instance.currentPlayers == GameManager.players.singlePlayer )
                 {
                     transform.parent = null;
                 }
@@ -53,7 +53,7 @@ public class CheckCharacterCollisions : MonoBehaviour {
 			}
 			else 
 			{
-                if (GameManager.Instance.currentPlayers == GameManager.availablePlayers.single)
+                if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer)
                 {
                     transform.parent = null;
                 }

@@ -163,7 +163,7 @@ public class BulletBehaviour : MonoBehaviour
 			animatorToUse = inputAnimator;
 		}
 		
-		if(GameManager.Instance.currentPlayers == GameManager.players.onePlayer)
+		if(GameManager.Instance.currentPlayers == GameManager.players.singlePlayer)
 		{
 			if(harryCtrlScript.triggerScript.weaponDamagePowerupIsOn == true)
 			{

@@ -143,9 +143,9 @@ public class State_Harry_isDashing : FSM_GameState {
 
 		SoundManager.Instance.playSoundSFX(harryCtrlScript.audioHarryDashSFX, false, 0, Vector3.zero);
 
-		if(harryCtrlScript.currentPowerupMode == HarryController.powerupHarryModes.powerupMachineGun)
+		if(harryCtrlScript.currentWeaponType == HarryController.weaponTypes.railGun)
 		{
-			harryCtrlScript.callResetShootingDash(); // End & Turn-Off the Rail-Gun if using it.
+			harryCtrlScript.triggerScript.deleteRailGun(); // End & Turn-Off the Rail-Gun if using it.
 		}
 
 		StartCoroutine("createHarryGhosts");

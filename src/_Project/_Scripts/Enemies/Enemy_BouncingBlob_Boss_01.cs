@@ -233,6 +233,13 @@ public class Enemy_BouncingBlob_Boss_01 : Enemy_BouncingBlob_Base
 		setAnimState(animStates.isHit);
 	}
 
+	public static event Action bossKilled;
+
+	public override void callDeathState()
+	{
+		if(bossKilled != null) bossKilled();
+	}
+
 	public IEnumerator turnOnExhaustedAfter()
 	{
 		yield return new WaitForSeconds(UnityEngine.Random.Range(getsExhaustedAfterMin, getsExhaustedAfterMax));

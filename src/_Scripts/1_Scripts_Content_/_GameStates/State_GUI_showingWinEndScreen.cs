@@ -188,7 +188,7 @@ public class State_GUI_showingWinEndScreen : FSM_GameState
 		UIManager.Instance.statsMaskLeft.SetActive(false);
 		UIManager.Instance.statsMaskRight.SetActive(false);
 
-		if(currentUnLock!=GameManager.upgradeables.noUnlock){
+		if(currentUnLock!=GameManager.upgradeables.none){
 		yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(0.85F));
 		switch(currentUnLock){
 			case GameManager.upgradeables.railGun:

@@ -179,7 +179,7 @@ public class State_GUI_endless_showingWinEndScreen : FSM_GameState {
 		yield return StartCoroutine (CoroutineUtil.WaitForRealSeconds (0.3f));
 		
 		//swoosh post game stats
-		if (GameManager.Instance.currentPlayers == GameManager.players.single) {
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 			SoundManager.Instance.playSoundUI(UIManager.Instance.menuSwipeSFX,false,0,Vector3.zero);
 			uiScript.moveMenu(uiScript.winMenuScript.player0StatsEnemiesKilled.gameObject, new Vector3(0,uiScript.winMenuScript.player0StatsEnemiesKilled.transform.localPosition.y,uiScript.winMenuScript.player0StatsEnemiesKilled.transform.localPosition.z), 0.2f, iTween.EaseType.easeOutBack, "", gameObject);
 			yield return StartCoroutine (CoroutineUtil.WaitForRealSeconds (0.15f));
@@ -362,7 +362,7 @@ public class State_GUI_endless_showingWinEndScreen : FSM_GameState {
 	
 	void setStats() {
 		
-		if (GameManager.Instance.currentPlayers == GameManager.players.single) {
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 			uiScript.winMenuScript.player0StatsEnemiesKilled.text = LevelManager.Instance.harryCtrlScript.enemiesKilled.ToString();
 			uiScript.winMenuScript.player0StatsHighestCombo.text = (LevelManager.Instance.harryCtrlScript.currentHighestCombo - 1).ToString();
 			
@@ -381,7 +381,7 @@ public class State_GUI_endless_showingWinEndScreen : FSM_GameState {
 	}
 	
 	private int getTotalScore() {
-		if (GameManager.Instance.currentPlayers == GameManager.players.single) {
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 			return LevelManager.Instance.harryCtrlScript.currentLevelScore;
 		} else {
 			return LevelManager.Instance.harryCtrlScript.currentLevelScore+ LevelManager.Instance.harryCtrlScript_2.currentLevelScore;

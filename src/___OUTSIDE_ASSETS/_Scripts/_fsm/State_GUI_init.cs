@@ -5,7 +5,7 @@ public class State_GUI_init : FSM_GameState {
 	public override void onActivate () {
 		UIManager.Instance.harryExcitedSFXIndex = 0;
 
-		if (GameManager.Instance.currentPlayers == GameManager.players.single) 
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) 
 		{
 			foreach (GameObject obj in UIManager.Instance.allSinglePlayerUIElements)
 			{
@@ -13,7 +13,7 @@ public class State_GUI_init : FSM_GameState {
 			}
 		}
 		
-		if (GameManager.Instance.currentPlayers == GameManager.players.single) 
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) 
 		{
 			UIManager.Instance.fsmManager.changeState<State_GUI_showingStartLevel>();
 		} 

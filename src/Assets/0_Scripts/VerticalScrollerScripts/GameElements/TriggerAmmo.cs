@@ -102,6 +102,7 @@ public class TriggerAmmo : MonoBehaviour {
 		canShootSingleBullets = true;
 		deleteRailGun();
 		gatlingCurrentMeterValue = 0f;
+		SettingsManager.Instance.currentWeaponType = (SettingsManager.weaponTypes)harryCtrlScript.currentWeaponType;
 
 		switch (harryCtrlScript.currentWeaponType) {
 		case HarryController.weaponTypes.machineGun:
@@ -174,7 +175,7 @@ public class TriggerAmmo : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void Update () {
 
-		if (GameManager.Instance.currentGameMode == GameManager.gameModes.scroller) { // Only in scroller mode
+		if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade) { // Only in scroller mode
 
 			// Check for powerup timer falldown.
 			if (this.weaponSpeedPowerupIsOn) {
@@ -661,7 +662,7 @@ public class TriggerAmmo : MonoBehaviour {
 	// Reset the weapon back to default, again overall healthbar and power ups will reset time first.
 	public virtual void resetWeaponEnhance() {
 		
-		if (GameManager.Instance.currentGameMode == GameManager.gameModes.scroller) {
+		if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade) {
 			UIManager.Instance.hideDamagePowerupNotification(harryCtrlScript);
 		}
 		
@@ -677,7 +678,7 @@ public class TriggerAmmo : MonoBehaviour {
 	// Reset the weapon back to default, again overall healthbar and power ups will reset time first.
 	public virtual void resetWeaponReload() {
 		
-		if (GameManager.Instance.currentGameMode == GameManager.gameModes.scroller) {
+		if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade) {
 			UIManager.Instance.hideFireratePowerupNotification(harryCtrlScript);
 		}
 		

@@ -49,7 +49,7 @@ public class State_Level_init : FSM_GameState {
 		// *** Set Combo & Perks ***
 		if(LevelManager.Instance.currentLevelMode != LevelManager.levelModes.tutorialLevel)
 		{
-			if(GameManager.Instance.currentPlayers == GameManager.players.onePlayer)
+			if(GameManager.Instance.currentPlayers == GameManager.players.singlePlayer)
 			{
 				switch(GameManager.Instance.currentHarrySuit)
 				{

@@ -18,12 +18,12 @@ public class SoundManager : MonoBehaviour {
 	
 	/* SOUND SYSTEM ********************************************************************************/
 	
-	public AudioSource playSoundUI(AudioSource audioPrefab = null, bool isLoopable = false, float pitchRange = 0, Vector3 audioPos = new Vector3()) {
-		Transform newSoundFXTrans =  PathologicalGames.PoolManager.Pools["soundsUI"].Spawn(audioPrefab.transform, audioPos, Quaternion.identity);
+	public AudioSource playSoundUI(AudioSource audioPrefab = null, bool loop = false, float time = 0, Vector3 pos = new Vector3()) {
+		Transform newSoundFXTrans =  PathologicalGames.PoolManager.Pools["soundsUI"].Spawn(audioPrefab.transform, pos, Quaternion.identity);
 		
-		AudioSource createdAudio = playCreatedSFX(newSoundFXTrans, audioPrefab, isLoopable, pitchRange);
+		AudioSource createdAudio = playCreatedSFX(newSoundFXTrans, audioPrefab, loop, time);
 		
-		if(!isLoopable) StartCoroutine(despawnSoundUIAfter(createdAudio.transform, audioPrefab.clip.length));
+		if(!loop) StartCoroutine(despawnSoundUIAfter(createdAudio.transform, audioPrefab.clip.length));
 		return createdAudio;
 	}
 

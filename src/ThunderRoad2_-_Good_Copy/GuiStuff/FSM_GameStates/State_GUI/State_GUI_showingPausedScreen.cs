@@ -29,7 +29,7 @@ public class State_GUI_showingPausedScreen : FSM_GameState {
 			sfx.Pause();
 		}
 
-		HarryController[] allHarryScripts = LevelManager.Instance.allHarryCtrlScripts;
+		HarryController[] allHarryScripts = LevelManager.Instance.allHarryCtrlScripts.ToArray();
 
 		foreach(HarryController thisSplitScreen in allHarryScripts)
 		{

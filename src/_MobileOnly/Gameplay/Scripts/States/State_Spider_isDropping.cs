@@ -21,7 +21,7 @@ public class State_Spider_isDropping : FSM_GameState
 
 	public override void onActivate(){
 		mainScript.isInvincible=true;
-		if(GameManager.Instance.currentGameMode==GameManager.gameModes.normal){
+		if(GameManager.Instance.currentGameMode==GameManager.gameMode.arcade){
 			mainScript.callExtraWaves(0);
 		}else{
 			mainScript.callExtraWavesEndless();

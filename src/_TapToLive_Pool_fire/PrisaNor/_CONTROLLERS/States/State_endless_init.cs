@@ -18,7 +18,7 @@ using I2.Loc;
     {
 	
 	//create harris
-	if(GameManager.Instance.currentPlayers == GameManager.players.onePlayer){ //create a harry gameobject
+	if(GameManager.Instance.currentPlayers == GameManager.players.singlePlayer){ //create a harry gameobject
 				LevelManager.Instance.harryCtrlScript = LevelManager.Instance.createSinglePlayer("HarrySpawnPos",0); 
 				LevelManager.Instance.allHarryCtrlScripts.Add(LevelManager.Instance.harryCtrlScript);
 				

@@ -60,7 +60,7 @@ public class State_mainGUI_showEndlessMenu : FSM_GameState {
 		//update the difficulty to be correct
 		updateDifficultyGroup();
 		I2.Loc.Localize menuInfoLocal = baseScript.endlessMenuPlayerInfoText.GetComponent<I2.Loc.Localize> ();
-		if (GameManager.Instance.currentPlayers == GameManager.playerOption.singlePlayer)
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer)
 			menuInfoLocal.SetTerm ("MainGUI_UpgradeMenu/GameTypeEndlessInfo");
 		else
 			menuInfoLocal.SetTerm ("MainGUI_UpgradeMenu/GameTypeMultiplayerInfo");

@@ -20,7 +20,7 @@ public class State_mainGUI_init : FSM_GameState {
 			baseScript.blackCoverObj.SetActive(false);
 			GameManager.Instance.showLevelSelectOnStart = false;
 			baseScript.loadSettingsFromGameManager();
-			if(GameManager.Instance.currentGameMode == GameManager.gameMode.mission)
+			if(GameManager.Instance.currentGameMode == GameManager.gameMode.arcade)
 				baseScript.fsmScript.changeState<State_mainGUI_showMissionMapMenu>();
 			if(GameManager.Instance.currentGameMode == GameManager.gameMode.endless)
 				baseScript.fsmScript.changeState<State_mainGUI_showEndlessMenu>();

@@ -14,7 +14,7 @@ public class State_GUI_showingSmoke : FSM_GameState
 		GameObject bgSmokes = GameObject.Find("allBGSmokes");
 		allBGSmokeAnims = bgSmokes.GetComponentsInChildren<tk2dUISpriteAnimator>(true);
 		print("allBGSmokeAnims.Length is " + allBGSmokeAnims.Length);
-		for(int i = 0; i < LevelManager.Instance.allHarryCtrlScripts.Length; i++)
+		for(int i = 0; i < LevelManager.Instance.allHarryCtrlScripts.Count; i++)
 		{
 			LevelManager.Instance.allHarryCtrlScripts[i].inputScript.callFireTriggerIsUp();
 			LevelManager.Instance.allHarryCtrlScripts[i].inputScript.canFire = false;

@@ -217,7 +217,7 @@ public class HarryMovement : MonoBehaviour {
 
         if ((charCollScript.currentCollState == CheckCharacterCollisions.charCollStates.touchedTop) && (!harryControllerScript.harryIsGameOver))
         {
-            if (GameManager.Instance.currentPlayers == GameManager.players.onePlayer)
+            if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer)
             {
                 currentXSpeed = 0;
                 harryControllerScript.harryIsGameOver = true;

@@ -1,0 +1,23 @@
+using UnityEngine;
+using System.Collections;
+
+// On the camera: shakes it (iTween) on hits, explosions, stompers...
+public class CameraShake : MonoBehaviour {
+
+	public static CameraShake Instance;
+
+	void Awake () {
+
+		if(Instance != null && Instance != this) Destroy(gameObject);
+
+		Instance = this;
+	}
+
+	public void startShake(Vector3 shakeAmount, float shakeTime) {
+		iTween.ShakePosition(gameObject, iTween.Hash("amount", shakeAmount, "time", shakeTime, "ignoretimescale", true));
+	}
+
+	public void stopShake() {
+		iTween.Stop(gameObject);
+	}
+}

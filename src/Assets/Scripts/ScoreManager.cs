@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// Legacy score holder (read by showScoreAtTheEnd).
+public static class ScoreManager {
+
+	public static int gameScore;
+}

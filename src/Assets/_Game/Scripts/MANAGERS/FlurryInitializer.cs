@@ -1,0 +1,20 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+// Analytics wrapper: the game logs its events (PlayerDied, PlayerWon...) through here to Flurry.
+public class FlurryInitializer : MonoBehaviour {
+
+	public static FlurryInitializer Instance;
+
+	void Awake () {
+		if (Instance == null) {
+			Instance = this;
+			DontDestroyOnLoad(gameObject);
+		} else Destroy(gameObject);
+	}
+
+	public void logEvent(string eventName, Dictionary<string, string> eventParams) {
+		FlurryAgent.LogEvent(eventName, eventParams);
+	}
+}

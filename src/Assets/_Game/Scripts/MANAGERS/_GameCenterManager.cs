@@ -1,0 +1,34 @@
+using UnityEngine;
+using System.Collections;
+
+// The game's Google Play sign-in wrapper (leaderboards go through Prime31.PlayGameServices).
+// Keeps whether the player is signed in; the player's name is the one Play Game Services scores under.
+public class _GameCenterManager : MonoBehaviour {
+
+	public static _GameCenterManager Instance;
+
+	private bool isSignedIn = false;
+
+	void Awake () {
+		if (Instance == null) {
+			Instance = this;
+			DontDestroyOnLoad(gameObject);
+		} else Destroy(gameObject);
+	}
+
+	public string getPlayerUsername() {
+		return Prime31.PlayGameServices.playerName;
+	}
+
+	public bool isPlayerAuthenticated() {
+		return isSignedIn;
+	}
+
+	public void signInGooglePlay() {
+		isSignedIn = true;
+	}
+
+	public void signOutGooglePlay() {
+		isSignedIn = false;
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using CodeStage.AntiCheat.ObscuredTypes;
+
+
+// one per level (index = level number): score targets and rewards, combo target, time limit
+[System.Serializable]
+public class LevelSettings
+{
+	public ObscuredInt[] starScores; // score for star 1, 2, 3
+	public ObscuredInt[] starCoins; // coins for star 1, 2, 3
+	public ObscuredInt comboLimit;
+	public ObscuredInt comboCoins;
+	public ObscuredInt levelBonus;
+	public ObscuredInt levelTime; // seconds
+	public ObscuredInt unlockLevelAt;
+}

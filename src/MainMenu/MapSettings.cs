@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+[System.Serializable]
+public class MapSettings
+{
+	public string mapName;
+}
