@@ -101,6 +101,14 @@ public static class Kit
 		return c;
 	}
 
+	// Only the plain part of Fill (empty lists and arrays, "", [Serializable] data): a builder can add to the lists before Fill.
+	public static T Empty<T>(T c) where T : Component
+	{
+		foreach (FieldInfo f in InspectorFields(c.GetType()))
+			if (f.GetValue(c) == null && !typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)) f.SetValue(c, Make(f, c, 0));
+		return c;
+	}
+
 	// AddComponent by type (the generic one, for a type known at run time).
 	public static Component AddComponent(GameObject go, Type t)
 	{
@@ -164,7 +172,7 @@ public static class Kit
 			Component made = t == typeof(tk2dUIItem) ? Button(f.Name, parent) : AddComponent(Go(f.Name, parent), t);
 			return Fill(made, depth - 1, keep);
 		}
-		if (!typeof(UnityEngine.Object).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.IsSerializable
+		if (!typeof(UnityEngine.Object).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && (t.Attributes & TypeAttributes.Serializable) != 0
 			&& !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
 			return Activator.CreateInstance(t);
 		return null;

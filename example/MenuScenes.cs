@@ -26,7 +26,7 @@ public static class MenuScenes
 	static void LoadingUI()
 	{
 		Transform anchor = UIRoot();
-		LoadingScreenBehaviour loading = Kit.Add<LoadingScreenBehaviour>("loadingUI", anchor);
+		LoadingScreenBehaviour loading = Kit.Empty(Kit.Add<LoadingScreenBehaviour>("loadingUI", anchor));
 		for (int i = 0; i < 3; i++) loading.allProTipTextObjs.Add(Hidden("proTip_" + i, loading.transform));
 		Kit.Fill(loading);
 		Hide(loading.proTipInfoMenuObj, loading.vignetteHalfTransparentObj);
@@ -106,10 +106,7 @@ public static class MenuScenes
 
 		Kit.Add<SoundManager>("_SoundManager");
 
-		UIControllerManager ui = Kit.Add<UIControllerManager>("_UIControllerManager");
-		ui.currentUIContainer = new List<UIControllerSelector>();
-		ui.currentUIContainerPlayer2 = new List<UIControllerSelector>();
-		ui.oldUIContainer = new List<UIControllerSelector>();
+		UIControllerManager ui = Kit.Empty(Kit.Add<UIControllerManager>("_UIControllerManager"));
 		SetMenuKeys(ui);
 	}
 
@@ -205,7 +202,7 @@ public static class MenuScenes
 
 	static void MainMenu(Transform anchor)
 	{
-		MainMenuBehaviour menu = Kit.Add<MainMenuBehaviour>("mainMenu", anchor);
+		MainMenuBehaviour menu = Kit.Empty(Kit.Add<MainMenuBehaviour>("mainMenu", anchor));
 		Transform t = menu.transform;
 		menu.messageMenuObj = MessageMenuPrefab();
 		menu.performanceMenuPrefab = PerformanceMenuPrefab();
@@ -248,6 +245,9 @@ public static class MenuScenes
 			GameManager.upgradeables.rocketLauncher, GameManager.upgradeables.gatlingGun, GameManager.upgradeables.lightningGun };
 		GameManager.upgradeables[] powerups = { GameManager.upgradeables.speedPowerup, GameManager.upgradeables.freezePowerup, GameManager.upgradeables.rocketsPowerup };
 		GameManager.upgradeables[] perks = { GameManager.upgradeables.speedPerk, GameManager.upgradeables.shieldPerk, GameManager.upgradeables.comboPerk };
+		m.weaponBtn = Kit.Button("weaponBtn", m.transform);
+		m.powerupBtn = Kit.Button("powerupBtn", m.transform);
+		m.armorBtn = Kit.Button("armorBtn", m.transform);
 		m.allWeaponSlides = Slides<SliderBehaviour>(m, 0, SliderBehaviour.sliderType.weapon, weapons, m.weaponBtn);
 		m.allPowerupSlides = Slides<SliderBehaviour>(m, 1, SliderBehaviour.sliderType.powerup, powerups, m.powerupBtn);
 		m.allArmorSlides = Slides<ArmorSliderBehaviour>(m, 2, SliderBehaviour.sliderType.armor, perks, m.armorBtn);
@@ -264,7 +264,7 @@ public static class MenuScenes
 	static List<T> Slides<T>(MainMenuBehaviour m, int tab, SliderBehaviour.sliderType type, GameManager.upgradeables[] kinds, tk2dUIItem tabButton) where T : SliderBehaviour
 	{
 		GameObject menu = m.allSlideMenues[tab];
-		SlideBoxMover mover = menu.AddComponent<SlideBoxMover>();
+		SlideBoxMover mover = Kit.Empty(menu.AddComponent<SlideBoxMover>());
 		mover.slideMenu = Kit.Go("slides", menu.transform);
 		Transform indexButtons = Kit.Go("indexButtons", menu.transform).transform;
 		List<T> slides = new List<T>();

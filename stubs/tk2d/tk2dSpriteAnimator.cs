@@ -1,8 +1,10 @@
 // Stands in for 2D Toolkit (tk2d): sprite animation (tk2dSpriteAnimator, tk2dUISpriteAnimator, tk2dSpriteAnimation, clips and frames).
-// A clip runs frames.Length / fps seconds; frames with triggerEvent fire AnimationEventTriggered when reached, a Once clip fires
-// AnimationCompleted at its end. A clip name the library lacks (or no library) plays a blank clip of that name that completes at the
-// next animation update, so a handler assigned right after Play still gets it.
+// As in tk2d, an animator advances in LateUpdate (tk2dUISpriteAnimator with unscaled time). A clip runs frames.Length / fps
+// seconds; frames with triggerEvent fire AnimationEventTriggered when reached (the start frame's at the next update), a Once clip
+// fires AnimationCompleted at its end. A clip name the library lacks (or no library) plays a blank clip of that name that
+// completes at the next update, so a handler assigned right after Play still gets it.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 [Serializable]
@@ -52,6 +54,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	int lastFrame;		// frames up to this one have had their events (Loop: counts on past the clip's end)
 	bool playing;
 	int playCount;		// bumped by Play/Stop so an update notices a handler that changed the animation
+	Dictionary<string, tk2dSpriteAnimationClip> blankClips;
 
 	public tk2dSpriteAnimation Library
 	{
@@ -84,8 +87,9 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		return playing && currentClip != null && currentClip.name == name;
 	}
 
-	public void Play() { PlayFromFrame(CurrentOrDefaultClip(), 0); }
-	public void Play(string name) { PlayFromFrame(GetClip(name), 0); }
+	// Play and PlayFrom(0) leave a clip that is already playing running (as tk2d does); PlayFromFrame always restarts.
+	public void Play() { PlayFromTime(CurrentOrDefaultClip(), 0f); }
+	public void Play(string name) { PlayFromTime(GetClip(name), 0f); }
 	public void PlayFrom(float clipStartTime) { PlayFromTime(CurrentOrDefaultClip(), clipStartTime); }
 	public void PlayFrom(string name, float clipStartTime) { PlayFromTime(GetClip(name), clipStartTime); }
 	public void PlayFromFrame(int frame) { PlayFromFrame(CurrentOrDefaultClip(), frame); }
@@ -177,11 +181,16 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		return BlankClip("");
 	}
 
-	static tk2dSpriteAnimationClip BlankClip(string name)
+	// One blank clip per missing name, so playing it again while it plays is the same clip.
+	tk2dSpriteAnimationClip BlankClip(string name)
 	{
-		tk2dSpriteAnimationClip clip = new tk2dSpriteAnimationClip();
+		if (blankClips == null) blankClips = new Dictionary<string, tk2dSpriteAnimationClip>();
+		tk2dSpriteAnimationClip clip;
+		if (blankClips.TryGetValue(name, out clip)) return clip;
+		clip = new tk2dSpriteAnimationClip();
 		clip.name = name;
 		clip.wrapMode = tk2dSpriteAnimationClip.WrapMode.Once;
+		blankClips[name] = clip;
 		return clip;
 	}
 
@@ -192,6 +201,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
 	void PlayFromTime(tk2dSpriteAnimationClip clip, float seconds)
 	{
+		if (seconds == 0f && playing && clip == currentClip) return;
 		PlayFromFrame(clip, 0);
 		clipTime = seconds * clip.fps;
 		int count = FrameCount(clip);
