@@ -56,10 +56,11 @@ public static class Kit
 		return Go(name, PrefabRoot(keep));
 	}
 
-	// A button as the menus lay it out: a tk2dUIItem with the UIControllerSelector that lets keys reach it.
+	// A button as the menus lay it out: a tk2dUIItem (with the collider tk2d hits) and the UIControllerSelector that lets keys reach it.
 	public static tk2dUIItem Button(string name, Transform parent)
 	{
 		GameObject go = Go(name, parent);
+		go.AddComponent<BoxCollider>();
 		go.AddComponent<UIControllerSelector>();
 		return go.AddComponent<tk2dUIItem>();
 	}

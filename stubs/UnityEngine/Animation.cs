@@ -10,6 +10,7 @@ namespace UnityEngine
 	{
 		internal float m_Length;
 		internal bool m_Loop;
+		internal List<AnimationEvent> m_Events = new List<AnimationEvent>();
 
 		// host: a clip of that length in seconds; a looping clip plays until stopped
 		public AnimationClip() { }
@@ -17,6 +18,16 @@ namespace UnityEngine
 		public AnimationClip(float length, bool loop) { m_Length = length; m_Loop = loop; }
 
 		public float length { get { return m_Length; } }
+
+		// host: an event sent to the animated object when the clip's time passes it
+		public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); }
+	}
+
+	public sealed class AnimationEvent
+	{
+		public float time;
+		public string functionName;
+		public string stringParameter;
 	}
 
 	public sealed class AnimationState
@@ -127,7 +138,11 @@ namespace UnityEngine
 			foreach (AnimationState s in m_States)
 			{
 				if (!s.m_Playing) continue;
+				float from = s.m_Time;
 				s.m_Time += dt * s.m_Speed;
+				foreach (AnimationEvent e in s.m_Clip.m_Events.ToArray())
+					if ((e.time > from || (from == 0f && e.time == 0f)) && e.time <= s.m_Time)
+						gameObject.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.DontRequireReceiver);
 				if (s.m_Clip.m_Loop) { anyPlaying = true; continue; }
 				if (s.m_Time >= s.length || s.m_Time < 0f)
 				{

@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is static: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game as the example does, in a fresh data folder, and plays it with keys.
+public abstract class GameTest : IDisposable
+{
+	protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "harry-test-" + Guid.NewGuid().ToString("N"));
+
+	protected GameTest() { EngineHost.LogHandler = s => { }; }
+
+	// A launch after the first: the tutorial has been offered once already.
+	protected void StartGame(string scene = "mainUI", bool firstLaunch = false)
+	{
+		EngineHost.Reset(dataPath);
+		if (!firstLaunch) CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool("PreviouslyLaunched", true);
+		Scenes.Start(dataPath, scene);
+	}
+
+	protected void Press(KeyCode key) { EngineHost.Press(key); }
+	protected void Run(float seconds) { EngineHost.Run(seconds); }
+
+	protected static string StateOf(string owner)
+	{
+		GameObject go = GameObject.Find(owner);
+		FSM_StateManager fsm = go == null ? null : go.GetComponentInChildren<FSM_StateManager>();
+		return fsm == null || fsm.currentState == null ? null : fsm.currentState.GetType().Name;
+	}
+
+	public void Dispose()
+	{
+		EngineHost.Reset(dataPath);
+		try { Directory.Delete(dataPath, true); } catch (IOException) { }
+	}
+}
