@@ -122,8 +122,8 @@ namespace UnityEngine
 				if (!mb.m_Destroyed && !mb.m_Awakened && mb.m_GameObject.activeInHierarchy) AwakeAndEnable(mb);
 		}
 
-		internal static void RequestLoad(string name) { pendingLoad = name; pendingAsync = null; }
-		internal static void RequestLoadAsync(AsyncOperation op) { pendingAsync = op; pendingLoad = null; }
+		internal static void RequestLoad(string name) { pendingLoad = name; }
+		internal static void RequestLoadAsync(AsyncOperation op) { pendingAsync = op; }
 
 		public static void KeyDown(KeyCode k) { Input.HostKeyDown(k); }
 		public static void KeyUp(KeyCode k) { Input.HostKeyUp(k); }
