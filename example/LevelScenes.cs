@@ -9,7 +9,7 @@ using System.Reflection;
 using PathologicalGames;
 using UnityEngine;
 
-public static class LevelScenes
+public static partial class LevelScenes
 {
 	public const string Versus = "versus";
 
@@ -43,6 +43,7 @@ public static class LevelScenes
 		WaveManager wm = Kit.Add<WaveManager>("_WaveManager");
 		wm.allWaves = Waves("story_waves.xml", 1, 2 + (level - 1) % 6, w => (level - 1) / 6 + 1);
 		wm.waveTime = 12;
+		StoryParts(level, lm, ui, wm);
 	}
 
 	static void Endless(int map)
@@ -80,27 +81,7 @@ public static class LevelScenes
 		Kit.Fill(em.waveScript);
 		foreach (string n in new[] { "weaponCrateSpawnRangeSingle", "weaponCrateSpawnRangePlayer_1", "weaponCrateSpawnRangePlayer_2" })
 			Box(n, null, new Vector3(0, 500, 31), new Vector3(1000, 10, 50), true);
-	}
-
-	static void VersusScene()
-	{
-		Common(1);
-		// the duel is for two: nothing else sets it (the game-type menu would), so the scene does
-		GameObject.Find("_GameManager").GetComponent<GameManager>().currentPlayers = GameManager.players.twoPlayer;
-		LevelManager lm = Level(typeof(State_Level_init));
-		lm.currentLevelMode = LevelManager.levelModes.elevator;
-		HarryPrefab(lm);
-		Ui<UIManager>("_UIManager", "State_GUI_", "State_GUI_endless_", typeof(State_GUI_none));
-		GameObject go = Kit.Go("_MultiplayerManager");
-		MultiplayerManager mpm = go.AddComponent<MultiplayerManager>();
-		mpm.fsmManager = Kit.Fsm(go, States("State_multiplayer_", null, typeof(State_multiplayer_init)));
-		mpm.fsmManager.gameObject.SetActive(false);
-		mpm.camScript = Camera.main.GetComponent<CameraBehaviour>();
-		mpm.leftElevator = Elevator("elevatorLeft", -400);
-		mpm.rightElevator = Elevator("elevatorRight", 400);
-		Kit.Fill(mpm);
-		foreach (string n in new[] { "HarrySpawnPos_01", "HarryTargetPos_01" }) Kit.Go(n).transform.position = new Vector3(-400, 10, 31);
-		foreach (string n in new[] { "HarrySpawnPos_02", "HarryTargetPos_02" }) Kit.Go(n).transform.position = new Vector3(400, 10, 31);
+		EndlessExtras(map, em, ui);
 	}
 
 	// ---------------------------------------------------------------- what every gameplay scene holds
@@ -112,6 +93,7 @@ public static class LevelScenes
 		cam.transform.position = new Vector3(0, 350, -1000);
 		Camera c = cam.AddComponent<Camera>();
 		c.orthographicSize = 400;
+		c.farClipPlane = 2000; // the stage (z 31) is 1031 in front of the camera: Unity's default 1000 would not see it (HarryMovement.moveCharacter tests the view)
 		cam.AddComponent<CameraShake>();
 		cam.AddComponent<CameraBehaviour>();
 		Kit.Add<SteamStats>("_SteamStats");
@@ -172,11 +154,14 @@ public static class LevelScenes
 		PortalSpawner p = go.AddComponent<PortalSpawner>();
 		BoxCollider t = Kit.Add<BoxCollider>("openPortalTrigger", go.transform);
 		t.size = new Vector3(300, 300, 400);
+		t.transform.localPosition = Vector3.zero; // on the portal (a new child keeps its world position, the origin)
 		t.isTrigger = true;
 		t.enabled = false;
 		p.openPortalTrigger = t.gameObject;
 		p.portalLight = Kit.Add<tk2dSprite>("portalLight", go.transform).gameObject;
 		Kit.Fill(p);
+		// the alert circles show only while a portal is about to open (showAlertCircle); WaveManager waits while one is on
+		foreach (GameObject alert in new[] { p.alertCircle, p.alertCircleArrow, p.alertCircleHard, p.alertCircleArrowHard }) alert.SetActive(false);
 		return p;
 	}
 
@@ -193,9 +178,9 @@ public static class LevelScenes
 			w.allHealthTanks = Objs("healthTank", w.transform, 8);
 			w.allEmptyHealthTanks = Objs("emptyHealthTank", w.transform, 8);
 		});
-		ui.allComboButtonScripts = Widgets<ComboButtonBehaviour>(go, slots);
+		ui.allComboButtonScripts = Widgets<ComboButtonBehaviour>(go, slots, w => (w.comboRingObj = Kit.Go("comboRingObj", w.transform)).AddComponent<Renderer>()); // the ring's material shows the combo time
 		ui.allScoreFrameScripts = Widgets<ScoreFrameBehaviour>(go, slots);
-		ui.allPowerupButtons = Widgets<PowerupButtonBehaviour>(go, slots);
+		ui.allPowerupButtons = Widgets<PowerupButtonBehaviour>(go, slots, w => (w.powerupMeterRing = Kit.Go("powerupMeterRing", w.transform)).AddComponent<Renderer>()); // the ring's material shows the meter
 		ui.allAmmoBarScripts = Widgets<AmmoBarBehaviourMultiplayer>(go, slots);
 		ui.allStarAchievementScripts = Widgets<StarAchievementsBehaviour>(go, 4).ToList();
 		ui.levelScoreMenuBGEffectScript = Widgets<RotateMenu>(go, 1)[0];
@@ -367,7 +352,8 @@ public static class LevelScenes
 		GameObject go = Kit.Prefab(name);
 		Enemy_BouncingBlob_Base blob = go.AddComponent<Enemy_BouncingBlob_Base>();
 		blob.colliderObj = Kit.Go("collider", go.transform, "enemy");
-		blob.colliderObj.AddComponent<SphereCollider>().isTrigger = true;
+		blob.sphereCollider = blob.colliderObj.AddComponent<SphereCollider>(); // setStageSettings sizes it per stage
+		blob.sphereCollider.isTrigger = true;
 		blob.colliderObj.AddComponent<EnemyMain_Settings_Gen_Collider>().enemyScript = blob;
 		Kit.Fsm(go, States("State_Blob_", "State_Blob_init_", typeof(State_Blob_init)));
 		blob.thisPrefabTrans = go.transform;
@@ -377,6 +363,7 @@ public static class LevelScenes
 		foreach (FieldInfo f in typeof(Enemy_BouncingBlob_Base).GetFields().Where(f => f.FieldType == typeof(AnimationCurve)))
 			f.SetValue(blob, AnimationCurve.Linear(0, 0, 1, 1));
 		Kit.Fill(blob);
+		blob.forceSplitIntoCustomBlob = null; // splits into its own kind
 		return go;
 	}
 
@@ -445,40 +432,6 @@ public static class LevelScenes
 	}
 
 	// ---------------------------------------------------------------- tutorial and versus
-
-	// The tutorial: StartLevelStateManager ("startLevelStateManager") with its FSM of State_StartLevel_* (init first), the scientist
-	// Harry talks to, the space ship whose animation events (IntroAnimationTrigger -> SpaceShipBehaviour) land Harry, and the
-	// triggers HarryMovement reacts to on his walk to the right.
-	static void Tutorial(HarryController harry)
-	{
-		GameObject go = Kit.Go("startLevelStateManager");
-		StartLevelStateManager sl = go.AddComponent<StartLevelStateManager>();
-		sl.fsmManager = Kit.Fsm(go, States("State_StartLevel_", "State_StartLevel_dialogueBase", typeof(State_StartLevel_init)));
-		sl.fsmManager.enabled = false; // StartLevelStateManager.Start starts it
-		sl.cameraScript = Camera.main.GetComponent<CameraBehaviour>();
-		GameObject scientist = Scientist();
-		scientist.transform.parent.parent = null;
-		scientist.transform.parent.position = new Vector3(300, 10, 35);
-		sl.scientistScript = scientist.GetComponent<Scientist_Base>();
-		GameObject ship = Kit.Go("spaceShip");
-		SpaceShipBehaviour shipScript = ship.AddComponent<SpaceShipBehaviour>();
-		shipScript.baseScript = sl;
-		Kit.Fill(shipScript);
-		sl.spaceShipAnim = ship.AddComponent<Animation>();
-		ship.AddComponent<IntroAnimationTrigger>().spaceShipScript = shipScript;
-		Kit.Fill(sl);
-		Box("triggerForDash", null, new Vector3(0, 50, 31), new Vector3(20, 200, 400), true);
-		Box("triggerInfrontOfScientist", null, new Vector3(200, 50, 31), new Vector3(20, 200, 400), true);
-		Box("triggerForTutorialFinished", null, new Vector3(600, 50, 31), new Vector3(20, 200, 400), true);
-	}
-
-	static MultiplayerElevatorBehaviour Elevator(string name, float x)
-	{
-		GameObject go = Kit.Go(name, null, "platform");
-		go.transform.position = new Vector3(x, -20, 31);
-		go.AddComponent<BoxCollider>().size = new Vector3(300, 40, 400);
-		return Kit.Fill(go.AddComponent<MultiplayerElevatorBehaviour>());
-	}
 
 	// The boot managers (GameManager, SettingsManager, SoundManager, UIControllerManager) when a gameplay scene is played first.
 	static void EnsureManagers()

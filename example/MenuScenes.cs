@@ -5,7 +5,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using PathologicalGames;
 using UnityEngine;
 
-public static class MenuScenes
+public static partial class MenuScenes
 {
 	public static void Register()
 	{
@@ -77,6 +77,7 @@ public static class MenuScenes
 		menu.gameObject.tag = "performanceMenu";
 		menu.leaderBoardScript = Board<LeaderBoardScores>("leaderBoard", menu.transform);
 		Kit.Fill(menu);
+		PerformanceParts(menu);
 		menu.oldBSel = null;
 		return menu.gameObject;
 	}
@@ -92,6 +93,7 @@ public static class MenuScenes
 	{
 		T board = Kit.Add<T>(name, parent);
 		board.rankItemPrefab = Kit.Fill(Kit.Prefab("rankItem").AddComponent<LeaderBoard_rankItem>()).gameObject;
+		BoardParts(board);
 		return Kit.Fill(board);
 	}
 
@@ -103,6 +105,7 @@ public static class MenuScenes
 
 		SettingsManager settings = Kit.Fill(Kit.Add<SettingsManager>("_SettingsManager"), 2, true);
 		settings.harryTrans = null;
+		settings.harryWalkingSpeed = 650; // as GameManager.harryNormalWalkSpeed: State_Level_init sets it only after Harry set off, the tutorial never
 
 		Kit.Add<SoundManager>("_SoundManager");
 
@@ -142,7 +145,7 @@ public static class MenuScenes
 			gm.allLevelSettings[l] = new LevelSettings {
 				starScores = Ints(2000 + 500 * l, 4000 + 1000 * l, 6000 + 1500 * l), starCoins = Ints(100, 200, 300),
 				comboLimit = 10 + l / 2, comboCoins = 100, levelBonus = 500, levelTime = 90 + 5 * l, unlockLevelAt = l <= 6 ? 0 : 2 * (l - 6) };
-			gm.allLevelAchievements[l] = new LevelAchievements();
+			gm.allLevelAchievements[l] = new LevelAchievements { unlockedMedium = l <= 1 };
 		}
 		gm.allLevelAchievements[1].Unlocked = true;
 
@@ -226,6 +229,7 @@ public static class MenuScenes
 		for (int m = 0; m < 5; m++) menu.endlessAllMissionBtnScripts[m] = OnButton<MissionButtonBehaviour_Endless>("endlessMissionButton" + (m + 1), t, (b, i) => b.missionBtn = i);
 		for (int s = 0; s < 3; s++) menu.allSlideMenues.Add(Kit.Go("slideMenu_" + s, t));
 		UpgradeSlides(menu);
+		EndlessParts(menu);
 		Kit.Fill(menu);
 		foreach (TextMesh text in new[] { menu.suitAdvantageText, menu.upgradeMenuText, menu.endlessMenuPlayerInfoText })
 			text.gameObject.AddComponent<I2.Loc.Localize>();
@@ -233,6 +237,8 @@ public static class MenuScenes
 			menu.levelInfoMenuObj, menu.vignetteHalfTransparent, menu.mainMenuObj, menu.missionMapMenuObj, menu.missionLevelsMenuObj, menu.gameTypeMenuObj,
 			menu.EndlessMapMenuObj, menu.difficultySwitchEffect.gameObject, menu.difficultySwitchEffectFlash.gameObject, menu.blackCoverObj);
 		Containers(menu);
+		MainMenuExtras.CheatButtons(menu);
+		MainMenuExtras.LinkNameFields(menu);
 		Kit.Fsm(menu.gameObject, typeof(State_mainGUI_init), typeof(State_mainGUI_showEntrancePortal), typeof(State_mainGUI_showGameTypeMenu),
 			typeof(State_mainGUI_showMainMenu), typeof(State_mainGUI_showMissionMapMenu), typeof(State_mainGUI_showEndlessMenu),
 			typeof(State_mainGUI_showLanguageMenu), typeof(state_mainGUI_showLoadSaveScreen), typeof(state_mainGUI_showCustomCtrlScreen));
@@ -329,6 +335,7 @@ public static class MenuScenes
 		List<Component> maps = new List<Component>(m.allMissionButtons);
 		maps.AddRange(m.allLevelButtonScripts);
 		m.allMissionMapUIContainer = Kit.Row(false, maps.ToArray());
+		PlayFromLevels(m);
 		List<Component> endless = new List<Component>(m.endlessAllMissionBtnScripts);
 		endless.Add(m.endlessMenuNormalBtn);
 		endless.Add(m.endlessMenuHardBtn);
@@ -392,7 +399,7 @@ public static class MenuScenes
 		slot.currentSlotNumber = number;
 		slot.fullSlotButton = Kit.Button("fullSlot", slot.transform);
 		slot.fullSlot = slot.fullSlotButton.gameObject;
-		return Kit.Fill(slot);
+		return MainMenuExtras.FillSlot(slot);
 	}
 
 	static CustomCtrlSlotBehaviour CtrlSlot(int index, Transform parent)

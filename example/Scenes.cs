@@ -39,6 +39,8 @@ public static class Scenes
 			string shown = tk2dText != null ? tk2dText.text : text != null ? text.text : null;
 			if (!string.IsNullOrEmpty(shown)) texts.Add("text " + go.name + ": " + shown);
 		}
+		UIControllerManager ui = UIControllerManager.Instance;
+		if (ui != null && ui.currentSelScript != null) s.AppendLine("selected: " + ui.currentSelScript.name + (ui.isActive ? "" : " (keys off)"));
 		foreach (string line in texts) s.AppendLine(line);
 		return s.ToString().TrimEnd();
 	}

@@ -141,6 +141,7 @@ public class LevelManager : MonoBehaviour {
 		GameObject newHarryObj = Instantiate(harryPrefab, spawnPos.transform.position, Quaternion.identity);
 		HarryController newHarryCtrlScript = newHarryObj.GetComponent<HarryController>();
 		newHarryCtrlScript.playerNumber = playerNumber;
+		if (playerNumber <= 1) SettingsManager.Instance.harryTrans = newHarryObj.transform; // SettingsManager.Start ran in the boot scene, before any Harry
 		return newHarryCtrlScript;
 	}
 

@@ -36,6 +36,8 @@ public class LeaderBoardScores_endless : LeaderBoardScores
         currentUserNameSocial.text = GameManager.Instance.currentUserName;
         currentUserNameGlobal.text = GameManager.Instance.currentUserName;
         levelNumberText.text = GameManager.Instance.currentMapNumber.ToString("00");
+        Prime31.GPGManager.loadScoresSucceededEvent += new System.Action<List<Prime31.GPGScore>>(this.androidFriendScoresLoaded);
+        Prime31.GPGManager.loadScoresFailedEvent += new System.Action<string, string>(this.retrieveAndroidScoresFailed);
     }
 
     private void scoresFailedLoading(string error)
@@ -53,6 +55,8 @@ public class LeaderBoardScores_endless : LeaderBoardScores
         addFriendsBtn.OnRelease -= new System.Action(this.callFriendsMenu);
         LeaderBoardAddFriends.friendsListUpdated -= new LeaderBoardAddFriends.FriendsLeaderboardEvent(this.friendsListUpdated);
         friendsWorldToggleBtn.OnRelease -= new System.Action(this.toggleWorldFriends);
+        Prime31.GPGManager.loadScoresSucceededEvent -= new System.Action<List<Prime31.GPGScore>>(this.androidFriendScoresLoaded);
+        Prime31.GPGManager.loadScoresFailedEvent -= new System.Action<string, string>(this.retrieveAndroidScoresFailed);
 
       
     }

@@ -52,7 +52,10 @@ public class EnemyMain_Settings_Gen_Collider : MonoBehaviour {
 	}
 
 	public virtual void OnTriggerExit(Collider coll){
-
+		//out through the open portal: now in the playing field (floor, walls, bullets count from here)
+		if(coll.transform.parent != null && coll.transform.parent.GetComponent<PortalSpawner>() != null && coll.gameObject == coll.transform.parent.GetComponent<PortalSpawner>().openPortalTrigger){
+			enemyScript.isInsidePortal = false;
+		}
 	}
 
 	private float getShockRate(){

@@ -140,6 +140,7 @@ public class SaveSlotBehaviour : MonoBehaviour
 		if (this.emptySlot.activeSelf && Input.GetKeyUp(KeyCode.Return) && this.emptyInputText.inputLabel.gameObject.activeSelf && this.emptyInputText.inputLabel.text != string.Empty)
 		{
 			GameManager.Instance.currentActivatedSaveSlot = 1;
+			GameManager.Instance.currentUserName = this.emptyInputText.Text;
 			UIControllerSelector component = this.fullSlot.GetComponent<UIControllerSelector>();
 			UIControllerManager.Instance.currentSelScript = component;
 			UIControllerManager.Instance.activate();

@@ -239,7 +239,10 @@ public class HarryMovement : MonoBehaviour {
 
 
                 LevelManager.Instance.resetComboCounter(harryControllerScript,true);
-                harryControllerScript.fsmManager.changeState<State_Harry_isWaitingToBeRevived>();
+                if (LevelManager.Instance.currentLevelMode == LevelManager.levelModes.elevator)
+                    harryControllerScript.fsmManager.changeState<State_Harry_isElectrocuted>();
+                else
+                    harryControllerScript.fsmManager.changeState<State_Harry_isWaitingToBeRevived>();
             }
         }
 
@@ -247,7 +250,7 @@ public class HarryMovement : MonoBehaviour {
         if (!harryControllerScript.harryIsGameOver)
         {
 
-            if ((charCollScript.currentCollState == CheckCharacterCollisions.charCollStates.touchedBottom) || (charCollScript.currentCollState == CheckCharacterCollisions.charCollStates.touchedRight))
+            if ((charCollScript.currentCollState == CheckCharacterCollisions.charCollStates.touchedLeft) || (charCollScript.currentCollState == CheckCharacterCollisions.charCollStates.touchedRight))
             {
                 if (charCollScript.isGrounded())
                 {

@@ -1,0 +1,72 @@
+// What only the endless maps (map_01..map_05) hold beyond the shared parts of LevelScenes.Endless: the inspector values of
+// EndlessManager the shipped scenes play with (ready menu and countdown on, the background music), the two players' spawn
+// points, the gold bug (the chest blob EndlessManager.spawnGoldBug sends through a floor portal), the weapon crate's sprite
+// animators and the map number and game mode a map played first (without the endless menu) would have been given by that menu.
+using System.Linq;
+using PathologicalGames;
+using UnityEngine;
+
+public static partial class LevelScenes
+{
+	static void EndlessExtras(int map, EndlessManager em, UIManager_endless ui)
+	{
+		GameManager gm = GameObject.Find("_GameManager").GetComponent<GameManager>(); // a boot manager: its Awake may not have run yet
+		if (gm.currentMapNumber == 0) { gm.currentMapNumber = map; gm.currentGameMode = GameManager.gameMode.endless; }
+		if (GameObject.Find("_GameCenterManager") == null) Kit.Add<_GameCenterManager>("_GameCenterManager"); // kept from mainUI otherwise
+		em.showReadyMenu = true;
+		em.showCountdown = true;
+		em.allBGAudioClips = new[] { Kit.Sound("endlessMusic", em.transform) };
+		// the two players come in from both sides (State_endless_init, two players)
+		Kit.Go("HarrySpawnPos_01").transform.position = new Vector3(-650, 10, 31);
+		Kit.Go("HarrySpawnPos_02").transform.position = new Vector3(650, 10, 31);
+		// a serialized string is "" in a scene, never null (EndlessWaves.isAnyPortalOpen reads it before any portal opened)
+		foreach (PortalSpawner p in em.GetComponentsInChildren<PortalSpawner>(true).Concat(GameObject.Find("_LevelManager").GetComponent<LevelManager>().allPortalScripts))
+			if (p.enemyToSpawnString == null) p.enemyToSpawnString = "";
+		SpawnPool enemies = EngineHost.AllObjects.Select(o => o.GetComponent<SpawnPool>()).First(p => p != null && p.poolName == "enemies");
+		enemies.prefabList.Add(Blob("Enemy_BouncingBlob_chest").transform);
+		WeaponCrate crate = em.cratesPrefab.GetComponent<WeaponCrate>();
+		foreach (GameObject part in new[] { crate.crateObj, crate.crateDustObj, crate.weaponSymbolObj, crate.weaponCircleObj })
+			part.AddComponent<tk2dSpriteAnimator>();
+		// the end screen (EndlessWinMenu) and the leaderboard it opens
+		ui.winMenuScript = Kit.Fill(Kit.Add<EndlessWinMenu>("endlessWinMenu", ui.transform));
+		ui.endlessLeaderboardPrefab = MenuScenes.EndlessLeaderboardPrefab();
+		// the pause screen's upgrade menus (one player; players 1 and 2): an icon per upgrade of EndlessManager, in its order
+		UpgradeMenu(ui.pauseEndlessUpgradeMenuSingle, 1, em);
+		UpgradeMenu(ui.pauseEndlessUpgradeMenuPlayer1, 1, em);
+		UpgradeMenu(ui.pauseEndlessUpgradeMenuPlayer2, 2, em);
+		ui.pauseEndlessMenuSelectors = Kit.Row(false, ui.pauseEndlessUpgradeMenuSingle.allUpgradeIcons);
+		ui.pauseEndlessMenuSelectorsPlayer1 = Kit.Row(false, ui.pauseEndlessUpgradeMenuPlayer1.allUpgradeIcons);
+		ui.pauseEndlessMenuSelectorsPlayer1.Add(Kit.Sel(ui.pauseEndlessUpgradeMenuPlayer1.doneButton));
+		ui.pauseEndlessMenuSelectorsPlayer2 = Kit.Row(false, ui.pauseEndlessUpgradeMenuPlayer2.allUpgradeIcons);
+		ui.pauseEndlessMenuSelectorsPlayer2.Add(Kit.Sel(ui.pauseEndlessUpgradeMenuPlayer2.doneButton));
+		ui.pauseEndlessPlayer1DoneSel = Kit.Sel(ui.pauseEndlessUpgradeMenuPlayer1.doneButton);
+		ui.pauseEndlessPlayer2DoneSel = Kit.Sel(ui.pauseEndlessUpgradeMenuPlayer2.doneButton);
+	}
+
+	// An upgrade menu: each icon a button with the endless icon selector (selecting it shows its info box, Return on it buys),
+	// its info box with the purchase button, the locked/unlocked looks and the purchase effect.
+	static void UpgradeMenu(EndlessUpgradeMenuBehaviour menu, int player, EndlessManager em)
+	{
+		menu.playerNumber = player;
+		var types = em.allWeaponUnlocks.Select(u => (u.weaponName, u.weaponType, HarryController.powerupTypes.none, HarryController.perkTypes.none))
+			.Concat(em.allPowerupUnlocks.Select(u => (u.powerupName, HarryController.weaponTypes.none, u.powerupType, HarryController.perkTypes.none)))
+			.Concat(em.allPerkUnlocks.Select(u => (u.perkName, HarryController.weaponTypes.none, HarryController.powerupTypes.none, u.perkType)));
+		menu.allUpgradeIcons = types.Select(t =>
+		{
+			GameObject go = Kit.Go("upgradeIcon_" + t.Item1, menu.transform);
+			go.AddComponent<BoxCollider>();
+			go.AddComponent<UIControllerSelectorEndlessUpgradeIcons>();
+			UpgradeIconEndless icon = go.AddComponent<UpgradeIconEndless>();
+			icon.button = go.AddComponent<tk2dUIItem>();
+			icon.weaponType = t.Item2;
+			icon.powerupType = t.Item3;
+			icon.perkType = t.Item4;
+			icon.infoBox = Kit.Fill(Kit.Add<EndlessUpgradeMenuInfoBox>("infoBox", go.transform));
+			icon.bonusBoxLocked = Kit.Fill(Kit.Add<EndlessUpgradeMenuInfoBox>("bonusBoxLocked", go.transform));
+			icon.bonusBoxUnlocked = Kit.Fill(Kit.Add<EndlessUpgradeMenuInfoBox>("bonusBoxUnlocked", go.transform));
+			return Kit.Fill(icon);
+		}).ToArray();
+		menu.noMoneyWarningText.transform.parent = Kit.Go("noMoneyWarning", menu.transform).transform; // fadeOutNoMoneyMessage hides its parent
+		menu.noMoneyWarningText.gameObject.AddComponent<Renderer>();
+	}
+}

@@ -1,0 +1,77 @@
+// The versus duel of MultiplayerManager ("versus", a name of our own: no code loads it). Two Harrys (player 1 and 2) on the
+// elevators "elevatorLeft" / "elevatorRight"; the camera's intro animation calls the round text and the fight by its events
+// (MultiplayerCameraIntroEvents); the round timer pushes both elevators up; a Harry pushed into the roof is electrocuted.
+using UnityEngine;
+
+public static partial class LevelScenes
+{
+	static void VersusScene()
+	{
+		Common(1);
+		// the duel is for two: nothing else sets it (the game-type menu would), so the scene does
+		GameObject.Find("_GameManager").GetComponent<GameManager>().currentPlayers = GameManager.players.twoPlayer;
+		// State_multiplayer_init makes the Harrys and sets their health: the level clock just runs
+		LevelManager lm = Level(typeof(State_Level_isPlaying));
+		lm.currentLevelMode = LevelManager.levelModes.elevator;
+		HarryPrefab(lm);
+		Ui<UIManager>("_UIManager", "State_GUI_", "State_GUI_endless_", typeof(State_GUI_none));
+		GameObject go = Kit.Go("_MultiplayerManager");
+		MultiplayerManager mpm = go.AddComponent<MultiplayerManager>();
+		mpm.fsmManager = Kit.Fsm(go, States("State_multiplayer_", null, typeof(State_multiplayer_init)));
+		mpm.fsmManager.gameObject.SetActive(false);
+		mpm.camScript = Camera.main.GetComponent<CameraBehaviour>();
+		mpm.introAnim = Intro(Camera.main.gameObject);
+		// the elevators look for the other Harry in their Start: they wake with the FSM that makes the Harrys (MultiplayerManager.Start)
+		mpm.leftElevator = Elevator("elevatorLeft", -400, mpm.fsmManager.transform);
+		mpm.rightElevator = Elevator("elevatorRight", 400, mpm.fsmManager.transform);
+		mpm.allFullStarsLeft = Objs("fullStarLeft", go.transform, 2);
+		mpm.allFullStarsRight = Objs("fullStarRight", go.transform, 2);
+		mpm.allEmptyStarsLeft = Objs("emptyStarLeft", go.transform, 2);
+		mpm.allEmptyStarsRight = Objs("emptyStarRight", go.transform, 2);
+		mpm.timeForRound = 10;
+		mpm.endOfRoundPushValue = 300;
+		Kit.Fill(mpm);
+		// player 1 comes in at "HarrySpawnPos" (State_multiplayer_init), player 2 at "HarrySpawnPos_02": over their elevators
+		GameObject.Find("HarrySpawnPos").transform.position = new Vector3(-400, 10, 31);
+		Kit.Go("HarrySpawnPos_02").transform.position = new Vector3(400, 10, 31);
+		Kit.Go("HarryTargetPos_01").transform.position = new Vector3(-400, 10, 31);
+		Kit.Go("HarryTargetPos_02").transform.position = new Vector3(400, 10, 31);
+	}
+
+	// The camera's intro flight: "Round N" early on, the fight at its end.
+	static Animation Intro(GameObject cam)
+	{
+		cam.AddComponent<MultiplayerCameraIntroEvents>();
+		Animation anim = cam.AddComponent<Animation>();
+		AnimationClip clip = new AnimationClip(3f);
+		clip.AddEvent(new AnimationEvent { time = 0.5f, functionName = "call1stText" });
+		clip.AddEvent(new AnimationEvent { time = 2.8f, functionName = "call2ndText" });
+		anim.AddClip(clip, "multiplayerIntro");
+		return anim;
+	}
+
+	// An elevator (tag platform): it moves on curves and holds the punish crate spawner (on while it is the higher one).
+	static MultiplayerElevatorBehaviour Elevator(string name, float x, Transform parent)
+	{
+		GameObject go = Kit.Go(name, parent, "platform");
+		go.transform.position = new Vector3(x, -20, 31);
+		go.AddComponent<BoxCollider>().size = new Vector3(300, 40, 400);
+		MultiplayerElevatorBehaviour e = go.AddComponent<MultiplayerElevatorBehaviour>();
+		e.elevatorRaiseCurve = e.elevatorDropCurve = e.elevatorFinishHimCurve = AnimationCurve.Linear(0, 0, 1, 1);
+		MultiplayerScientistCrateSpawner crates = Kit.Add<MultiplayerScientistCrateSpawner>("punishCrateSpawner", go.transform);
+		crates.transform.position = new Vector3(x, 900, 31);
+		crates.spawnTimeRange = new Vector2(5, 10);
+		crates.prefabToSpawn = PunishCrate().transform;
+		crates.gameObject.SetActive(false);
+		e.punishCrateSpawnScript = crates;
+		return Kit.Fill(e);
+	}
+
+	static GameObject PunishCrate()
+	{
+		GameObject go = Kit.Prefab("punishCrate");
+		go.AddComponent<BoxCollider>().isTrigger = true;
+		Kit.Fill(go.AddComponent<PunishCrateBox>());
+		return go;
+	}
+}
