@@ -6,6 +6,9 @@ public static partial class LevelScenes
 {
 	static void StoryParts(int level, LevelManager lm, UIManager ui, WaveManager wm)
 	{
+		// a level played first (without the mission map) gets the level number its level button would have given
+		GameManager gm = GameObject.Find("_GameManager").GetComponent<GameManager>();
+		if (gm.currentLevelNumber == 0) gm.currentLevelNumber = level;
 		// the voices of the start dialogue (UIManager.showDialogue plays one per line, in turn)
 		for (int i = 0; i < 2; i++)
 		{

@@ -31,6 +31,10 @@ public static partial class LevelScenes
 		mpm.timeForRound = 10;
 		mpm.endOfRoundPushValue = 300;
 		Kit.Fill(mpm);
+		// the enemies whose kills make the combo that pushes the other's elevator: the story waves, out of the portals over both elevators
+		WaveManager wm = Kit.Add<WaveManager>("_WaveManager");
+		wm.allWaves = Waves("versus_waves.xml", 1, 20, w => 1);
+		wm.waveTime = 4;
 		// player 1 comes in at "HarrySpawnPos" (State_multiplayer_init), player 2 at "HarrySpawnPos_02": over their elevators
 		GameObject.Find("HarrySpawnPos").transform.position = new Vector3(-400, 10, 31);
 		Kit.Go("HarrySpawnPos_02").transform.position = new Vector3(400, 10, 31);

@@ -161,10 +161,8 @@ public class MenuFlowTests : GameTest
 		string board = GameManager.Instance.getEndlessLeaderboardAndroidID();
 		Submit("Alice", board, 900);
 		Submit(Prime31.PlayGameServices.playerName, board, 700);
-		EngineHost.LogHandler = System.Console.WriteLine;
 		EnterEndless();
 		Run(1);
-		System.Console.WriteLine(Scenes.Show());
 		Assert.Equal("2", Text("endlessMenuWorldRankText"));
 	}
 

@@ -55,16 +55,20 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J4_BuyingAWeaponCostsCoinsRaisesItAndIsSaved()
+	public void J4_BuyingAWeaponAndAPowerupCostsCoinsRaisesThemAndIsSaved()
 	{
 		StoryHub();
 		int coins = GM.totalCoinsCollected;
 		ShopTab(1);
 		Keys(Down, Enter); Then();
-		Press(Enter); Then();
+		Press(Enter); Then();                               // machine gun 1 -> 2: 2,500
+		Keys(Up, Right, Enter); Then(0.5f);                 // power-ups tab
+		Keys(Down, Enter); Then();
+		Press(Enter); Then();                               // speed 1 -> 2: 2,000
 		Relaunch();
-		Assert.Equal(coins - 2500, (int)GM.totalCoinsCollected);
+		Assert.Equal(coins - 4500, (int)GM.totalCoinsCollected);
 		Assert.Equal(2, (int)GM.allWeaponUnlocks[0].currentLevel);
+		Assert.Equal(2, (int)GM.allPowerupUnlocks[0].currentLevel);
 	}
 
 	[Fact]

@@ -150,7 +150,7 @@ public class RulesTests : GameTest
 		EndlessManager.Instance.allPowerupUnlocks.First(p => p.powerupType == HarryController.powerupTypes.speedUp).currentLevel[1] = 1;
 
 		Press(powerupKey); // an empty meter fires nothing
-		Assert.Equal(HarryController.powerupTypes.none, harry.currentPowerup);
+		Assert.False(harry.speedUpPowerupIsOn);
 
 		for (int i = 0; i < 3; i++) UIManager.Instance.addToMultiMeter(harry);
 		Assert.Equal(0.75f, button.currentMultiMeterValue, 3);
@@ -161,7 +161,7 @@ public class RulesTests : GameTest
 
 		Press(powerupKey); // a full meter fires the power-up through Harry once, then drains
 		Assert.False(button.powerupIsActivated);
-		Assert.Equal(HarryController.powerupTypes.speedUp, harry.currentPowerup);
+		Assert.True(harry.speedUpPowerupIsOn);
 		Run(SettingsManager.Instance.speedUpDurationTotal + 0.5f);
 		Assert.Equal(0f, button.currentMultiMeterValue);
 		Assert.False(button.meterIsFadingOut);
@@ -208,13 +208,17 @@ public class RulesTests : GameTest
 
 	// ---------------------------------------------------------------- helpers
 
-	// map_01 as the game-type menu leaves it (endless, one player), played until Harry is in
+	// map_01 as the game-type menu leaves it (endless, one player), played through the ready menu (fire) and the countdown
 	HarryController StartEndlessMap()
 	{
 		StartGame("map_01");
 		GameManager.Instance.currentGameMode = GameManager.gameMode.endless;
 		GameManager.Instance.currentPlayers = GameManager.players.singlePlayer;
-		Run(3f);
+		Run(2f);
+		Assert.Equal("State_GUI_endless_showingReadyMenu", UIManager.Instance.fsmManager.currentState.GetType().Name);
+		Press(GameManager.Instance.customCtrls[2].key);
+		for (int i = 0; i < 600 && UIManager.Instance.fsmManager.currentState.GetType() != typeof(State_GUI_endless_updateGUI); i++) EngineHost.Step();
+		Assert.Equal("State_GUI_endless_updateGUI", UIManager.Instance.fsmManager.currentState.GetType().Name);
 		HarryController harry = LevelManager.Instance.harryCtrlScript;
 		Assert.NotNull(harry);
 		return harry;

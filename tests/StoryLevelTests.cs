@@ -1,35 +1,97 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+// J7 / J8 / J15: a story level played with keys, from Harry walking in to its end.
 public class StoryLevelTests : GameTest
 {
-	readonly ITestOutputHelper o;
-	public StoryLevelTests(ITestOutputHelper o) { this.o = o; }
+	static GameManager GM { get { return GameManager.Instance; } }
 
-	void Intro()
+	// the start dialogue, mission box and countdown, skipped with Return until the level plays
+	void PlayIntro()
 	{
 		for (int i = 0; i < 40 && StateOf("_UIManager") != "State_GUI_updateGUI"; i++) { Press(KeyCode.Return); Run(0.5f); }
 	}
 
+	// fire (RightShift) held until the GUI leaves updateGUI (won, lost) or the seconds run out
+	void FireUntilEnd(float seconds)
+	{
+		EngineHost.KeyDown(KeyCode.RightShift);
+		for (float t = 0; t < seconds && StateOf("_UIManager") == "State_GUI_updateGUI"; t += 0.5f) Run(0.5f);
+		EngineHost.KeyUp(KeyCode.RightShift);
+	}
+
 	[Fact]
-	public void Probe()
+	public void J7_LevelWonByClearingTheWaves_SavesItsResults()
 	{
 		StartGame("level_01");
-		Intro();
-		var h = GameObject.Find("Harry").GetComponent<HarryController>();
-		EngineHost.KeyDown(KeyCode.RightShift);
-		for (int i = 0; i < 60; i++)
-		{
-			Run(1f);
-			int enemies = EngineHost.AllObjects.Count(g => g.activeInHierarchy && g.GetComponent<EnemyMain_Settings_Base>() != null);
-			o.WriteLine($"t={Time.time:0.0} x={h.transform.position.x:0} harry={StateOf("Harry")} gui={StateOf("_UIManager")} lvl={StateOf("_LevelManager")} enemies={enemies} wave={WaveManager.Instance?.currentWaveIndex}/{WaveManager.Instance?.currentSubWaveIndex} last={WaveManager.Instance?.lastWaveSpawned} score={h.currentLevelScore} money={h.currentLevelMoney} combo={h.currentCombo} killed={h.enemiesKilled} lt={LevelManager.Instance?.currentLevelTime:0.0}");
-			foreach (var g in EngineHost.AllObjects.Where(g => g.activeInHierarchy && (g.GetComponent<EnemyMain_Settings_Base>() != null || g.tag == "bullet" || g.tag == "enemy")).Where(g => g.tag != "bullet").Take(8))
-				o.WriteLine($"   {g.name} tag={g.tag} pos={g.transform.position} st={g.GetComponentInChildren<FSM_StateManager>()?.currentState?.GetType().Name} in={g.GetComponent<EnemyMain_Settings_Base>()?.isInsidePortal} b={g.GetComponent<Collider>()?.bounds.size}");
-			foreach (var p in LevelManager.Instance.allPortalScripts) o.WriteLine($"   P {p.name} open={p.portalIsOpen} trig={p.openPortalTrigger.GetComponent<Collider>().enabled} {p.openPortalTrigger.GetComponent<Collider>().bounds.center} {p.openPortalTrigger.GetComponent<Collider>().bounds.size}");
-			if (i > 12) break;
-		}
+		Run(2);
+		Assert.True(LevelManager.Instance.harryMoveScript.hasTouchedTargetPos); // Harry walked in
+		PlayIntro();
+		Assert.Equal("State_GUI_updateGUI", StateOf("_UIManager"));
+		FireUntilEnd(60);
+		Assert.Equal("State_GUI_showingCheering", StateOf("_UIManager"));
+		for (int i = 0; i < 20 && StateOf("_UIManager") == "State_GUI_showingCheering"; i++) Run(0.5f);
+		Assert.Equal("State_GUI_showingWinEndScreen", StateOf("_UIManager"));
+		int highscore = GM.allLevelAchievements[1].Highscore;
+		Assert.True(highscore > 0);
+		// read back by the next launch
+		StartGame("mainUI");
+		Run(1);
+		Assert.Equal(highscore, (int)GM.allLevelAchievements[1].Highscore);
+	}
+
+	[Fact]
+	public void J8_PauseResumeAndHome()
+	{
+		StartGame("level_01");
+		Run(2);
+		PlayIntro();
+		Press(KeyCode.Escape);
+		Run(0.2f);
+		Assert.Equal("State_GUI_showingPausedScreen", StateOf("_UIManager"));
+		Assert.Equal(0f, Time.timeScale);
+		// resume with the pad's B (Escape again would be read by updateGUI in the same frame and pause once more)
+		InControl.InputDevice pad = new InControl.InputDevice("pad");
+		InControl.InputManager.AttachDevice(pad);
+		pad.SetControl(InControl.InputControlType.Action2, true);
+		EngineHost.Step();
+		pad.SetControl(InControl.InputControlType.Action2, false);
+		Run(0.2f);
+		Assert.Equal("State_GUI_updateGUI", StateOf("_UIManager"));
+		Assert.Equal(1f, Time.timeScale);
+		Press(KeyCode.Escape);
+		Run(0.2f);
+		GameObject.Find("homeButton").GetComponent<tk2dUIItem>().Release();
+		Run(2);
+		Assert.Equal("mainUI", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J15_WinUnlocksTheNextLevel()
+	{
+		StartGame("level_01");
+		Run(2);
+		PlayIntro();
+		FireUntilEnd(60);
+		for (int i = 0; i < 20 && StateOf("_UIManager") == "State_GUI_showingCheering"; i++) Run(0.5f);
+		Run(1);
+		Assert.True((bool)GM.allLevelAchievements[2].Unlocked);
+		StartGame("mainUI");
+		Run(1);
+		Assert.True((bool)GM.allLevelAchievements[2].Unlocked);
+	}
+
+	[Fact]
+	public void HarryHitWithNoHealthLeft_DiesAndTheLevelReloads()
+	{
+		StartGame("level_01");
+		Run(2);
+		PlayIntro();
+		for (int i = 0; i < 60 && StateOf("_UIManager") == "State_GUI_updateGUI"; i++) Run(0.5f); // no fire: the blobs land on Harry
+		Assert.Equal("State_GUI_showingHarryDeadScreen", StateOf("_UIManager"));
+		Run(3);
+		Assert.Equal("level_01", Application.loadedLevelName);
+		Assert.NotEqual("State_GUI_updateGUI", StateOf("_UIManager")); // the level starts again
 	}
 }

@@ -1,7 +1,7 @@
 // Stands in for Prime31's Google Play Game Services plugin (namespace Prime31): leaderboards only, kept in memory.
 // submitScore keeps each player's best score per leaderboard (the player is PlayGameServices.playerName, which the host may set);
 // loads answer through the GPGManager events at the next frame (EngineHost.BeforeUpdate), as the plugin's callbacks arrive
-// later than the call. Scores and pending answers are cleared on EngineHost.OnReset.
+// later than the call. Scores, pending answers and the GPGManager listeners are cleared on EngineHost.OnReset.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -37,6 +37,12 @@ namespace Prime31
 		internal static void LoadScoresSucceeded(List<GPGScore> scores) { if (loadScoresSucceededEvent != null) loadScoresSucceededEvent(scores); }
 		internal static void LoadPlayerScoreSucceeded(GPGScore score) { if (loadCurrentPlayerLeaderboardScoreSucceededEvent != null) loadCurrentPlayerLeaderboardScoreSucceededEvent(score); }
 		internal static void LoadPlayerScoreFailed(string id, string error) { if (loadCurrentPlayerLeaderboardScoreFailedEvent != null) loadCurrentPlayerLeaderboardScoreFailedEvent(id, error); }
+		// On a reset the listeners of the destroyed objects go (a reset sends them no OnDisable).
+		internal static void Clear()
+		{
+			submitScoreSucceededEvent = null; loadScoresSucceededEvent = null; submitScoreFailedEvent = null; loadScoresFailedEvent = null;
+			loadCurrentPlayerLeaderboardScoreSucceededEvent = null; loadCurrentPlayerLeaderboardScoreFailedEvent = null;
+		}
 	}
 
 	public static class PlayGameServices
@@ -55,6 +61,7 @@ namespace Prime31
 			{
 				boards.Clear();
 				pending.Clear();
+				GPGManager.Clear();
 			};
 		}
 

@@ -229,7 +229,7 @@ public class InputManagerANS : MonoBehaviour {
 		}
 	}
 
-	void callElevatorRaise() {
+	public void callElevatorRaise() {
 
 		if (harryCtrlScript.currentCombo >= 1 && GameManager.Instance.currentPlayers == GameManager.players.twoPlayer) {
 			harryCtrlScript.raiseElevatorOfOtherHarry ();

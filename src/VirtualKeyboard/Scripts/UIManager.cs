@@ -401,6 +401,7 @@ public class UIManager : MonoBehaviour {
         SteamStats.Instance.powerupHasBeenUsed = true;
       }
     }
+    inputHarryCtrlScript.inputScript.callElevatorRaise(); // versus: the power-up key pushes the other's elevator with the combo
   }
 
   public virtual void addToMultiMeter(HarryController inputHarryCtrlScript)
