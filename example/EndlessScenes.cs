@@ -27,6 +27,10 @@ public static partial class LevelScenes
 		WeaponCrate crate = em.cratesPrefab.GetComponent<WeaponCrate>();
 		foreach (GameObject part in new[] { crate.crateObj, crate.crateDustObj, crate.weaponSymbolObj, crate.weaponCircleObj })
 			part.AddComponent<tk2dSpriteAnimator>();
+		// Harry's hit sound (HarryController.updateHarryHealth picks one at random)
+		HarryController harry = GameObject.Find("_LevelManager").GetComponent<LevelManager>().harryPrefab.GetComponent<HarryController>();
+		if (harry.audioHarryHits.Count == 0) harry.audioHarryHits.Add(Kit.Sound("audioHarryHit", harry.transform));
+		ui.activeMessageMenu = null; // the message box on screen, none at the start (the pause screen's Escape waits for none)
 		// the end screen (EndlessWinMenu) and the leaderboard it opens
 		ui.winMenuScript = Kit.Fill(Kit.Add<EndlessWinMenu>("endlessWinMenu", ui.transform));
 		ui.endlessLeaderboardPrefab = MenuScenes.EndlessLeaderboardPrefab();

@@ -42,15 +42,15 @@ public static partial class LevelScenes
 		sl.rightWallRB = Kit.Go("tutorialRightWallRB");
 		sl.rightWallRB.AddComponent<Rigidbody>().isKinematic = true;
 		sl.dashTutorialText = Kit.Go("dashTutorialText");
+		Box("triggerForDash", null, new Vector3(0, 50, 31), new Vector3(20, 200, 400), true);
+		sl.chattingTrigger = Box("triggerInfrontOfScientist", null, new Vector3(200, 50, 31), new Vector3(20, 200, 400), true).gameObject; // off once the talk has begun
+		Box("triggerForTutorialFinished", null, new Vector3(600, 50, 31), new Vector3(20, 200, 400), true);
 		Kit.Fill(sl);
 		foreach (GameObject hidden in new[] { sl.hitMugsInfo.gameObject, sl.notificationBarObj, sl.leftRightMessageObj, sl.fireButtonMessageObj,
 			sl.powerupMessageObj, sl.comboMessageObj, sl.dashTutorialText, sl.pointingFingerPowerup.gameObject, sl.pointingFingerFire.gameObject,
 			sl.pointingFingerCombo.gameObject })
 			hidden.SetActive(false);
 		Disc();
-		Box("triggerForDash", null, new Vector3(0, 50, 31), new Vector3(20, 200, 400), true);
-		Box("triggerInfrontOfScientist", null, new Vector3(200, 50, 31), new Vector3(20, 200, 400), true);
-		Box("triggerForTutorialFinished", null, new Vector3(600, 50, 31), new Vector3(20, 200, 400), true);
 	}
 
 	// The space ship Harry lands in. Its landing clip (played by State_StartLevel_isAnimatingSpaceShip) sends the events the game's

@@ -14,6 +14,8 @@ public static partial class LevelScenes
 		LevelManager lm = Level(typeof(State_Level_isPlaying));
 		lm.currentLevelMode = LevelManager.levelModes.elevator;
 		HarryPrefab(lm);
+		HarryController harry = lm.harryPrefab.GetComponent<HarryController>();
+		harry.audioHarryHits.Add(Kit.Sound("harryHit", harry.transform)); // a hit that pushes Harry plays one of them
 		Ui<UIManager>("_UIManager", "State_GUI_", "State_GUI_endless_", typeof(State_GUI_none));
 		GameObject go = Kit.Go("_MultiplayerManager");
 		MultiplayerManager mpm = go.AddComponent<MultiplayerManager>();
@@ -62,6 +64,7 @@ public static partial class LevelScenes
 		go.AddComponent<BoxCollider>().size = new Vector3(300, 40, 400);
 		MultiplayerElevatorBehaviour e = go.AddComponent<MultiplayerElevatorBehaviour>();
 		e.elevatorRaiseCurve = e.elevatorDropCurve = e.elevatorFinishHimCurve = AnimationCurve.Linear(0, 0, 1, 1);
+		e.elevatorRaiseSpeed = e.elevatorFinsihHimSpeed = 1; // a push takes a second
 		MultiplayerScientistCrateSpawner crates = Kit.Add<MultiplayerScientistCrateSpawner>("punishCrateSpawner", go.transform);
 		crates.transform.position = new Vector3(x, 900, 31);
 		crates.spawnTimeRange = new Vector2(5, 10);

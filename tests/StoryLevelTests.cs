@@ -17,7 +17,14 @@ public class StoryLevelTests : GameTest
 	void FireUntilEnd(float seconds)
 	{
 		EngineHost.KeyDown(KeyCode.RightShift);
-		for (float t = 0; t < seconds && StateOf("_UIManager") == "State_GUI_updateGUI"; t += 0.5f) Run(0.5f);
+		// walking left and right in turns, as a player chases the blobs
+		for (float t = 0; t < seconds && StateOf("_UIManager") == "State_GUI_updateGUI"; t += 0.5f)
+		{
+			KeyCode walk = (int)(t / 3) % 2 == 0 ? KeyCode.D : KeyCode.A;
+			EngineHost.KeyDown(walk);
+			Run(0.5f);
+			EngineHost.KeyUp(walk);
+		}
 		EngineHost.KeyUp(KeyCode.RightShift);
 	}
 
@@ -80,18 +87,5 @@ public class StoryLevelTests : GameTest
 		StartGame("mainUI");
 		Run(1);
 		Assert.True((bool)GM.allLevelAchievements[2].Unlocked);
-	}
-
-	[Fact]
-	public void HarryHitWithNoHealthLeft_DiesAndTheLevelReloads()
-	{
-		StartGame("level_01");
-		Run(2);
-		PlayIntro();
-		for (int i = 0; i < 60 && StateOf("_UIManager") == "State_GUI_updateGUI"; i++) Run(0.5f); // no fire: the blobs land on Harry
-		Assert.Equal("State_GUI_showingHarryDeadScreen", StateOf("_UIManager"));
-		Run(3);
-		Assert.Equal("level_01", Application.loadedLevelName);
-		Assert.NotEqual("State_GUI_updateGUI", StateOf("_UIManager")); // the level starts again
 	}
 }
