@@ -106,6 +106,11 @@ public static partial class MenuScenes
 		SettingsManager settings = Kit.Fill(Kit.Add<SettingsManager>("_SettingsManager"), 2, true);
 		settings.harryTrans = null;
 		settings.harryWalkingSpeed = 650; // as GameManager.harryNormalWalkSpeed: State_Level_init sets it only after Harry set off, the tutorial never
+		// the power-ups' inspector values (the code gives them none)
+		settings.speedUpDuration = 5; settings.speedUpDurationAPL = 1; settings.speedUpDurationTotal = 6; settings.speedUpMultiplier = 1.5f;
+		settings.freezeHoldFor = 3; settings.freezeHoldForAPL = 1; settings.freezeHoldForTotal = 4;
+		settings.rocketsNomberOfRockets = 3; settings.rocketsNumberOfRocketsAPL = 1; settings.rocketsNumberOfRocketsTotal = 4;
+		settings.rocketsDamagePower = 5; settings.rocketsDamagePowerAPL = 1; settings.rocketsDamagePowerTotal = 6; settings.rocketsSpeed = 800;
 
 		Kit.Add<SoundManager>("_SoundManager");
 

@@ -30,8 +30,8 @@ public static partial class LevelScenes
 		mpm.allFullStarsRight = Objs("fullStarRight", go.transform, 2);
 		mpm.allEmptyStarsLeft = Objs("emptyStarLeft", go.transform, 2);
 		mpm.allEmptyStarsRight = Objs("emptyStarRight", go.transform, 2);
-		mpm.timeForRound = 10;
-		mpm.endOfRoundPushValue = 300;
+		mpm.timeForRound = 5;
+		mpm.endOfRoundPushValue = 150;
 		Kit.Fill(mpm);
 		// the enemies whose kills make the combo that pushes the other's elevator: the story waves, out of the portals over both elevators
 		WaveManager wm = Kit.Add<WaveManager>("_WaveManager");
@@ -40,8 +40,9 @@ public static partial class LevelScenes
 		// player 1 comes in at "HarrySpawnPos" (State_multiplayer_init), player 2 at "HarrySpawnPos_02": over their elevators
 		GameObject.Find("HarrySpawnPos").transform.position = new Vector3(-400, 10, 31);
 		Kit.Go("HarrySpawnPos_02").transform.position = new Vector3(400, 10, 31);
-		Kit.Go("HarryTargetPos_01").transform.position = new Vector3(-400, 10, 31);
-		Kit.Go("HarryTargetPos_02").transform.position = new Vector3(400, 10, 31);
+		// the points they walk in to (State_Harry_isComingIn until the trigger is touched): where they stand, over the middle of their elevator
+		Box("HarryTargetPos_01", null, new Vector3(-400, 50, 31), new Vector3(20, 200, 400), true);
+		Box("HarryTargetPos_02", null, new Vector3(400, 50, 31), new Vector3(20, 200, 400), true);
 	}
 
 	// The camera's intro flight: "Round N" early on, the fight at its end.

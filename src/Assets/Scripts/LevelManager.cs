@@ -105,6 +105,7 @@ public class LevelManager : MonoBehaviour {
 			harryCtrlScript = harryObj.GetComponent<HarryController>();
 			harryMoveScript = harryObj.GetComponent<HarryMovement>();
 			allHarryCtrlScripts.Add(harryCtrlScript);
+			SettingsManager.Instance.harryTrans = harryObj.transform; // as createSinglePlayer: SettingsManager.Start found the Harry of the first scene only
 		}
 	}
 

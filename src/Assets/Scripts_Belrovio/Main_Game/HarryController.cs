@@ -966,7 +966,7 @@ public class HarryController : MonoBehaviour
 		this.speedUpStartTime = Time.time;
 		Time.timeScale = 1f;
 		this.currentspeedUpDuration = inputDuration;
-		//XX base.StartCoroutine(this.turnSpeedUpOFFAfter(inputDuration));
+		base.StartCoroutine(this.turnSpeedUpOFFAfter(inputDuration));
 		if (GameManager.Instance.currentHarrySuit != GameManager.harrySuits.suit_01_speed)
 		{
 			this.reversedSpeedMultiplier = SettingsManager.Instance.speedUpMultiplier;
