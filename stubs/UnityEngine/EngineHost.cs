@@ -44,9 +44,12 @@ namespace UnityEngine
 			}
 		}
 
-		// Destroys every object at once (no messages) and resets input, time, pending loads; loads PlayerPrefs from the folder.
+		// Destroys every object (OnDisable/OnDestroy first, as Unity's teardown, so static events are left) and resets input, time,
+		// pending loads; loads PlayerPrefs from the folder.
 		public static void Reset(string persistentDataPath)
 		{
+			foreach (GameObject go in allObjects.ToArray())
+				if (!go.m_Destroyed && (object)go.m_Transform.m_Parent == null) DestroyNow(go);
 			foreach (GameObject go in allObjects.ToArray())
 			{
 				foreach (Component c in go.m_Components)
@@ -250,14 +253,20 @@ namespace UnityEngine
 			if (m != null) Messages.Invoke(mb, m, new object[] { arg });
 		}
 
+		// As Unity's behaviour manager: the behaviours of a pass are those enabled when it begins (one enabled during the pass
+		// gets its first call the next pass); one disabled or destroyed during the pass is skipped.
 		static void CallAll(int message)
 		{
-			foreach (MonoBehaviour mb in behaviours.ToArray())
-			{
-				if (mb.m_Messages.methods[message] == null) continue;
-				if (mb.m_Destroyed || !mb.m_Started || !mb.m_Enabled || !mb.m_GameObject.activeInHierarchy) continue;
-				CallMessage(mb, message);
-			}
+			List<MonoBehaviour> pass = new List<MonoBehaviour>();
+			foreach (MonoBehaviour mb in behaviours)
+				if (mb.m_Messages.methods[message] != null && IsLive(mb)) pass.Add(mb);
+			foreach (MonoBehaviour mb in pass)
+				if (IsLive(mb)) CallMessage(mb, message);
+		}
+
+		static bool IsLive(MonoBehaviour mb)
+		{
+			return !mb.m_Destroyed && mb.m_Started && mb.m_Enabled && mb.m_GameObject.activeInHierarchy;
 		}
 
 		internal static void QueueStart(MonoBehaviour mb)
