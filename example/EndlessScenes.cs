@@ -2,6 +2,7 @@
 // EndlessManager the shipped scenes play with (ready menu and countdown on, the background music), the two players' spawn
 // points, the gold bug (the chest blob EndlessManager.spawnGoldBug sends through a floor portal), the weapon crate's sprite
 // animators and the map number and game mode a map played first (without the endless menu) would have been given by that menu.
+using System.Collections.Generic;
 using System.Linq;
 using PathologicalGames;
 using UnityEngine;
@@ -32,6 +33,18 @@ public static partial class LevelScenes
 		// Harry's hit sound (HarryController.updateHarryHealth picks one at random)
 		HarryController harry = GameObject.Find("_LevelManager").GetComponent<LevelManager>().harryPrefab.GetComponent<HarryController>();
 		if (harry.audioHarryHits.Count == 0) harry.audioHarryHits.Add(Kit.Sound("audioHarryHit", harry.transform));
+		harry.shieldAnim.gameObject.SetActive(false); // the shield perk's bubble, on once bought (UpgradeIconEndless)
+		// two players: the zone tagged reviveColl by each Harry (moved behind a downed one); the other's HarryReviveColl there lets his
+		// fire key kick (State_Harry_isShooting), as close as the revive button shows (EndlessManager.minDistForReviveButton)
+		GameObject revive = harry.reviveCollider.gameObject;
+		harry.reviveCollider.enabled = false; // Fill's placeholder
+		revive.tag = "reviveColl";
+		BoxCollider reviveZone = revive.AddComponent<BoxCollider>();
+		reviveZone.isTrigger = true;
+		reviveZone.center = new Vector3(0, 60, 0);
+		reviveZone.size = new Vector3(em.minDistForReviveButton, 120, 50);
+		harry.reviveCollider = reviveZone;
+		revive.AddComponent<HarryReviveColl>().harryCtrlScript = harry;
 		ui.activeMessageMenu = null; // the message box on screen, none at the start (the pause screen's Escape waits for none)
 		// the end screen (EndlessWinMenu) and the leaderboard it opens
 		ui.winMenuScript = Kit.Fill(Kit.Add<EndlessWinMenu>("endlessWinMenu", ui.transform));
@@ -41,12 +54,23 @@ public static partial class LevelScenes
 		UpgradeMenu(ui.pauseEndlessUpgradeMenuPlayer1, 1, em);
 		UpgradeMenu(ui.pauseEndlessUpgradeMenuPlayer2, 2, em);
 		ui.pauseEndlessMenuSelectors = Kit.Row(false, ui.pauseEndlessUpgradeMenuSingle.allUpgradeIcons);
-		ui.pauseEndlessMenuSelectorsPlayer1 = Kit.Row(false, ui.pauseEndlessUpgradeMenuPlayer1.allUpgradeIcons);
-		ui.pauseEndlessMenuSelectorsPlayer1.Add(Kit.Sel(ui.pauseEndlessUpgradeMenuPlayer1.doneButton));
-		ui.pauseEndlessMenuSelectorsPlayer2 = Kit.Row(false, ui.pauseEndlessUpgradeMenuPlayer2.allUpgradeIcons);
-		ui.pauseEndlessMenuSelectorsPlayer2.Add(Kit.Sel(ui.pauseEndlessUpgradeMenuPlayer2.doneButton));
+		// two players: UIControllerManager moves player 2 along player 1's selector links, so their menus have none and the keys move
+		// by position (UIControllerManager.selectNext) on a UI camera's screen: player 1's row above, player 2's below, each done button under it
+		Camera uiCam = Kit.Add<Camera>("uiCamera", ui.transform);
+		uiCam.orthographicSize = 400;
+		ui.pauseEndlessMenuSelectorsPlayer1 = SplitMenu(ui.pauseEndlessUpgradeMenuPlayer1, uiCam.transform, 200);
+		ui.pauseEndlessMenuSelectorsPlayer2 = SplitMenu(ui.pauseEndlessUpgradeMenuPlayer2, uiCam.transform, -100);
 		ui.pauseEndlessPlayer1DoneSel = Kit.Sel(ui.pauseEndlessUpgradeMenuPlayer1.doneButton);
 		ui.pauseEndlessPlayer2DoneSel = Kit.Sel(ui.pauseEndlessUpgradeMenuPlayer2.doneButton);
+	}
+
+	static List<UIControllerSelector> SplitMenu(EndlessUpgradeMenuBehaviour menu, Transform uiCam, float y)
+	{
+		menu.transform.parent.parent = uiCam;
+		for (int i = 0; i < menu.allUpgradeIcons.Length; i++)
+			menu.allUpgradeIcons[i].transform.position = new Vector3(-600 + 70 * i, y, 0);
+		menu.doneButton.transform.position = new Vector3(0, y - 120, 0);
+		return menu.allUpgradeIcons.Select(Kit.Sel).Append(Kit.Sel(menu.doneButton)).ToList();
 	}
 
 	// An upgrade menu: each icon a button with the endless icon selector (selecting it shows its info box, Return on it buys),

@@ -145,10 +145,11 @@ public static partial class MenuScenes
 
 		gm.allLevelSettings = new LevelSettings[31];
 		gm.allLevelAchievements = new LevelAchievements[31];
+		// stars for the score of a win: the enemies' points plus 10 per second left (State_GUI_showingWinEndScreen, timeBonusMultiplier)
 		for (int l = 0; l <= 30; l++)
 		{
 			gm.allLevelSettings[l] = new LevelSettings {
-				starScores = Ints(2000 + 500 * l, 4000 + 1000 * l, 6000 + 1500 * l), starCoins = Ints(100, 200, 300),
+				starScores = Ints(5 * (90 + 5 * l), 7 * (90 + 5 * l), 9 * (90 + 5 * l)), starCoins = Ints(100, 200, 300),
 				comboLimit = 10 + l / 2, comboCoins = 100, levelBonus = 500, levelTime = 90 + 5 * l, unlockLevelAt = l <= 6 ? 0 : 2 * (l - 6) };
 			gm.allLevelAchievements[l] = new LevelAchievements { unlockedMedium = l <= 1 };
 		}

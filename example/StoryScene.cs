@@ -27,6 +27,15 @@ public static partial class LevelScenes
 		foreach (GameObject part in new[] { crate.crateObj, crate.crateDustObj, crate.weaponSymbolObj, crate.weaponCircleObj })
 			part.AddComponent<tk2dSpriteAnimator>();
 		if (crate.crateObj.GetComponent<Renderer>() == null) crate.crateObj.AddComponent<Renderer>();
+		// the pause and win screens: no message box on screen at the start (the pause screen's Escape waits for none), Retry's
+		// confirmation box, and the keys' way along Home, Retry, Back and Next
+		ui.activeMessageMenu = null;
+		ui.messageMenuObj = MenuScenes.MessageMenuPrefab();
+		ui.homeSelector = Kit.Sel(ui.homeButton);
+		ui.retrySelector = Kit.Sel(ui.reloadButton);
+		ui.backSelector = Kit.Sel(ui.pauseBackButton);
+		ui.nextSelector = Kit.Sel(ui.nextButton);
+		ui.inGameUIContainer = Kit.Row(false, ui.homeSelector, ui.retrySelector, ui.backSelector, ui.nextSelector);
 		if (lm.currentLevelMode == LevelManager.levelModes.bossFight) Boss(wm);
 	}
 

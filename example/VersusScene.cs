@@ -1,6 +1,7 @@
 // The versus duel of MultiplayerManager ("versus", a name of our own: no code loads it). Two Harrys (player 1 and 2) on the
 // elevators "elevatorLeft" / "elevatorRight"; the camera's intro animation calls the round text and the fight by its events
-// (MultiplayerCameraIntroEvents); the round timer pushes both elevators up; a Harry pushed into the roof is electrocuted.
+// (MultiplayerCameraIntroEvents); the round timer pushes both elevators up; kills make a combo, and the power-up key (the piston)
+// pushes the other's elevator up by it; a Harry pushed into the roof is electrocuted.
 using UnityEngine;
 
 public static partial class LevelScenes
@@ -16,6 +17,7 @@ public static partial class LevelScenes
 		HarryPrefab(lm);
 		HarryController harry = lm.harryPrefab.GetComponent<HarryController>();
 		harry.audioHarryHits.Add(Kit.Sound("harryHit", harry.transform)); // a hit that pushes Harry plays one of them
+		harry.raiseElevatorBy = 60; // per combo step: a combo of 3 pushes the other's elevator more than a round does (endOfRoundPushValue)
 		Ui<UIManager>("_UIManager", "State_GUI_", "State_GUI_endless_", typeof(State_GUI_none));
 		GameObject go = Kit.Go("_MultiplayerManager");
 		MultiplayerManager mpm = go.AddComponent<MultiplayerManager>();
@@ -33,7 +35,7 @@ public static partial class LevelScenes
 		mpm.timeForRound = 5;
 		mpm.endOfRoundPushValue = 150;
 		Kit.Fill(mpm);
-		// the enemies whose kills make the combo that pushes the other's elevator: the story waves, out of the portals over both elevators
+		// the enemies whose kills make the combo: the story's WaveManager with waves of its own, a blob out of the roof portal over each elevator
 		WaveManager wm = Kit.Add<WaveManager>("_WaveManager");
 		wm.allWaves = Waves("versus_waves.xml", 1, 20, w => 1);
 		wm.waveTime = 4;
@@ -65,7 +67,7 @@ public static partial class LevelScenes
 		go.AddComponent<BoxCollider>().size = new Vector3(300, 40, 400);
 		MultiplayerElevatorBehaviour e = go.AddComponent<MultiplayerElevatorBehaviour>();
 		e.elevatorRaiseCurve = e.elevatorDropCurve = e.elevatorFinishHimCurve = AnimationCurve.Linear(0, 0, 1, 1);
-		e.elevatorRaiseSpeed = e.elevatorFinsihHimSpeed = 1; // a push takes a second
+		e.elevatorRaiseSpeed = e.elevatorFinsihHimSpeed = 4; // a push takes a quarter of a second
 		MultiplayerScientistCrateSpawner crates = Kit.Add<MultiplayerScientistCrateSpawner>("punishCrateSpawner", go.transform);
 		crates.transform.position = new Vector3(x, 900, 31);
 		crates.spawnTimeRange = new Vector2(5, 10);

@@ -3,9 +3,18 @@ using UnityEngine;
 using Xunit;
 
 // J7 / J8 / J15: a story level played with keys, from Harry walking in to its end.
-public class StoryLevelTests : GameTest
+public class StoryLevelTests : GameTest, System.IDisposable
 {
 	static GameManager GM { get { return GameManager.Instance; } }
+
+	// The level is left as a scene load leaves it (its objects get OnDisable: the win screen, the states and the enemies let go of
+	// the static events they joined, MessageMenu.yesPressed, UIManager.levelTimeIsUp, ..) before the host's reset drops everything.
+	void System.IDisposable.Dispose()
+	{
+		EngineHost.RegisterScene("_afterStoryTest", () => { });
+		EngineHost.LoadScene("_afterStoryTest");
+		Dispose();
+	}
 
 	// the start dialogue, mission box and countdown, skipped with Return until the level plays
 	void PlayIntro()
@@ -32,6 +41,7 @@ public class StoryLevelTests : GameTest
 	public void J7_LevelWonByClearingTheWaves_SavesItsResults()
 	{
 		StartGame("level_01");
+		Random.seed = 1;
 		Run(2);
 		Assert.True(LevelManager.Instance.harryMoveScript.hasTouchedTargetPos); // Harry walked in
 		PlayIntro();
@@ -58,18 +68,13 @@ public class StoryLevelTests : GameTest
 		Run(0.2f);
 		Assert.Equal("State_GUI_showingPausedScreen", StateOf("_UIManager"));
 		Assert.Equal(0f, Time.timeScale);
-		// resume with the pad's B (Escape again would be read by updateGUI in the same frame and pause once more)
-		InControl.InputDevice pad = new InControl.InputDevice("pad");
-		InControl.InputManager.AttachDevice(pad);
-		pad.SetControl(InControl.InputControlType.Action2, true);
-		EngineHost.Step();
-		pad.SetControl(InControl.InputControlType.Action2, false);
+		Press(KeyCode.Escape);   // resumes (once: the HUD state it returns to reads the next key-up only)
 		Run(0.2f);
 		Assert.Equal("State_GUI_updateGUI", StateOf("_UIManager"));
 		Assert.Equal(1f, Time.timeScale);
 		Press(KeyCode.Escape);
 		Run(0.2f);
-		GameObject.Find("homeButton").GetComponent<tk2dUIItem>().Release();
+		Press(KeyCode.Return);   // Home, the first of Home, Retry, Back
 		Run(2);
 		Assert.Equal("mainUI", Application.loadedLevelName);
 	}
@@ -78,6 +83,7 @@ public class StoryLevelTests : GameTest
 	public void J15_WinUnlocksTheNextLevel()
 	{
 		StartGame("level_01");
+		Random.seed = 1; // the waves and blobs of a level its last blob can't leave the stage in (then only the clock ends it)
 		Run(2);
 		PlayIntro();
 		FireUntilEnd(60);
@@ -87,5 +93,217 @@ public class StoryLevelTests : GameTest
 		StartGame("mainUI");
 		Run(1);
 		Assert.True((bool)GM.allLevelAchievements[2].Unlocked);
+	}
+
+	// the GUI state after up to `seconds`, stepping while it stays `state`
+	void RunWhile(string state, float seconds)
+	{
+		for (float t = 0; t < seconds && StateOf("_UIManager") == state; t += 0.25f) Run(0.25f);
+	}
+
+	[Fact]
+	public void J7_LevelLostOnTime_SmokeThenDeathScreenThenReload()
+	{
+		StartGame("level_01");
+		Random.seed = 1;
+		GM.allLevelSettings[1].levelTime = 12; // the level's clock (its LevelSettings), short
+		Run(2);
+		PlayIntro();
+		LevelManager level = LevelManager.Instance;
+		RunWhile("State_GUI_updateGUI", 20);   // Harry stands still (easy: 8 health tanks)
+		Assert.Equal("State_GUI_showingSmoke", StateOf("_UIManager"));
+		Assert.True(level.currentLevelTimeLeft <= 0);
+		RunWhile("State_GUI_showingSmoke", 10);
+		Assert.Equal("State_GUI_showingHarryDeadScreen", StateOf("_UIManager"));
+		Run(3);
+		Assert.Equal("level_01", Application.loadedLevelName);
+		Assert.NotSame(level, LevelManager.Instance);   // reloaded
+	}
+
+	[Fact]
+	public void J7_TimeUp_ClockStandsStillWhilePaused()
+	{
+		StartGame("level_01");
+		Random.seed = 1;
+		GM.allLevelSettings[1].levelTime = 12;
+		Run(2);
+		PlayIntro();
+		Press(KeyCode.Escape);
+		Run(30);
+		Assert.Equal("State_GUI_showingPausedScreen", StateOf("_UIManager"));
+		Assert.True(LevelManager.Instance.currentLevelTimeLeft > 10);
+		Press(KeyCode.Escape);
+		RunWhile("State_GUI_updateGUI", 15);
+		Assert.Equal("State_GUI_showingSmoke", StateOf("_UIManager"));
+	}
+
+	[Fact]
+	public void J7_LevelLostByDeath_DeadScreenThenReload()
+	{
+		StartGame("level_01");
+		Random.seed = 1;
+		GM.currentLevelDifficulty = GameManager.levelDifficulties.hard;   // one health tank
+		Run(2);
+		PlayIntro();
+		Assert.Equal(1f, LevelManager.Instance.harryCtrlScript.harryHealthLevel);
+		LevelManager level = LevelManager.Instance;
+		RunWhile("State_GUI_updateGUI", 30);   // Harry stands still under the blobs
+		Assert.Equal("State_GUI_showingHarryDeadScreen", StateOf("_UIManager"));
+		Assert.True(level.currentLevelTimeLeft > 0);
+		Run(2);
+		Assert.Same(level, LevelManager.Instance);
+		Run(1);   // 2.5 s after the dead screen
+		Assert.Equal("level_01", Application.loadedLevelName);
+		Assert.NotSame(level, LevelManager.Instance);
+	}
+
+	[Fact]
+	public void J7_Death_EndsTheWinStreak()
+	{
+		StartGame("level_01");
+		Random.seed = 1;
+		GM.currentLevelDifficulty = GameManager.levelDifficulties.hard;
+		Run(2);
+		PlayIntro();
+		SteamStats.Instance.totalNumWins = 3;   // three levels won in a row before
+		RunWhile("State_GUI_updateGUI", 30);
+		Assert.Equal(0, SteamStats.Instance.totalNumWins);
+	}
+
+	[Fact]
+	public void J7_BossLevelWonByKillingTheBoss()
+	{
+		StartGame("level_06");
+		Random.seed = 1;
+		Run(2);
+		PlayIntro();
+		FireUntilEnd(30);
+		RunWhile("State_GUI_updateGUI", 6);
+		Assert.Equal("State_GUI_showingWinEndScreen", StateOf("_UIManager"));
+		Assert.True(GM.allLevelAchievements[6].Highscore > 0);
+	}
+
+	[Fact]
+	public void J7_Boss_ItsDeathClearsTheFieldAndWinsWithoutCheering()
+	{
+		StartGame("level_06");
+		Random.seed = 1;
+		Run(2);
+		PlayIntro();
+		EngineHost.KeyDown(KeyCode.RightShift);
+		Enemy_BouncingBlob_Boss_01 boss = null;
+		for (int i = 0; i < 60 * 30 && (boss == null || !boss.isDead); i++)
+		{
+			EngineHost.Step();
+			if (boss == null) boss = EngineHost.AllObjects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Enemy_BouncingBlob_Boss_01>()).FirstOrDefault(b => b != null);
+		}
+		EngineHost.KeyUp(KeyCode.RightShift);
+		Assert.True(boss.isDead);
+		Run(0.1f);
+		Assert.Empty(LevelManager.Instance.getAllVincibleEnemies(false, null));   // its blobs went with it
+		Run(4.5f);
+		Assert.Equal("State_GUI_updateGUI", StateOf("_UIManager"));   // the win screen comes 5 s after, not through the cheering
+		Run(1);
+		Assert.Equal("State_GUI_showingWinEndScreen", StateOf("_UIManager"));
+	}
+
+	// a launch after the tutorial: main menu -> story -> mission map, floor 1
+	void OpenFloor1()
+	{
+		StartGame();
+		Run(2);
+		GM.hasPlayedTutorial = GM.hasBeenPlayedBefore = true;
+		Press(KeyCode.Return); Run(2); Press(KeyCode.Return); Run(2);
+		for (int i = 0; i < 4; i++) Press(KeyCode.RightArrow);
+		Press(KeyCode.Return); Run(2);
+		Press(KeyCode.Return); Run(1);
+	}
+
+	[Fact]
+	public void J15_WinSavesStarsBestTimeAndCoins_ShownInTheMissionMap()
+	{
+		OpenFloor1();
+		_GameCenterManager.Instance.signInGooglePlay();   // the win screen then shows the leaderboard (and counts the coins)
+		int coins = GM.totalCoinsCollected;
+		Press(KeyCode.Return);   // level 1
+		Run(1);
+		Press(KeyCode.DownArrow);
+		Press(KeyCode.Return);   // play
+		Run(3);
+		Press(KeyCode.Space);    // the loading screen, loaded
+		Run(1);
+		Assert.Equal("level_01", Application.loadedLevelName);
+		Random.seed = 1;
+		Run(1);
+		PlayIntro();
+		FireUntilEnd(60);
+		RunWhile("State_GUI_showingCheering", 10);
+		Assert.Equal("State_GUI_showingWinEndScreen", StateOf("_UIManager"));
+		float timeLeft = LevelManager.Instance.currentLevelTimeLeft;
+		int money = LevelManager.Instance.harryCtrlScript.currentLevelMoney;
+		Run(10);
+		LevelAchievements level1 = GM.allLevelAchievements[1];
+		int stars = level1.StarsAchieved;
+		Assert.Equal(timeLeft, level1.BestTime);
+		Assert.True(stars >= 1);
+		Assert.Equal(coins + money, (int)GM.totalCoinsCollected);
+		Assert.Equal(1, SteamStats.Instance.totalNumWins);
+		Assert.Contains("WIN_FIRST_LEVEL", SteamStats.Instance.allUnlockedAchievements);
+		// the next launch
+		OpenFloor1();
+		Assert.Equal(timeLeft, GM.allLevelAchievements[1].BestTime);
+		Assert.Equal((coins + money).ToString(), GameObject.Find("totalCoinsCollectedText").GetComponent<tk2dTextMesh>().text);
+		Assert.Equal(stars + "/90", GameObject.Find("totalStarsAchievedYellowText").GetComponent<tk2dTextMesh>().text);
+		LevelButtonBehavoiur button1 = EngineHost.AllObjects.Select(o => o.GetComponent<LevelButtonBehavoiur>()).First(b => b != null && b.gameObject.activeInHierarchy && b.currentLevelNumber == 1);
+		Assert.Equal(LevelButtonBehavoiur.levelModes.star0Unlocked + stars, button1.currentLevelMode);
+		Assert.True(button1.star1Full.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void J8_RetryAsksFirst_NoKeepsThePause_YesReloads()
+	{
+		StartGame("level_01");
+		Random.seed = 1;
+		Run(2);
+		PlayIntro();
+		LevelManager level = LevelManager.Instance;
+		Press(KeyCode.Escape);
+		Run(0.2f);
+		Press(KeyCode.RightArrow);   // Home -> Retry
+		Press(KeyCode.Return);
+		Run(0.5f);
+		Press(KeyCode.Return);       // the box opens on No
+		Run(0.5f);
+		Assert.Equal("State_GUI_showingPausedScreen", StateOf("_UIManager"));
+		Assert.Same(level, LevelManager.Instance);
+		Press(KeyCode.Return);       // Retry again
+		Run(0.5f);
+		Press(KeyCode.LeftArrow);    // Yes
+		Press(KeyCode.Return);
+		Run(1);
+		Assert.NotSame(level, LevelManager.Instance);
+		Assert.Equal("level_01", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void J21_WinningLevel30LeadsToTheCreditsAndBackToTheMissionMap()
+	{
+		StartGame("level_30");
+		Random.seed = 1;
+		Run(2);
+		PlayIntro();
+		FireUntilEnd(40);
+		RunWhile("State_GUI_updateGUI", 6);
+		Assert.Equal("State_GUI_showingWinEndScreen", StateOf("_UIManager"));
+		Press(KeyCode.Return);   // Next
+		Run(1);
+		Assert.Equal("credits", Application.loadedLevelName);
+		Press(KeyCode.Escape);
+		Run(1);
+		Press(KeyCode.Return);   // close the congratulation
+		Run(2);
+		Assert.Equal("mainUI", Application.loadedLevelName);
+		Assert.Equal("State_mainGUI_showMissionMapMenu", StateOf("mainMenu"));
 	}
 }

@@ -824,7 +824,7 @@ public class GameManager : MonoBehaviour
         }
 
         // Get Best Time
-        if (LevelManager.Instance.currentLevelTimeLeft < allLevelAchievements[currentLevelNumber].BestTime)
+        if (LevelManager.Instance.currentLevelTimeLeft > allLevelAchievements[currentLevelNumber].BestTime)
         {
             allLevelAchievements[currentLevelNumber].BestTime = LevelManager.Instance.currentLevelTimeLeft;
         }
