@@ -1,10 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
+using InControl;
 using UnityEngine;
 using Xunit;
 
 // The endless runs (J10-J12): a map played from its ready menu to its end screen, an upgrade bought in the pause screen,
-// two players in co-op.
+// two players in co-op (ready, revive, per-player end screen and upgrade menus).
 public class EndlessTests : GameTest
 {
 	static UIManager_endless Ui { get { return GameObject.Find("_UIManager_endless").GetComponent<UIManager_endless>(); } }
@@ -111,5 +112,77 @@ public class EndlessTests : GameTest
 		Run(4);
 		Assert.Equal("State_GUI_endless_updateGUI", StateOf("_UIManager_endless"));
 		Assert.Equal(new[] { 1, 2 }, LevelManager.Instance.allHarryCtrlScripts.Select(h => h.playerNumber).ToArray());
+		// player 1 is knocked down (the hit an enemy deals); player 2 walks to him with his pad (InputManager.Devices[1]) and kicks him up
+		HarryController p1 = LevelManager.Instance.harryCtrlScript, p2 = LevelManager.Instance.harryCtrlScript_2;
+		InputDevice pad1 = new InputDevice("pad1"), pad2 = new InputDevice("pad2");
+		InputManager.AttachDevice(pad1);
+		InputManager.AttachDevice(pad2);
+		p1.updateHarryHealth(-3f);
+		Run(0.5f);
+		Assert.IsType<State_Harry_isWaitingToBeRevived>(p1.fsmManager.currentState);
+		for (int i = 0; i < 60 && p1.fsmManager.currentState is State_Harry_isWaitingToBeRevived; i++) // (enemies may push him away)
+		{
+			if (Mathf.Abs(p2.transform.position.x - p1.transform.position.x) < 150) { PadPress(pad2, InputControlType.Action1); continue; }
+			InputControlType towards = p1.transform.position.x < p2.transform.position.x ? InputControlType.DPadLeft : InputControlType.DPadRight;
+			pad2.SetControl(towards, true);
+			Run(0.1f);
+			pad2.SetControl(towards, false);
+			EngineHost.Step();
+		}
+		Run(0.5f);
+		Assert.False(p1.harryIsGameOver);
+		Assert.Equal(1f, p1.harryHealthLevel);
+		Assert.Equal(1, p2.numberOfRevives);
+		Assert.Equal("State_GUI_endless_updateGUI", StateOf("_UIManager_endless"));
+	}
+
+	static void PadPress(InputDevice pad, InputControlType control)
+	{
+		pad.SetControl(control, true);
+		EngineHost.Step();
+		pad.SetControl(control, false);
+		EngineHost.Step();
+	}
+
+	// Two players on a map played first (the endless menu would have set currentPlayers), both ready with their fire keys.
+	void StartCoop()
+	{
+		StartGame("map_02");
+		GameManager.Instance.currentPlayers = GameManager.players.twoPlayer;
+		Run(1);
+		Press(KeyCode.LeftShift);
+		Press(KeyCode.LeftControl);
+		Run(4);
+	}
+
+	[Fact]
+	public void PlayerNotRevivedBeforeHisCountdownEndsTheRunOnHisEndScreen()
+	{
+		StartCoop();
+		LevelManager.Instance.harryCtrlScript_2.updateHarryHealth(-3f);
+		Run(10);
+		Assert.Equal("State_GUI_endless_showingWinEndScreen_player2Died", StateOf("_UIManager_endless"));
+		Assert.Equal("PLAYER 2 DIED", Ui.winMenuScript.youDiedText.text);
+		Assert.IsType<State_Harry_isIdleWithGunDown>(LevelManager.Instance.harryCtrlScript.fsmManager.currentState);
+	}
+
+	[Fact]
+	public void EachPlayerBuysInHisOwnHalfOfThePauseScreenWithHisOwnMoney()
+	{
+		StartCoop();
+		HarryController p1 = LevelManager.Instance.harryCtrlScript, p2 = LevelManager.Instance.harryCtrlScript_2;
+		Press(KeyCode.Escape);
+		Run(0.5f);
+		for (int i = 0; i < 11; i++) Press(KeyCode.RightArrow); // player 2's keys: the "faster" perk, 150
+		Press(KeyCode.Return);
+		Assert.Equal(0, p2.currentLevelMoney);
+		Assert.Equal(150, p1.currentLevelMoney);
+		Assert.True(EndlessManager.Instance.isUnlocked(2, HarryController.weaponTypes.none, HarryController.powerupTypes.none, HarryController.perkTypes.faster));
+		Assert.False(EndlessManager.Instance.isUnlocked(1, HarryController.weaponTypes.none, HarryController.powerupTypes.none, HarryController.perkTypes.faster));
+		Assert.True(p2.activatedEndlessSpeed && !p1.activatedEndlessSpeed);
+		Press(KeyCode.S); Press(KeyCode.LeftShift);           // player 1: down to his done button
+		Press(KeyCode.DownArrow); Press(KeyCode.Return);      // player 2: his
+		Run(0.5f);
+		Assert.Equal("State_GUI_endless_updateGUI", StateOf("_UIManager_endless"));
 	}
 }
