@@ -2,19 +2,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J7 / J8 / J15: a story level played with keys, from Harry walking in to its end.
-public class StoryLevelTests : GameTest, System.IDisposable
+// J7 / J8 / J15 / J21: a story level played with keys, from Harry walking in to its end (won, lost on time, lost by death, the boss).
+public class StoryLevelTests : GameTest
 {
 	static GameManager GM { get { return GameManager.Instance; } }
-
-	// The level is left as a scene load leaves it (its objects get OnDisable: the win screen, the states and the enemies let go of
-	// the static events they joined, MessageMenu.yesPressed, UIManager.levelTimeIsUp, ..) before the host's reset drops everything.
-	void System.IDisposable.Dispose()
-	{
-		EngineHost.RegisterScene("_afterStoryTest", () => { });
-		EngineHost.LoadScene("_afterStoryTest");
-		Dispose();
-	}
 
 	// the start dialogue, mission box and countdown, skipped with Return until the level plays
 	void PlayIntro()
