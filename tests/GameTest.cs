@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +18,11 @@ public abstract class GameTest : IDisposable
 	protected void StartGame(string scene = "mainUI", bool firstLaunch = false)
 	{
 		EngineHost.Reset(dataPath);
+		// a fresh launch: no handler of an earlier test's objects is left on the game's static events
+		foreach (Type t in typeof(GameManager).Assembly.GetTypes())
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!t.ContainsGenericParameters && typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
+		UnityEngine.Random.seed = 1; // the same enemies and waves each run
 		if (!firstLaunch) CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool("PreviouslyLaunched", true);
 		Scenes.Start(dataPath, scene);
 	}
