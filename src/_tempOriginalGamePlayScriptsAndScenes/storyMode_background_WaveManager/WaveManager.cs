@@ -94,14 +94,14 @@ public class WaveManager : MonoBehaviour {
 				PortalSpawner selectedPortal = portals[Random.Range(0, portals.Count)];
 
 				selectedPortal.initialize(
-					getPortalEnemiesToSpawn(spawnNode),
-					getFloatXMLAttr("distBetweenEnemies", spawnNode),
-					getIntXMLAttr("repeatWave", spawnNode),
-					getFloatXMLAttr("repeatWaveAfterDist", spawnNode),
-					getStringXMLAttr("enemyType", spawnNode),
-					getIntXMLAttr("stageSize", spawnNode),
-					spawnNode.Attributes["weaponType"] != null ? getStringXMLAttr("weaponType", spawnNode) : "random",
-					getIntXMLAttr("spawnDir", spawnNode),
+					EndlessWaves.getPortalEnemiesToSpawn(spawnNode),
+					EndlessWaves.getFloatXMLAttr("distBetweenEnemies", spawnNode),
+					EndlessWaves.getIntXMLAttr("repeatWave", spawnNode),
+					EndlessWaves.getFloatXMLAttr("repeatWaveAfterDist", spawnNode),
+					EndlessWaves.getStringXMLAttr("enemyType", spawnNode),
+					EndlessWaves.getIntXMLAttr("stageSize", spawnNode),
+					spawnNode.Attributes["weaponType"] != null ? EndlessWaves.getStringXMLAttr("weaponType", spawnNode) : "random",
+					EndlessWaves.getIntXMLAttr("spawnDir", spawnNode),
 					isLastWave);
 			}
 		}
@@ -133,41 +133,11 @@ public class WaveManager : MonoBehaviour {
 		return portals;
 	}
 
-	public int getPortalEnemiesToSpawn(XmlNode inputXMLNode) {
-		string spawnMinMax = inputXMLNode.Attributes["spawnMinMax"].Value;
-		string[] minMaxArray = spawnMinMax.Split(new char[] { ',', ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
-
-		if (minMaxArray.Length == 0) {
-			return 1;
-		}
-
-		int spawnMin = int.Parse(minMaxArray[0]);
-		int spawnMax = spawnMin;
-
-		if (minMaxArray.Length > 1) {
-			spawnMax = int.Parse(minMaxArray[1]);
-		}
-
-		return Random.Range(spawnMin, spawnMax+1);
-	}
-
-	public float getFloatXMLAttr(string attr, XmlNode inputXMLNode) {
-		return float.Parse(inputXMLNode.Attributes[attr].Value, System.Globalization.CultureInfo.InvariantCulture);
-	}
-
-	public int getIntXMLAttr(string attr, XmlNode inputXMLNode) {
-		return int.Parse(inputXMLNode.Attributes[attr].Value);
-	}
-
-	public string getStringXMLAttr(string attr, XmlNode inputXMLNode) {
-		return inputXMLNode.Attributes[attr].Value;
-	}
-
 	private List<XmlNode> getElementForDifficulty(string elementName, int inputDifficulty) {
 		List<XmlNode> allElementsListForDifficulty = new List<XmlNode>();
 
 		foreach (XmlNode nodeWithTag in xmlDoc.GetElementsByTagName(elementName)) {
-			if (getIntXMLAttr("value", nodeWithTag.ParentNode) == inputDifficulty) {
+			if (EndlessWaves.getIntXMLAttr("value", nodeWithTag.ParentNode) == inputDifficulty) {
 				allElementsListForDifficulty.Add(nodeWithTag);
 			}
 		}

@@ -518,7 +518,7 @@ public class EndlessWaves : MonoBehaviour {
 		return portals;
 	}
 	
-	public int getPortalEnemiesToSpawn(XmlNode inputXMLNode) {
+	public static int getPortalEnemiesToSpawn(XmlNode inputXMLNode) {
 		string spawnMinMax = inputXMLNode.Attributes["spawnMinMax"].Value;
 		string[] portalArray = spawnMinMax.Split(new char[] { ',', ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
 		
@@ -539,14 +539,14 @@ public class EndlessWaves : MonoBehaviour {
 		return spawnMin;
 	}
 	
-	public float getFloatXMLAttr(string attr, XmlNode inputXMLNode) {
+	public static float getFloatXMLAttr(string attr, XmlNode inputXMLNode) {
 		return float.Parse(inputXMLNode.Attributes[attr].Value);
 	}
 	
-	public int getIntXMLAttr(string attr, XmlNode inputXMLNode) {
+	public static int getIntXMLAttr(string attr, XmlNode inputXMLNode) {
 		return int.Parse(inputXMLNode.Attributes[attr].Value);
 	}
-	public string getStringXMLAttr(string attr, XmlNode inputXMLNode) {
+	public static string getStringXMLAttr(string attr, XmlNode inputXMLNode) {
 		return inputXMLNode.Attributes[attr].Value;
 	}
 	
