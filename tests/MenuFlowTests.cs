@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J6 start a story level, J9 set up an endless run, J14 leaderboards, J21 credits; played with keys from the main menu.
+// J6 start a story level, J9 set up an endless run, J14 leaderboards; played with keys from the main menu.
 public class MenuFlowTests : GameTest
 {
 	// A launch after the tutorial (J2) has been played and the difficulty chosen (J5): the portal opens on Return.
@@ -174,21 +174,5 @@ public class MenuFlowTests : GameTest
 		PickLevel(0, 0);
 		Run(1);
 		Assert.Null(GameObject.FindGameObjectWithTag("performanceMenu"));
-	}
-
-	[Fact]
-	public void J21_EscapeInCreditsSavesAndReturnsToLevelSelect()
-	{
-		StartAfterTutorial();
-		GameManager.Instance.currentLevelNumber = 30;
-		EngineHost.LoadScene("credits");   // what the win screen of level 30 loads
-		Run(1);
-		Press(KeyCode.Escape);
-		Run(1);
-		Press(KeyCode.Return);   // close the congratulation message
-		Run(2);
-		Assert.Equal("mainUI", Application.loadedLevelName);
-		Assert.Equal("State_mainGUI_showMissionMapMenu", StateOf("mainMenu"));
-		Assert.True(System.IO.File.Exists(System.IO.Path.Combine(dataPath, "SavesDir", "saveData.sav")));
 	}
 }

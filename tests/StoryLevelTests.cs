@@ -296,5 +296,6 @@ public class StoryLevelTests : GameTest
 		Run(2);
 		Assert.Equal("mainUI", Application.loadedLevelName);
 		Assert.Equal("State_mainGUI_showMissionMapMenu", StateOf("mainMenu"));
+		Assert.True(System.IO.File.Exists(System.IO.Path.Combine(dataPath, "SavesDir", "saveData.sav")));
 	}
 }
