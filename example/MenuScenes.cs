@@ -227,13 +227,20 @@ public static partial class MenuScenes
 		Languages(menu);
 		GameTypes(menu);
 		for (int i = 1; i <= 4; i++) menu.allSaveSlotScripts.Add(SaveSlot(i, t));
+		// each menu's widgets inside its menu object, so a hidden menu hides them
+		menu.customCtrlMenuObj = Kit.Go("customCtrlMenuObj", t);
+		menu.mainMenuObj = Kit.Go("mainMenuObj", t);
+		menu.upgradeMenuObj = Kit.Go("upgradeMenuObj", menu.mainMenuObj.transform);
+		menu.missionMapMenuObj = Kit.Go("missionMapMenuObj", t);
+		menu.missionLevelsMenuObj = Kit.Go("missionLevelsMenuObj", t);
+		menu.EndlessMapMenuObj = Kit.Go("EndlessMapMenuObj", t);
 		int[] ctrlSlots = { 0, 1, 2, 3, 4, 5, 10, 11, 12, 13, 14, 15, 20, 21, 22, 23, 24, 25 };
-		foreach (int i in ctrlSlots) menu.allCtrlScripts.Add(CtrlSlot(i, t));
-		for (int m = 0; m < 6; m++) menu.allMissionButtons.Add(MissionButton(m, t));
-		for (int l = 0; l < 6; l++) menu.allLevelButtonScripts.Add(OnButton<LevelButtonBehavoiur>("levelButton" + (l + 1), t, (b, i) => b.levelButton = i));
+		foreach (int i in ctrlSlots) menu.allCtrlScripts.Add(CtrlSlot(i, menu.customCtrlMenuObj.transform));
+		for (int m = 0; m < 6; m++) menu.allMissionButtons.Add(MissionButton(m, menu.missionMapMenuObj.transform));
+		for (int l = 0; l < 6; l++) menu.allLevelButtonScripts.Add(OnButton<LevelButtonBehavoiur>("levelButton" + (l + 1), menu.missionLevelsMenuObj.transform, (b, i) => b.levelButton = i));
 		menu.endlessAllMissionBtnScripts = new MissionButtonBehaviour_Endless[5];
-		for (int m = 0; m < 5; m++) menu.endlessAllMissionBtnScripts[m] = OnButton<MissionButtonBehaviour_Endless>("endlessMissionButton" + (m + 1), t, (b, i) => b.missionBtn = i);
-		for (int s = 0; s < 3; s++) menu.allSlideMenues.Add(Kit.Go("slideMenu_" + s, t));
+		for (int m = 0; m < 5; m++) menu.endlessAllMissionBtnScripts[m] = OnButton<MissionButtonBehaviour_Endless>("endlessMissionButton" + (m + 1), menu.EndlessMapMenuObj.transform, (b, i) => b.missionBtn = i);
+		for (int s = 0; s < 3; s++) menu.allSlideMenues.Add(Kit.Go("slideMenu_" + s, menu.upgradeMenuObj.transform));
 		UpgradeSlides(menu);
 		EndlessParts(menu);
 		Kit.Fill(menu);
