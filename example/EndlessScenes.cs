@@ -1,7 +1,7 @@
 // What only the endless maps (map_01..map_05) hold beyond the shared parts of LevelScenes.Endless: the inspector values of
 // EndlessManager the shipped scenes play with (ready menu and countdown on, the background music), the two players' spawn
 // points, the gold bug (the chest blob EndlessManager.spawnGoldBug sends through a floor portal), the weapon crate's sprite
-// animators and the map number and game mode a map played first (without the endless menu) would have been given by that menu.
+// animators.
 using System.Collections.Generic;
 using System.Linq;
 using PathologicalGames;
@@ -11,8 +11,6 @@ public static partial class LevelScenes
 {
 	static void EndlessExtras(int map, EndlessManager em, UIManager_endless ui)
 	{
-		GameManager gm = GameObject.Find("_GameManager").GetComponent<GameManager>(); // a boot manager: its Awake may not have run yet
-		if (gm.currentMapNumber == 0) { gm.currentMapNumber = map; gm.currentGameMode = GameManager.gameMode.endless; }
 		if (GameObject.Find("_GameCenterManager") == null) Kit.Add<_GameCenterManager>("_GameCenterManager"); // kept from mainUI otherwise
 		em.showReadyMenu = true;
 		em.showCountdown = true;

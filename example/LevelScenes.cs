@@ -29,7 +29,8 @@ public static partial class LevelScenes
 
 	static void Story(int level)
 	{
-		Common(level);
+		GameManager fresh = Common(level);
+		if (fresh != null) fresh.currentLevelNumber = level; // the level button would have set it
 		LevelManager lm = Level(typeof(State_Level_init));
 		lm.currentLevelMode = level == 0 ? LevelManager.levelModes.tutorialLevel : level % 6 == 0 ? LevelManager.levelModes.bossFight : LevelManager.levelModes.normal;
 		lm.currentLevelNumber = level;
@@ -48,7 +49,8 @@ public static partial class LevelScenes
 
 	static void Endless(int map)
 	{
-		Common(map);
+		GameManager fresh = Common(map);
+		if (fresh != null) { fresh.currentMapNumber = map; fresh.currentGameMode = GameManager.gameMode.endless; } // as the endless menu would
 		LevelManager lm = Level(typeof(State_Level_init_endless));
 		lm.currentLevelMode = LevelManager.levelModes.endless;
 		HarryPrefab(lm);
@@ -86,9 +88,10 @@ public static partial class LevelScenes
 
 	// ---------------------------------------------------------------- what every gameplay scene holds
 
-	static void Common(int number)
+	// Returns the GameManager when this scene is played first (its inspector values are the scene's to set), else null.
+	static GameManager Common(int number)
 	{
-		EnsureManagers();
+		GameManager fresh = EnsureManagers();
 		GameObject cam = Kit.Go("Main Camera", null, "MainCamera");
 		cam.transform.position = new Vector3(0, 350, -1000);
 		Camera c = cam.AddComponent<Camera>();
@@ -104,6 +107,7 @@ public static partial class LevelScenes
 		Kit.Fill(nm);
 		Stage();
 		Pools();
+		return fresh;
 	}
 
 	// Floor, walls and roof the raycasts of Harry and the enemies find by tag; the points Harry walks in from and to; the UI anchors.
@@ -434,8 +438,8 @@ public static partial class LevelScenes
 	// ---------------------------------------------------------------- tutorial and versus
 
 	// The boot managers (GameManager, SettingsManager, SoundManager, UIControllerManager) when a gameplay scene is played first.
-	static void EnsureManagers()
+	static GameManager EnsureManagers()
 	{
-		if (GameObject.Find("_GameManager") == null) MenuScenes.BootManagers();
+		return GameObject.Find("_GameManager") == null ? MenuScenes.BootManagers() : null;
 	}
 }

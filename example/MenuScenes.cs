@@ -99,9 +99,10 @@ public static partial class MenuScenes
 
 	// ---------- the managers kept across loads (their Awake destroys the copies when mainUI loads again) ----------
 
-	public static void BootManagers()
+	public static GameManager BootManagers()
 	{
-		GameData(Kit.Add<GameManager>("_GameManager"));
+		GameManager gm = Kit.Add<GameManager>("_GameManager");
+		GameData(gm);
 
 		SettingsManager settings = Kit.Fill(Kit.Add<SettingsManager>("_SettingsManager"), 2, true);
 		settings.harryTrans = null;
@@ -116,6 +117,7 @@ public static partial class MenuScenes
 
 		UIControllerManager ui = Kit.Empty(Kit.Add<UIControllerManager>("_UIControllerManager"));
 		SetMenuKeys(ui);
+		return gm;
 	}
 
 	// Two players share the keyboard in the split menus: player one on W A S D, player two on the arrows.

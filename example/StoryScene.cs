@@ -8,9 +8,6 @@ public static partial class LevelScenes
 {
 	static void StoryParts(int level, LevelManager lm, UIManager ui, WaveManager wm)
 	{
-		// a level played first (without the mission map) gets the level number its level button would have given
-		GameManager gm = GameObject.Find("_GameManager").GetComponent<GameManager>();
-		if (gm.currentLevelNumber == 0) gm.currentLevelNumber = level;
 		if (GameObject.Find("_GameCenterManager") == null) Kit.Add<_GameCenterManager>("_GameCenterManager"); // kept from mainUI otherwise (the win screen asks it)
 		// the voices of the start dialogue (UIManager.showDialogue plays one per line, in turn)
 		for (int i = 0; i < 2; i++)

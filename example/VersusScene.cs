@@ -8,9 +8,9 @@ public static partial class LevelScenes
 {
 	static void VersusScene()
 	{
-		Common(1);
-		// the duel is for two: nothing else sets it (the game-type menu would), so the scene does
-		GameObject.Find("_GameManager").GetComponent<GameManager>().currentPlayers = GameManager.players.twoPlayer;
+		GameManager fresh = Common(1);
+		// the duel is for two, in the multiplayer mode (HarryController's deaths are the story's and endless' only): nothing loads it, so the scene sets them
+		if (fresh != null) { fresh.currentPlayers = GameManager.players.twoPlayer; fresh.currentGameMode = GameManager.gameMode.multiplayer; }
 		// State_multiplayer_init makes the Harrys and sets their health: the level clock just runs
 		LevelManager lm = Level(typeof(State_Level_isPlaying));
 		lm.currentLevelMode = LevelManager.levelModes.elevator;

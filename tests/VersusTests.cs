@@ -39,6 +39,17 @@ public class VersusTests : GameTest
 		Assert.Equal("PLAYER 2 WINS", UIManager.Instance.endPauseScoreText.text);
 	}
 
+	// Nobody fires: the blobs only hinder the players (the duel is the multiplayer mode, whose deaths end nothing), and the rounds'
+	// pushes raise both elevators into the roof together, round after round, until the match ends on the end screen.
+	[Fact]
+	public void MatchInWhichNobodyFiresStillEnds()
+	{
+		StartFight();
+		for (int i = 0; i < 240 && StateOf("_UIManager") != "State_GUI_showingWinEndScreenMulti"; i++) Run(0.5f);
+		Assert.Equal("State_GUI_showingWinEndScreenMulti", StateOf("_UIManager"));
+		Assert.Equal("DOUBLE K.O.", UIManager.Instance.endPauseScoreText.text);
+	}
+
 	// The piston needs a combo: pressed without one it raises nothing; pressed with one it raises the other's elevator
 	// (not one's own) and spends the combo.
 	[Fact]
