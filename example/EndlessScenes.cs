@@ -23,7 +23,7 @@ public static partial class LevelScenes
 		// a serialized string is "" in a scene, never null (EndlessWaves.isAnyPortalOpen reads it before any portal opened)
 		foreach (PortalSpawner p in em.GetComponentsInChildren<PortalSpawner>(true).Concat(GameObject.Find("_LevelManager").GetComponent<LevelManager>().allPortalScripts))
 			if (p.enemyToSpawnString == null) p.enemyToSpawnString = "";
-		SpawnPool enemies = EngineHost.AllObjects.Select(o => o.GetComponent<SpawnPool>()).First(p => p != null && p.poolName == "enemies");
+		SpawnPool enemies = PoolNamed("enemies");
 		enemies.prefabList.Add(Blob("Enemy_BouncingBlob_chest").transform);
 		WeaponCrate crate = em.cratesPrefab.GetComponent<WeaponCrate>();
 		foreach (GameObject part in new[] { crate.crateObj, crate.crateDustObj, crate.weaponSymbolObj, crate.weaponCircleObj })

@@ -39,6 +39,12 @@ public static partial class LevelScenes
 		harry.transform.position = GameObject.Find("HarrySpawnPos").transform.position;
 		UIManager ui = Ui<UIManager>("_UIManager", "State_GUI_", "State_GUI_endless_", typeof(State_GUI_init));
 		Button("missionBoxOkButton", ui.missionScreenMoverObj.transform).gameObject.AddComponent<CallMoveOutMissionBox>();
+		// the voices of the dialogues (UIManager.showDialogue plays one per line, in turn)
+		for (int i = 0; i < 2; i++)
+		{
+			ui.allScientistSpeechSFX.Add(Kit.Sound("scientistSpeech_" + i, ui.transform));
+			ui.allHarrySpeechSFX.Add(Kit.Sound("harrySpeech_" + i, ui.transform));
+		}
 		if (level == 0) { Tutorial(harry); return; }
 		// a level of map m plays the waves of m's difficulty: 2..7 sub waves, more the later in the map
 		WaveManager wm = Kit.Add<WaveManager>("_WaveManager");
@@ -336,6 +342,12 @@ public static partial class LevelScenes
 		return p;
 	}
 
+	// A pool Pools() made (pools register with PoolManager only in their Awake, after the builder).
+	static SpawnPool PoolNamed(string name)
+	{
+		return EngineHost.AllObjects.Select(o => o.GetComponent<SpawnPool>()).First(p => p != null && p.poolName == name);
+	}
+
 	static void Add(SpawnPool pool, Transform prefab)
 	{
 		pool.prefabList.Add(prefab);
@@ -353,22 +365,28 @@ public static partial class LevelScenes
 	// the sprite animators and the FSM of State_Blob_* with init first.
 	static GameObject Blob(string name)
 	{
+		Enemy_BouncingBlob_Base blob = Kit.Fill(Blob<Enemy_BouncingBlob_Base>(name, States("State_Blob_", "State_Blob_init_", typeof(State_Blob_init))));
+		blob.forceSplitIntoCustomBlob = null; // splits into its own kind
+		return blob.gameObject;
+	}
+
+	// A blob prefab of kind T (the boss too): the enemy collider, the FSM of the states given, blank curves.
+	static T Blob<T>(string name, Type[] states) where T : Enemy_BouncingBlob_Base
+	{
 		GameObject go = Kit.Prefab(name);
-		Enemy_BouncingBlob_Base blob = go.AddComponent<Enemy_BouncingBlob_Base>();
+		T blob = go.AddComponent<T>();
 		blob.colliderObj = Kit.Go("collider", go.transform, "enemy");
 		blob.sphereCollider = blob.colliderObj.AddComponent<SphereCollider>(); // setStageSettings sizes it per stage
 		blob.sphereCollider.isTrigger = true;
 		blob.colliderObj.AddComponent<EnemyMain_Settings_Gen_Collider>().enemyScript = blob;
-		Kit.Fsm(go, States("State_Blob_", "State_Blob_init_", typeof(State_Blob_init)));
+		Kit.Fsm(go, states);
 		blob.thisPrefabTrans = go.transform;
 		blob.colorTint = Color.white;
 		blob.airbubblePrefab = Pickup("pickup_powerupBubble");
 		if (name.EndsWith("leftRight")) blob.currentBounceMode = Enemy_BouncingBlob_Base.bounceModes.leftRight;
-		foreach (FieldInfo f in typeof(Enemy_BouncingBlob_Base).GetFields().Where(f => f.FieldType == typeof(AnimationCurve)))
+		foreach (FieldInfo f in typeof(T).GetFields().Where(f => f.FieldType == typeof(AnimationCurve)))
 			f.SetValue(blob, AnimationCurve.Linear(0, 0, 1, 1));
-		Kit.Fill(blob);
-		blob.forceSplitIntoCustomBlob = null; // splits into its own kind
-		return go;
+		return blob;
 	}
 
 	// A pickup (coin, time coin, power-up bubble): PowerupBubbleBehaviour with an animator and a trigger collider.

@@ -1,5 +1,5 @@
-// The story level's own parts (level_01..level_30, built by LevelScenes.Story on top of the shared level parts): what the HUD's start
-// dialogue, the win screen and the level's end need that the shared builders leave blank; the boss of the boss levels (6, 12, .. 30).
+// The story level's own parts (level_01..level_30, built by LevelScenes.Story on top of the shared level parts): what Harry's hits, the crate,
+// the pause and win screens and the level's end need that the shared builders leave blank; the boss of the boss levels (6, 12, .. 30).
 using System.Linq;
 using PathologicalGames;
 using UnityEngine;
@@ -9,17 +9,11 @@ public static partial class LevelScenes
 	static void StoryParts(int level, LevelManager lm, UIManager ui, WaveManager wm)
 	{
 		if (GameObject.Find("_GameCenterManager") == null) Kit.Add<_GameCenterManager>("_GameCenterManager"); // kept from mainUI otherwise (the win screen asks it)
-		// the voices of the start dialogue (UIManager.showDialogue plays one per line, in turn)
-		for (int i = 0; i < 2; i++)
-		{
-			ui.allScientistSpeechSFX.Add(Kit.Sound("scientistSpeech_" + i, ui.transform));
-			ui.allHarrySpeechSFX.Add(Kit.Sound("harrySpeech_" + i, ui.transform));
-		}
 		// Harry's hit sound (HarryController.updateHarryHealth picks one at random when an enemy pushes him)
 		HarryController harry = GameObject.Find("Harry").GetComponent<HarryController>();
 		harry.audioHarryHits.Add(Kit.Sound("audioHarryHit", harry.transform));
 		// the weapon crate's sprite animators (WeaponCrate.Awake reads them; Update tests the crate's renderer against the camera)
-		SpawnPool scientists = EngineHost.AllObjects.Select(o => o.GetComponent<SpawnPool>()).First(p => p != null && p.poolName == "scientists");
+		SpawnPool scientists = PoolNamed("scientists");
 		WeaponCrate crate = scientists.prefabList.Select(t => t.GetComponent<WeaponCrate>()).First(c => c != null);
 		foreach (GameObject part in new[] { crate.crateObj, crate.crateDustObj, crate.weaponSymbolObj, crate.weaponCircleObj })
 			part.AddComponent<tk2dSpriteAnimator>();
@@ -39,20 +33,11 @@ public static partial class LevelScenes
 	// A boss level: one wave, the boss "Enemy_Boss_01" (PortalSpawner's name for Enemy_BouncingBlob_Boss_01) out of a roof portal.
 	static void Boss(WaveManager wm)
 	{
-		SpawnPool enemies = EngineHost.AllObjects.Select(o => o.GetComponent<SpawnPool>()).First(p => p != null && p.poolName == "enemies");
-		SpawnPool effects = EngineHost.AllObjects.Select(o => o.GetComponent<SpawnPool>()).First(p => p != null && p.poolName == "effects");
-		GameObject go = Kit.Prefab("Enemy_Boss_01");
-		Enemy_BouncingBlob_Boss_01 boss = go.AddComponent<Enemy_BouncingBlob_Boss_01>();
-		boss.colliderObj = Kit.Go("collider", go.transform, "enemy");
-		boss.sphereCollider = boss.colliderObj.AddComponent<SphereCollider>();
-		boss.sphereCollider.isTrigger = true;
-		boss.colliderObj.AddComponent<EnemyMain_Settings_Gen_Collider>().enemyScript = boss;
-		boss.fsmManager = Kit.Fsm(go, States("State_Boss01_", null, typeof(State_Boss01_init)));
-		boss.thisPrefabTrans = go.transform;
-		boss.colorTint = Color.white;
-		boss.airbubblePrefab = Pickup("pickup_powerupBubble");
-		foreach (System.Reflection.FieldInfo f in typeof(Enemy_BouncingBlob_Boss_01).GetFields().Where(f => f.FieldType == typeof(AnimationCurve)))
-			f.SetValue(boss, AnimationCurve.Linear(0, 0, 1, 1));
+		SpawnPool enemies = PoolNamed("enemies");
+		SpawnPool effects = PoolNamed("effects");
+		Enemy_BouncingBlob_Boss_01 boss = Blob<Enemy_BouncingBlob_Boss_01>("Enemy_Boss_01", States("State_Boss01_", null, typeof(State_Boss01_init)));
+		GameObject go = boss.gameObject;
+		boss.fsmManager = go.GetComponentsInChildren<FSM_StateManager>(true)[0];
 		// a big blob that takes many hits and does not split
 		boss.collRadiusStage1 = 120;
 		boss.energyStage1 = 40;

@@ -103,18 +103,12 @@ public static partial class LevelScenes
 	}
 
 	// The HUD as the tutorial hides it (UIManager.hideUIElementsForTutorialLevel): the fire button in its own control group, the
-	// power-up button in its own group, the score in its own frame; the voices of the dialogues.
+	// power-up button in its own group, the score in its own frame.
 	static void TutorialHud(UIManager ui)
 	{
 		Transform fireControls = Kit.Go("fireControls", ui.transform).transform;
 		ui.fireButton_up.transform.parent = Kit.Go("fireButton", fireControls).transform;
 		ui.allPowerupButtons[0].powerupButton.transform.parent = Kit.Go("powerupButtonGroup", ui.allPowerupButtons[0].transform).transform;
 		ui.scoreTextMesh.transform.parent = Kit.Go("scoreFrame", ui.transform).transform;
-		// the voices of the dialogues (UIManager.showDialogue plays one per line, in turn)
-		for (int i = 0; i < 2; i++)
-		{
-			ui.allScientistSpeechSFX.Add(Kit.Sound("scientistSpeech_" + i, ui.transform));
-			ui.allHarrySpeechSFX.Add(Kit.Sound("harrySpeech_" + i, ui.transform));
-		}
 	}
 }
