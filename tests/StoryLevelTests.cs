@@ -68,6 +68,17 @@ public class StoryLevelTests : GameTest
 		Press(KeyCode.Return);   // Home, the first of Home, Retry, Back
 		Run(2);
 		Assert.Equal("mainUI", Application.loadedLevelName);
+		Assert.Equal("State_mainGUI_showMissionMapMenu", StateOf("mainMenu"));
+		Press(KeyCode.Return);   // the menu keys work again: map 1, its first level, play
+		Run(1);
+		Press(KeyCode.Return);
+		Run(1);
+		Press(KeyCode.DownArrow);
+		Press(KeyCode.Return);
+		Run(3);
+		Press(KeyCode.Space);    // any key once loaded
+		Run(1);
+		Assert.Equal("level_01", Application.loadedLevelName);
 	}
 
 	[Fact]

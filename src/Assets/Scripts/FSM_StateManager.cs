@@ -46,13 +46,17 @@ public class FSM_StateManager : MonoBehaviour
 	}
 
 	//the fsm is stopped: leave the state, so a respawn starts clean with the start state
+	//unloaded with its scene it is still active: no onDeactivate, so the objects kept across loads stay as they are
 	void OnDisable ()
 	{
 		if (currentState != null)
 		{
 			FSM_GameState lastState = currentState;
 			currentState = null;
-			lastState.onDeactivate();
+			if (!gameObject.activeInHierarchy)
+			{
+				lastState.onDeactivate();
+			}
 			lastState.enabled = false;
 		}
 	}
