@@ -11,10 +11,12 @@ public class CreditRoll : MonoBehaviour {
 	
 	void OnEnable() {
 		MessageMenu.menuClosed += loadMainMenu;
+		MessageMenu.noPressed += hideMessageMenu;
 	}
 
 	void OnDisable() {
 		MessageMenu.menuClosed -= loadMainMenu;
+		MessageMenu.noPressed -= hideMessageMenu;
 	}
 
 	void Start() {
