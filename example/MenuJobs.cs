@@ -4,10 +4,11 @@ using UnityEngine;
 
 public static partial class MenuScenes
 {
-	// The mission map: Down from a level button (or from the tutorial map) reaches the play button below them.
+	// The mission map: Down from a level button (or from the tutorial map) reaches the play button below them, Up the first level.
 	static void PlayFromLevels(MainMenuBehaviour m)
 	{
 		UIControllerSelector play = Kit.Sel(m.playButton);
+		play.topSelScript = Kit.Sel(m.allLevelButtonScripts[0]);
 		foreach (LevelButtonBehavoiur level in m.allLevelButtonScripts) Kit.Sel(level).bottomSelScript = play;
 		Kit.Sel(m.allMissionButtons[0]).bottomSelScript = play;
 		m.allMissionMapUIContainer.Add(play);
