@@ -164,7 +164,8 @@ public class RulesTests : GameTest
 		Assert.True(harry.speedUpPowerupIsOn);
 		Run(SettingsManager.Instance.speedUpDurationTotal + 0.5f);
 		Assert.Equal(0f, button.currentMultiMeterValue);
-		Assert.False(button.meterIsFadingOut);
+		UIManager.Instance.addToMultiMeter(harry); // drained, it fills again
+		Assert.Equal(0.25f, button.currentMultiMeterValue, 3);
 	}
 
 	[Fact]

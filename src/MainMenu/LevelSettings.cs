@@ -1,8 +1,6 @@
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
-
-// one per level (index = level number): score targets and rewards, combo target, time limit
 [System.Serializable]
 public class LevelSettings
 {

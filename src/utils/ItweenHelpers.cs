@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-// Menu tweens shared by the managers and the menus (UIManager and MainMenuBehaviour call these too).
 public static class ItweenHelpers
 {
 

@@ -11,27 +11,6 @@ public static class ES2
 	{
 		return File.Exists(path);
 	}
-
-	internal static string Escape(string s)
-	{
-		return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
-	}
-
-	internal static string Unescape(string s)
-	{
-		System.Text.StringBuilder b = new System.Text.StringBuilder(s.Length);
-		for (int i = 0; i < s.Length; i++)
-		{
-			char c = s[i];
-			if (c == '\\' && i + 1 < s.Length)
-			{
-				char n = s[++i];
-				b.Append(n == 't' ? '\t' : n == 'n' ? '\n' : n == 'r' ? '\r' : n);
-			}
-			else b.Append(c);
-		}
-		return b.ToString();
-	}
 }
 
 // Collects tagged values; Save() writes them all to the file (creating its folder), keeping other tags already in it.
@@ -59,10 +38,10 @@ public class ES2Writer : IDisposable
 		if (v is bool) { type = "bool"; text = (bool)v ? "True" : "False"; }
 		else if (v is int) { type = "int"; text = ((int)v).ToString(CultureInfo.InvariantCulture); }
 		else if (v is float) { type = "float"; text = ((float)v).ToString("R", CultureInfo.InvariantCulture); }
-		else if (v is string || v == null) { type = "string"; text = v == null ? "" : ES2.Escape((string)v); }
+		else if (v is string || v == null) { type = "string"; text = v == null ? "" : UnityEngine.PlayerPrefs.Escape((string)v); }
 		else throw new NotSupportedException("ES2Writer.Write: type " + typeof(T).Name + " is not supported (tag " + tag + ")");
 		if (!lines.ContainsKey(tag)) order.Add(tag);
-		lines[tag] = ES2.Escape(tag) + "\t" + type + "\t" + text;
+		lines[tag] = UnityEngine.PlayerPrefs.Escape(tag) + "\t" + type + "\t" + text;
 	}
 
 	public void Save()
@@ -71,7 +50,7 @@ public class ES2Writer : IDisposable
 		if (File.Exists(path))
 			foreach (string line in File.ReadAllLines(path))
 			{
-				string tag = ES2.Unescape(line.Split('\t')[0]);
+				string tag = UnityEngine.PlayerPrefs.Unescape(line.Split('\t')[0]);
 				if (line.Length > 0 && !lines.ContainsKey(tag)) output.Add(line);
 			}
 		foreach (string tag in order) output.Add(lines[tag]);
@@ -98,7 +77,7 @@ public class ES2Reader : IDisposable
 		{
 			string[] cells = line.Split('\t');
 			if (cells.Length < 3) continue;
-			values[ES2.Unescape(cells[0])] = cells;
+			values[UnityEngine.PlayerPrefs.Unescape(cells[0])] = cells;
 		}
 	}
 
@@ -117,7 +96,7 @@ public class ES2Reader : IDisposable
 		if (typeof(T) == typeof(bool)) result = text == "True";
 		else if (typeof(T) == typeof(int)) result = int.Parse(text, CultureInfo.InvariantCulture);
 		else if (typeof(T) == typeof(float)) result = float.Parse(text, CultureInfo.InvariantCulture);
-		else if (typeof(T) == typeof(string)) result = ES2.Unescape(text);
+		else if (typeof(T) == typeof(string)) result = UnityEngine.PlayerPrefs.Unescape(text);
 		else throw new NotSupportedException("ES2Reader.Read: type " + typeof(T).Name + " is not supported (tag " + tag + ")");
 		return (T)result;
 	}

@@ -161,12 +161,6 @@ namespace InControl
 			if (!devices.Contains(device)) devices.Add(device);
 		}
 
-		public static void DetachDevice(InputDevice device)
-		{
-			devices.Remove(device);
-			if (activeDevice == device) activeDevice = null;
-		}
-
 		static void Update()
 		{
 			foreach (InputDevice device in devices)

@@ -71,10 +71,10 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		// assets the host registered with EngineHost.RegisterResource
+		// no assets are bundled
 		public static Object Load(string path)
 		{
-			return EngineHost.LoadResource(path);
+			return null;
 		}
 	}
 

@@ -17,7 +17,6 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> startQueue = new List<MonoBehaviour>();
 		static readonly List<MonoBehaviour> deferred = new List<MonoBehaviour>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 		static int building;
 		static string pendingLoad;
 		static AsyncOperation pendingAsync;
@@ -87,15 +86,6 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 		public static bool HasScene(string name) { return scenes.ContainsKey(name); }
-
-		public static void RegisterResource(string path, Object asset) { resources[path] = asset; }
-
-		internal static Object LoadResource(string path)
-		{
-			Object o;
-			if (resources.TryGetValue(path, out o) && o != null) return o;
-			return null;
-		}
 
 		// Loads at once: destroys the objects not kept by DontDestroyOnLoad, runs the builder, sets loadedLevelName.
 		public static void LoadScene(string name)

@@ -317,11 +317,6 @@ namespace UnityEngine
 			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
 		}
 
-		internal static Bounds FromMinMax(Vector3 lo, Vector3 hi)
-		{
-			return new Bounds(Vector3.Mul(Vector3.Add(lo, hi), 0.5f), Vector3.Sub(hi, lo));
-		}
-
 		internal bool Intersects(Bounds o)
 		{
 			Vector3 a0 = min, a1 = max, b0 = o.min, b1 = o.max;

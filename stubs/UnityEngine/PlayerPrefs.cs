@@ -83,12 +83,12 @@ namespace UnityEngine
 			}
 		}
 
-		static string Escape(string s)
+		internal static string Escape(string s)
 		{
 			return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
 		}
 
-		static string Unescape(string s)
+		internal static string Unescape(string s)
 		{
 			StringBuilder sb = new StringBuilder();
 			for (int i = 0; i < s.Length; i++)

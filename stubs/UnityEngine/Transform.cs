@@ -65,12 +65,6 @@ namespace UnityEngine
 			set { m_LocalPosition = (object)m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
 		}
 
-		public Quaternion localRotation
-		{
-			get { return m_LocalRotation; }
-			set { m_LocalRotation = Quaternion.Normalize(value); }
-		}
-
 		public Quaternion rotation
 		{
 			get { return (object)m_Parent == null ? m_LocalRotation : Quaternion.Mul(m_Parent.rotation, m_LocalRotation); }

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// Sits on a tutorial text mesh of a TextMessageLayout and writes the keys the player has assigned (GameManager.customCtrls: 0 left, 1 right, 2 fire, 3 powerup, 4 punish, 5 dash).
 public class GetAssignedKeyText : MonoBehaviour {
 
 	public int[] allKeyIndexes = new int[0];

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using PathologicalGames;
 
-// One per level scene (story, endless and multiplayer): the players, the level FSM, the level clock and the level's settings.
 public class LevelManager : MonoBehaviour {
 
 	public static LevelManager Instance;

@@ -401,7 +401,7 @@ public class UIManager : MonoBehaviour {
         SteamStats.Instance.powerupHasBeenUsed = true;
       }
     }
-    inputHarryCtrlScript.inputScript.callElevatorRaise(); // versus: the power-up key pushes the other's elevator with the combo
+    inputHarryCtrlScript.inputScript.callElevatorRaise(); // Raise Elevator Of Other Harry
   }
 
   public virtual void addToMultiMeter(HarryController inputHarryCtrlScript)
@@ -776,12 +776,14 @@ public class UIManager : MonoBehaviour {
 
   public void moveMenu(GameObject menuToMove, Vector3 position, float moveTime, iTween.EaseType inputEasyType, string onCompleteCall, GameObject objectCaller)
   {
-    ItweenHelpers.moveMenu(menuToMove, position, moveTime, inputEasyType, onCompleteCall, objectCaller);
+    iTween.MoveTo(menuToMove, iTween.Hash("position", position, "islocal", true, "time", moveTime, "easeType", inputEasyType, "ignoretimescale", true, "oncomplete", onCompleteCall, "onCompleteTarget", objectCaller));
   }
 
   public void unhideAndScale(GameObject inputObj, Vector3 scaleFrom, Vector3 scaleTo, float scaleTime, iTween.EaseType inputEasyType, string onCompleteCall, GameObject objectCaller)
   {
-    ItweenHelpers.unhideAndScale(inputObj, scaleFrom, scaleTo, scaleTime, inputEasyType, onCompleteCall, objectCaller);
+    inputObj.SetActive(true);
+    inputObj.transform.localScale = scaleFrom;
+    iTween.ScaleTo(inputObj, iTween.Hash("scale", scaleTo, "islocal", true, "time", scaleTime, "easeType", inputEasyType, "ignoretimescale", true, "oncomplete", onCompleteCall, "onCompleteTarget", objectCaller));
   }
 
   public void playEffectAnim(tk2dSpriteAnimator anim)

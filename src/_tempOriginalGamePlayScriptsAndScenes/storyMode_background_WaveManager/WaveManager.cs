@@ -3,11 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
 
-// Story-mode waves (the endless twin is EndlessWaves). Every sub wave of allWaves is one timed wave, called in order:
-// after waveTime seconds, or earlier when the field is cleared (EnemyMain_Settings_Base.callExtraWaves).
-// The xml of a sub wave is written like the endless ones:
-// <difficulty value="N"><option><spawn portals="1,2" spawnMinMax="1,2" distBetweenEnemies="" repeatWave="" repeatWaveAfterDist=""
-//  enemyType="" stageSize="" spawnDir="" weaponType=""/></option></difficulty>  (weaponType only for "weaponCrate", default random)
 public class WaveManager : MonoBehaviour {
 
 	public static WaveManager Instance;
@@ -22,11 +17,9 @@ public class WaveManager : MonoBehaviour {
 	public bool lastWaveSpawned = false;
 	[HideInInspector]
 	public float waveTimer; // time left until the next wave is called
-	[HideInInspector]
-	public int currentWaveIndex;
-	[HideInInspector]
-	public int currentSubWaveIndex;
 
+	private int currentWaveIndex;
+	private int currentSubWaveIndex;
 	private bool firstWaveHasBeenCalled;
 	private bool lastWaveHasBeenCalled;
 	private XmlDocument xmlDoc = new XmlDocument();
@@ -44,7 +37,6 @@ public class WaveManager : MonoBehaviour {
 		waveTimer = waveTime;
 	}
 
-	// waves run while the level clock runs (PortalSpawner.initialize spawns only then)
 	void FixedUpdate() {
 		if (LevelManager.Instance.currentLevelTime > 0 && !LevelManager.Instance.freezeIsOn && !lastWaveHasBeenCalled) {
 			if (!firstWaveHasBeenCalled) {
@@ -61,7 +53,7 @@ public class WaveManager : MonoBehaviour {
 	}
 
 	public void callNextTimedWave() {
-		if (lastWaveHasBeenCalled || isAnyPortalOpen()) {
+		if (lastWaveHasBeenCalled || EndlessWaves.isAnyPortalOpen()) {
 			return;
 		}
 
@@ -81,11 +73,11 @@ public class WaveManager : MonoBehaviour {
 	private void callEnemies(SubWaveSettings subWave, bool isLastWave) {
 		xmlDoc.LoadXml(subWave.xmlFile.text);
 
-		List<XmlNode> allOptionsList = getElementForDifficulty("option", subWave.difficulty);
+		List<XmlNode> allOptionsList = EndlessWaves.getElementForDifficulty(xmlDoc, "option", subWave.difficulty);
 		XmlNode optionToSpawn = allOptionsList[Random.Range(0, allOptionsList.Count)];
 
 		foreach (XmlNode spawnNode in optionToSpawn.ChildNodes) {
-			List<PortalSpawner> portals = getPortals(spawnNode);
+			List<PortalSpawner> portals = EndlessWaves.getPortals(spawnNode);
 
 			if (portals.Count == 0) {
 				Debug.LogWarning("ATTENTION: Portal couldn't be found are "+spawnNode.Attributes["portals"].Value);
@@ -105,43 +97,5 @@ public class WaveManager : MonoBehaviour {
 					isLastWave);
 			}
 		}
-	}
-
-	public bool isAnyPortalOpen() {
-		foreach (PortalSpawner spawner in LevelManager.Instance.allPortalScripts) {
-			if (spawner.alertCircle.activeSelf || spawner.portalIsOpen) {
-				return true;
-			}
-		}
-		return false;
-	}
-
-	public List<PortalSpawner> getPortals(XmlNode enemyXMLNode) {
-		string portalString = enemyXMLNode.Attributes["portals"].Value;
-		string[] portalArray = portalString.Split(new char[] { ',', ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
-
-		List<PortalSpawner> portals = new List<PortalSpawner>();
-
-		foreach (string portalNumber in portalArray) {
-			foreach (PortalSpawner portalSpawner in LevelManager.Instance.allPortalScripts) {
-				if (portalSpawner.gameObject.name == "portal_"+portalNumber) {
-					portals.Add(portalSpawner);
-				}
-			}
-		}
-
-		return portals;
-	}
-
-	private List<XmlNode> getElementForDifficulty(string elementName, int inputDifficulty) {
-		List<XmlNode> allElementsListForDifficulty = new List<XmlNode>();
-
-		foreach (XmlNode nodeWithTag in xmlDoc.GetElementsByTagName(elementName)) {
-			if (EndlessWaves.getIntXMLAttr("value", nodeWithTag.ParentNode) == inputDifficulty) {
-				allElementsListForDifficulty.Add(nodeWithTag);
-			}
-		}
-
-		return allElementsListForDifficulty;
 	}
 }

@@ -7,7 +7,7 @@ public class PowerupButtonBehaviour : MonoBehaviour {
 	public GameObject powerupMeterRing;
 	[HideInInspector] public float currentMultiMeterValue;
 	[HideInInspector] public bool powerupIsActivated;
-	[HideInInspector] public bool meterIsFadingOut;
+	bool meterIsFadingOut;
 
 	void OnEnable() {
 		powerupButton.OnRelease += callPowerup;

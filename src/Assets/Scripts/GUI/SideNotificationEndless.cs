@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-// One side panel per player in endless mode: slides in with a combo / fire rate / damage / weapon message and slides out again.
 public class SideNotificationEndless : MonoBehaviour {
 	public HarryController harryCtrlScript;
 	public GameObject notificationMover;

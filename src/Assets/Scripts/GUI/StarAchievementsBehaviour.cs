@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// A star of the level's tablet (pause / win screen). starIndex 0-2 are the score stars, 3 is the combo star.
 public class StarAchievementsBehaviour : MonoBehaviour {
 	public int starIndex;
 	public GameObject fullStateObj;

@@ -281,7 +281,7 @@ public class EndlessWaves : MonoBehaviour {
 			Debug.LogWarning("No Matching difficulty found in the XML");
 		}
 		else {
-			allOptionsList = getElementForDifficulty("option", allWaves[waveIndex].allSubWaves[subwaveIndex].difficulty);
+			allOptionsList = getElementForDifficulty(xmlDoc, "option", allWaves[waveIndex].allSubWaves[subwaveIndex].difficulty);
 		}
 	}
 	
@@ -487,10 +487,10 @@ public class EndlessWaves : MonoBehaviour {
 		return optionIndex;		
 	}
 	
-	public bool isAnyPortalOpen() {
+	public static bool isAnyPortalOpen() {
 		bool result = false;
 		
-		foreach(PortalSpawner spawner in allPortalSpawners) {
+		foreach(PortalSpawner spawner in LevelManager.Instance.allPortalScripts) {
 			if (spawner.enemyToSpawnString.Contains("chest")) {
 				return false;
 			}
@@ -501,14 +501,14 @@ public class EndlessWaves : MonoBehaviour {
 		return result;
 	}
 	
-	public List<PortalSpawner> getPortals (XmlNode enemyXMLNode) {
+	public static List<PortalSpawner> getPortals (XmlNode enemyXMLNode) {
 		string portalString = enemyXMLNode.Attributes["portals"].Value;
 		string[] portalArray =	portalString.Split(new char[] { ',', ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		List<PortalSpawner> portals = new List<PortalSpawner>();
 		
 		foreach (string portalNumber in portalArray) {
-			foreach (PortalSpawner portalSpawner in allPortalSpawners) {
+			foreach (PortalSpawner portalSpawner in LevelManager.Instance.allPortalScripts) {
 				if (portalSpawner.gameObject.name == "portal_"+portalNumber) {
 					portals.Add (portalSpawner);
 				} 
@@ -551,7 +551,7 @@ public class EndlessWaves : MonoBehaviour {
 	}
 	
 	#region getElements from XML
-	private List<XmlNode> getElementForDifficulty (string elementName, int inputDifficulty) {
+	public static List<XmlNode> getElementForDifficulty (XmlDocument xmlDoc, string elementName, int inputDifficulty) {
 		List<XmlNode> allElementsListForDifficulty = new List<XmlNode>();
 		
 		XmlNodeList allNodesWithTag = xmlDoc.GetElementsByTagName(elementName);

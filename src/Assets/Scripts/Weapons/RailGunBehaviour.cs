@@ -4,18 +4,11 @@ public class RailGunBehaviour : BulletBehaviour {
 
 	[HideInInspector]
 	public Vector3 offset;
-	[HideInInspector]
-	public float chargeAmount;
-	[HideInInspector]
-	public float shockRate;
 
-	// The beam stays on as long as Harry holds the fire button, the enemies take the shocks through their own colliders (OnTriggerStay).
 	public void initialize(HarryController inputHarryCtrlScript, Vector3 inputOffset, float inputDamagePower, float inputChargeAmount, float inputShockRate, float inputHueShift){
 		harryCtrlScript = inputHarryCtrlScript;
 		offset = inputOffset;
 		damagePower = inputDamagePower;
-		chargeAmount = inputChargeAmount;
-		shockRate = inputShockRate;
 
 		gameObject.GetComponent<Renderer>().material.SetFloat("_HueShift", inputHueShift);
 

@@ -908,12 +908,27 @@ public class MainMenuBehaviour : MonoBehaviour {
 	
 	public void moveMenu(GameObject menuToMove, Vector3 position, float moveTime, iTween.EaseType inputEasyType, string onCompleteCall, GameObject objectCaller)
 	{
-		ItweenHelpers.moveMenu(menuToMove, position, moveTime, inputEasyType, onCompleteCall, objectCaller);
+		iTween.MoveTo(menuToMove, iTween.Hash(	"position",position,
+		                                      "islocal",true,
+												"time",moveTime,
+												"easeType",inputEasyType,
+		                                        "ignoretimescale",true,
+		                                        "oncomplete", onCompleteCall,
+                          							"onCompleteTarget", objectCaller)); 
 	}
 	
 	public void unhideAndScale(GameObject inputObj, Vector3 scaleFrom, Vector3 scaleTo, float scaleTime, iTween.EaseType inputEasyType,string onCompleteCall, GameObject objectCaller)
 	{
-		ItweenHelpers.unhideAndScale(inputObj, scaleFrom, scaleTo, scaleTime, inputEasyType, onCompleteCall, objectCaller);
+		inputObj.SetActive(true);
+		inputObj.transform.localScale = scaleFrom;
+
+		iTween.ScaleTo(inputObj, iTween.Hash(	"scale", scaleTo,
+												"islocal",true,
+												"time", scaleTime,
+												"easeType", inputEasyType,
+		                                        "ignoretimescale",true,
+		                                        "oncomplete", onCompleteCall,
+                          							"onCompleteTarget", objectCaller));
 	}
 	
 	public void updateSuitProfileInfo()

@@ -29,9 +29,7 @@ public class EnemyMain_Settings_Gen_Collider : MonoBehaviour {
 			enemyScript.bounceOffPlatform(coll);
 		}
 		if(coll.tag == "protectiveBubble"){
-			//the bubble blocks like a platform and hurts like a bullet
 			enemyScript.bounceOffPlatform(coll);
-			enemyScript.bounceOffBullet(coll);
 		}
 		if(coll.tag == "Player"){
 			enemyScript.bounceOffPlayer(coll);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-// On the camera: shakes it (iTween) on hits, explosions, stompers...
 public class CameraShake : MonoBehaviour {
 
 	public static CameraShake Instance;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-// Analytics wrapper: the game logs its events (PlayerDied, PlayerWon...) through here to Flurry.
 public class FlurryInitializer : MonoBehaviour {
 
 	public static FlurryInitializer Instance;

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-// The game's achievement counters (the Steam build sent them to Steam; here they are kept in this singleton).
-// evaluateAchievements compares the counters to plain thresholds, remembers the reached achievements and logs each unlock once.
 public class SteamStats : MonoBehaviour {
 
 	public static SteamStats Instance;

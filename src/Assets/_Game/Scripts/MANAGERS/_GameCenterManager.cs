@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-// The game's Google Play sign-in wrapper (leaderboards go through Prime31.PlayGameServices).
-// Keeps whether the player is signed in; the player's name is the one Play Game Services scores under.
 public class _GameCenterManager : MonoBehaviour {
 
 	public static _GameCenterManager Instance;

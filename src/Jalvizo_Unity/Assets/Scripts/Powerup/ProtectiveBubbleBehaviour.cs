@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// The bubble power-up: a collider tagged "protectiveBubble" around Harry. Enemy bullets burst on it, enemies bounce off it and get hurt.
 public class ProtectiveBubbleBehaviour : BulletBehaviour
 {
     public HarryController inputHarryCtrlScript;

@@ -20,8 +20,6 @@ public class Scientist_Base : MonoBehaviour {
 	[HideInInspector]
 	public spawnModes currentSpawnMode;
 	[HideInInspector]
-	public animStates currentAnimState;
-	[HideInInspector]
 	public Transform origParentTrans;
 	[HideInInspector]
 	public bool isDropping;
@@ -63,8 +61,6 @@ public class Scientist_Base : MonoBehaviour {
 	}
 
 	public void setAnimState(animStates inputAnimState){
-
-		currentAnimState = inputAnimState;
 
 		switch(inputAnimState){
 			case animStates.isRunning:
