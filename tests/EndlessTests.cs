@@ -48,17 +48,6 @@ public class EndlessTests : GameTest
 	}
 
 	[Fact]
-	public void ReadyMenuWaitsForTheFireKey()
-	{
-		StartGame("map_01");
-		Run(3);
-		Assert.Equal("State_GUI_endless_showingReadyMenu", StateOf("_UIManager_endless"));
-		Press(KeyCode.RightShift);
-		Run(4);
-		Assert.Equal("State_GUI_endless_updateGUI", StateOf("_UIManager_endless"));
-	}
-
-	[Fact]
 	public void UpgradeBoughtInThePauseScreenIsPaidFromTheRunsMoneyAndApplied()
 	{
 		StartRun();

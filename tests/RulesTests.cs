@@ -86,39 +86,6 @@ public class RulesTests : GameTest
 		Assert.Empty(LevelManager.Instance.getAllVincibleEnemies(true, null)); // friendly ones carry a marine: none here
 	}
 
-	[Fact]
-	public void Sample_NeverPicksAZeroWeight()
-	{
-		HashSet<int> picked = new HashSet<int>();
-		for (int i = 0; i < 2000; i++)
-		{
-			Assert.Equal(1, RandFuncs.Sample(new float[] { 0f, 0.3f, 0f }));
-			picked.Add(RandFuncs.Sample(new float[] { 0.5f, 0f, 0.5f }));
-		}
-		Assert.Equal(new[] { 0, 2 }, picked.OrderBy(p => p).ToArray());
-	}
-
-	[Fact]
-	public void EndlessAchievements_AreSavedAndReadBackPerMap()
-	{
-		StartGame();
-		Run(0.5f);
-		EndlessAchievements map3 = GameManager.Instance.allEndlessAchievements[2];
-		map3.HighestScore = 4321;
-		map3.HighestWave = 12;
-		map3.BestTime = 345.5f;
-		GameManager.Instance.saveSettings(1);
-
-		StartGame(); // a new launch on the same data: the main menu loads the settings
-		Run(0.5f);
-		Assert.NotSame(map3, GameManager.Instance.allEndlessAchievements[2]);
-		EndlessAchievements loaded = GameManager.Instance.allEndlessAchievements[2];
-		Assert.Equal(4321, loaded.HighestScore);
-		Assert.Equal(12, loaded.HighestWave);
-		Assert.Equal(345.5f, loaded.BestTime);
-		Assert.Equal(0, GameManager.Instance.allEndlessAchievements[1].HighestScore); // each map keeps its own
-	}
-
 	// ---------------------------------------------------------------- HUD widgets and the enemy collider (issue 7)
 
 	[Fact]

@@ -9,13 +9,11 @@ namespace UnityEngine
 	public sealed class AnimationClip : Object
 	{
 		internal float m_Length;
-		internal bool m_Loop;
 		internal List<AnimationEvent> m_Events = new List<AnimationEvent>();
 
-		// host: a clip of that length in seconds; a looping clip plays until stopped
+		// host: a clip of that length in seconds
 		public AnimationClip() { }
 		public AnimationClip(float length) { m_Length = length; }
-		public AnimationClip(float length, bool loop) { m_Length = length; m_Loop = loop; }
 
 		public float length { get { return m_Length; } }
 
@@ -27,7 +25,6 @@ namespace UnityEngine
 	{
 		public float time;
 		public string functionName;
-		public string stringParameter;
 	}
 
 	public sealed class AnimationState
@@ -99,7 +96,7 @@ namespace UnityEngine
 			m_Queue.Clear();
 			s.m_Time = 0f;
 			s.m_Playing = true;
-			if (s.length <= 0f && !s.m_Clip.m_Loop) s.m_Playing = false;
+			if (s.length <= 0f) s.m_Playing = false;
 			return true;
 		}
 
@@ -142,8 +139,7 @@ namespace UnityEngine
 				s.m_Time += dt * s.m_Speed;
 				foreach (AnimationEvent e in s.m_Clip.m_Events.ToArray())
 					if ((e.time > from || (from == 0f && e.time == 0f)) && e.time <= s.m_Time)
-						gameObject.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.DontRequireReceiver);
-				if (s.m_Clip.m_Loop) { anyPlaying = true; continue; }
+						gameObject.SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
 				if (s.m_Time >= s.length || s.m_Time < 0f)
 				{
 					s.m_Playing = false;
@@ -187,8 +183,6 @@ namespace UnityEngine
 	public struct Keyframe
 	{
 		internal float m_Time, m_Value, m_InTangent, m_OutTangent;
-
-		public Keyframe(float time, float value) { m_Time = time; m_Value = value; m_InTangent = 0f; m_OutTangent = 0f; }
 
 		public Keyframe(float time, float value, float inTangent, float outTangent)
 		{
@@ -240,11 +234,8 @@ namespace UnityEngine
 
 	public sealed class ParticleSystem : Component
 	{
-		internal uint m_RandomSeed;
-		internal bool m_Playing;
+		public uint randomSeed { get; set; }
 
-		public uint randomSeed { get { return m_RandomSeed; } set { m_RandomSeed = value; } }
-
-		public void Play() { m_Playing = true; }
+		public void Play() { }
 	}
 }

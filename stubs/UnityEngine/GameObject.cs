@@ -68,6 +68,8 @@ namespace UnityEngine
 		internal Component AddComponent(Type type)
 		{
 			Component c = (Component)Cloner.CreateInstance(type);
+			foreach (FieldInfo f in Cloner.SerializedFields(type)) // a serialized string is "", as Unity's
+				if (f.FieldType == typeof(string) && f.GetValue(c) == null) f.SetValue(c, "");
 			c.m_GameObject = this;
 			m_Components.Add(c);
 			EngineHost.RegisterComponent(c);

@@ -90,9 +90,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 	public class HeaderAttribute : Attribute
 	{
-		public readonly string header;
-
-		public HeaderAttribute(string header) { this.header = header; }
+		public HeaderAttribute(string header) { }
 	}
 
 	// Instantiate: copies a whole hierarchy with its components, copying the fields Unity serialises
@@ -196,7 +194,7 @@ namespace UnityEngine
 			return t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour);
 		}
 
-		static FieldInfo[] SerializedFields(Type type)
+		internal static FieldInfo[] SerializedFields(Type type)
 		{
 			FieldInfo[] result;
 			if (fieldCache.TryGetValue(type, out result)) return result;

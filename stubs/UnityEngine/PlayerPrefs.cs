@@ -1,4 +1,4 @@
-// Stands in for the Unity engine (UnityEngine): PlayerPrefs, typed int/float/string values kept in PlayerPrefs.txt in Application.persistentDataPath.
+// Stands in for the Unity engine (UnityEngine): PlayerPrefs, typed int/string values kept in PlayerPrefs.txt in Application.persistentDataPath.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -21,7 +21,6 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { values[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { values[key] = value; Save(); }
 		public static void SetString(string key, string value) { values[key] = value; Save(); }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
@@ -31,14 +30,12 @@ namespace UnityEngine
 			return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
 		}
 
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue)
 		{
 			object v;
 			return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
 		}
 
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue)
 		{
 			object v;
@@ -59,8 +56,8 @@ namespace UnityEngine
 			StringBuilder sb = new StringBuilder();
 			foreach (KeyValuePair<string, object> e in values)
 			{
-				string type = e.Value is int ? "int" : (e.Value is float ? "float" : "string");
-				string text = e.Value is float ? ((float)e.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(e.Value, CultureInfo.InvariantCulture);
+				string type = e.Value is int ? "int" : "string";
+				string text = Convert.ToString(e.Value, CultureInfo.InvariantCulture);
 				sb.Append(type).Append('\t').Append(Escape(e.Key)).Append('\t').Append(Escape(text)).Append('\n');
 			}
 			Directory.CreateDirectory(Path.GetDirectoryName(path));
@@ -78,7 +75,6 @@ namespace UnityEngine
 				if (parts.Length != 3) continue;
 				string key = Unescape(parts[1]), text = Unescape(parts[2]);
 				if (parts[0] == "int") values[key] = int.Parse(text, CultureInfo.InvariantCulture);
-				else if (parts[0] == "float") values[key] = float.Parse(text, CultureInfo.InvariantCulture);
 				else values[key] = text;
 			}
 		}

@@ -98,13 +98,13 @@ public class LevelManager : MonoBehaviour {
 
 		Instance = this;
 
-		// story levels have their Harry in the scene; endless and multiplayer create theirs with createSinglePlayer
+		// Harry of the scene (story levels)
 		GameObject harryObj = GameObject.FindGameObjectWithTag("Player");
 		if (harryObj != null) {
 			harryCtrlScript = harryObj.GetComponent<HarryController>();
 			harryMoveScript = harryObj.GetComponent<HarryMovement>();
 			allHarryCtrlScripts.Add(harryCtrlScript);
-			SettingsManager.Instance.harryTrans = harryObj.transform; // as createSinglePlayer: SettingsManager.Start found the Harry of the first scene only
+			SettingsManager.Instance.harryTrans = harryObj.transform;
 		}
 	}
 
@@ -127,7 +127,7 @@ public class LevelManager : MonoBehaviour {
 			}
 		}
 
-		// Home (UIManager.callHomeMenu) loads "mainUI" async with activation off: a level has no loading screen to let it in
+		// let a level loaded in the background in
 		if (GameManager.Instance.asyncLevelLoading != null) {
 			GameManager.Instance.asyncLevelLoading.allowSceneActivation = true;
 			GameManager.Instance.asyncLevelLoading = null;
@@ -141,7 +141,7 @@ public class LevelManager : MonoBehaviour {
 		GameObject newHarryObj = Instantiate(harryPrefab, spawnPos.transform.position, Quaternion.identity);
 		HarryController newHarryCtrlScript = newHarryObj.GetComponent<HarryController>();
 		newHarryCtrlScript.playerNumber = playerNumber;
-		if (playerNumber <= 1) SettingsManager.Instance.harryTrans = newHarryObj.transform; // SettingsManager.Start ran in the boot scene, before any Harry
+		if (playerNumber <= 1) SettingsManager.Instance.harryTrans = newHarryObj.transform;
 		return newHarryCtrlScript;
 	}
 

@@ -14,7 +14,7 @@ public class State_Harry_isComingIn : FSM_GameState {
 
 	void Update () {
 
-		//harry walks in (moveDirection was set towards targetPos by State_Harry_initialize) until he touched his target position
+		//harry walks in until he touched his target position
 		if(harryMoveScript.hasTouchedTargetPos){
 			fsmManager.changeState<State_Harry_isIdle>();
 		}else{

@@ -8,7 +8,7 @@ public class State_StartLevel_isAnimatingSpaceShip : FSM_GameState  {
 		baseScript	= transform.parent.parent.GetComponent<StartLevelStateManager>();
 	}
 	
-	//the space ship lands; its animation events (IntroAnimationTrigger -> SpaceShipBehaviour) land it and call baseScript.callHarry() which leaves this state
+	//the space ship lands, its animation events call harry
 	public override void onActivate(){
 
 		baseScript.skipIntroWideBtn.gameObject.SetActive(false);

@@ -237,7 +237,7 @@ public class Enemy_BouncingBlob_Boss_01 : Enemy_BouncingBlob_Base
 
 	public override void callDeathState()
 	{
-		UIManager.levelTimeIsUp -= callOutOfTimeDestruction; // the win that bossKilled starts destroys all enemies: not this one again
+		UIManager.levelTimeIsUp -= callOutOfTimeDestruction; // killed once only
 		if(bossKilled != null) bossKilled();
 	}
 
