@@ -20,9 +20,6 @@ public static partial class LevelScenes
 		Kit.Go("HarrySpawnPos_02").transform.position = new Vector3(650, 10, 31);
 		Box("HarryTargetPos_01", null, new Vector3(-300, 50, 31), new Vector3(20, 200, 400), true);
 		Box("HarryTargetPos_02", null, new Vector3(300, 50, 31), new Vector3(20, 200, 400), true);
-		// a serialized string is "" in a scene, never null (EndlessWaves.isAnyPortalOpen reads it before any portal opened)
-		foreach (PortalSpawner p in em.GetComponentsInChildren<PortalSpawner>(true).Concat(GameObject.Find("_LevelManager").GetComponent<LevelManager>().allPortalScripts))
-			if (p.enemyToSpawnString == null) p.enemyToSpawnString = "";
 		SpawnPool enemies = PoolNamed("enemies");
 		enemies.prefabList.Add(Blob("Enemy_BouncingBlob_chest").transform);
 		WeaponCrate crate = em.cratesPrefab.GetComponent<WeaponCrate>();
