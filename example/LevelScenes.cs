@@ -111,8 +111,8 @@ public static partial class LevelScenes
 	{
 		Box("floor", "floor", new Vector3(0, -100, 31), new Vector3(4000, 200, 400), false);
 		Box("roof", "roof", new Vector3(0, 1100, 31), new Vector3(4000, 200, 400), false);
-		Box("leftWall", "wall", new Vector3(-800, 700, 31), new Vector3(200, 1200, 400), false);
-		Box("rightWall", "wall", new Vector3(800, 700, 31), new Vector3(200, 1200, 400), false);
+		Box("leftWall", "wall", new Vector3(-800, 600, 31), new Vector3(200, 1200, 400), false);
+		Box("rightWall", "wall", new Vector3(800, 600, 31), new Vector3(200, 1200, 400), false);
 		Kit.Go("HarrySpawnPos", null, "harrySpawnPos").transform.position = new Vector3(-650, 10, 31);
 		Box("HarryTargetPos", null, new Vector3(-300, 50, 31), new Vector3(20, 200, 400), true);
 		Box("ZoneForFloatingEnemies", null, new Vector3(0, 600, 31), new Vector3(1200, 600, 400), true);
