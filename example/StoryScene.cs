@@ -36,6 +36,18 @@ public static partial class LevelScenes
 		ui.backSelector = Kit.Sel(ui.pauseBackButton);
 		ui.nextSelector = Kit.Sel(ui.nextButton);
 		ui.inGameUIContainer = Kit.Row(false, ui.homeSelector, ui.retrySelector, ui.backSelector, ui.nextSelector);
+		// the win screen's leaderboard (it shows a copy of this prefab) and its unlock popups, hidden, each closed by its OK button
+		ui.leaderBoardMenuObj = MenuScenes.PerformanceMenuPrefab();
+		GameObject[] unlocks = { ui.unlockRailGunMenuObj, ui.unlockRocketLauncherMenuObj, ui.unlockLightningGunMenuObj, ui.unlockGatlingGunMenuObj, ui.unlockFreezeMenuObj, ui.unlockRocketsMenuObj, ui.unlockBossMenuObj };
+		tk2dUIItem[] oks = { ui.unlockRailGunOkBtn, ui.unlockRocketLauncherOkBtn, ui.unlockLightningGunOkBtn, ui.unlockGatlingGunOkBtn, ui.unlockFreezeOkBtn, ui.unlockRocketsOkBtn, ui.unlockBossOkBtn };
+		for (int i = 0; i < unlocks.Length; i++)
+		{
+			UnlockMenuBehaviour menu = unlocks[i].AddComponent<UnlockMenuBehaviour>();
+			menu.closeButton = oks[i];
+			menu.selectorScript = Kit.Sel(oks[i]);
+			oks[i].transform.parent = unlocks[i].transform;
+			unlocks[i].SetActive(false);
+		}
 		if (lm.currentLevelMode == LevelManager.levelModes.bossFight) Boss(wm);
 	}
 

@@ -31,7 +31,8 @@ public class StoryLevelTests : GameTest
 	[Fact]
 	public void J7_LevelWonByClearingTheWaves_SavesItsResults()
 	{
-		StartGame("level_01");
+		StartGame("level_03");   // its win unlocks the rail gun
+		_GameCenterManager.Instance.signInGooglePlay();   // the win screen then shows the leaderboard
 		Random.seed = 1;
 		Run(2);
 		Assert.True(LevelManager.Instance.harryMoveScript.hasTouchedTargetPos); // Harry walked in
@@ -41,12 +42,20 @@ public class StoryLevelTests : GameTest
 		Assert.Equal("State_GUI_showingCheering", StateOf("_UIManager"));
 		for (int i = 0; i < 20 && StateOf("_UIManager") == "State_GUI_showingCheering"; i++) Run(0.5f);
 		Assert.Equal("State_GUI_showingWinEndScreen", StateOf("_UIManager"));
-		int highscore = GM.allLevelAchievements[1].Highscore;
+		Run(10);
+		Assert.Equal("unlockRailGunOkBtn", UIControllerManager.Instance.currentSelScript.name);   // the unlock popup
+		int coins = GM.totalCoinsCollected;
+		Press(KeyCode.Return);   // its OK: the leaderboard with the level's best time, the coins counted, Next
+		Run(2);
+		Assert.Equal(UIManager.Instance.getFormatedTimer(GM.allLevelAchievements[3].BestTime), GameObject.Find("bestTimeText").GetComponent<tk2dTextMesh>().text);
+		Assert.Equal(coins + LevelManager.Instance.harryCtrlScript.currentLevelMoney, (int)GM.totalCoinsCollected);
+		Assert.Equal("nextButton", UIControllerManager.Instance.currentSelScript.name);
+		int highscore = GM.allLevelAchievements[3].Highscore;
 		Assert.True(highscore > 0);
 		// read back by the next launch
 		StartGame("mainUI");
 		Run(1);
-		Assert.Equal(highscore, (int)GM.allLevelAchievements[1].Highscore);
+		Assert.Equal(highscore, (int)GM.allLevelAchievements[3].Highscore);
 	}
 
 	[Fact]
@@ -97,7 +106,7 @@ public class StoryLevelTests : GameTest
 	{
 		StartGame("level_01");
 		Random.seed = 1;
-		GM.allLevelSettings[1].levelTime = 12; // the level's clock (its LevelSettings), short
+		GM.allLevelSettings[1].levelTime = 20; // the level's clock (its LevelSettings), short
 		Run(2);
 		PlayIntro();
 		LevelManager level = LevelManager.Instance;
