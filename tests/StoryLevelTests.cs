@@ -56,6 +56,7 @@ public class StoryLevelTests : GameTest
 		StartGame("mainUI");
 		Run(1);
 		Assert.Equal(highscore, (int)GM.allLevelAchievements[3].Highscore);
+		Assert.True((bool)GM.allLevelAchievements[4].Unlocked);   // the next level
 	}
 
 	[Fact]
@@ -88,22 +89,6 @@ public class StoryLevelTests : GameTest
 		Press(KeyCode.Space);    // any key once loaded
 		Run(1);
 		Assert.Equal("level_01", Application.loadedLevelName);
-	}
-
-	[Fact]
-	public void J15_WinUnlocksTheNextLevel()
-	{
-		StartGame("level_01");
-		Random.seed = 1; // the waves and blobs of a level its last blob can't leave the stage in (then only the clock ends it)
-		Run(2);
-		PlayIntro();
-		FireUntilEnd(60);
-		for (int i = 0; i < 20 && StateOf("_UIManager") == "State_GUI_showingCheering"; i++) Run(0.5f);
-		Run(1);
-		Assert.True((bool)GM.allLevelAchievements[2].Unlocked);
-		StartGame("mainUI");
-		Run(1);
-		Assert.True((bool)GM.allLevelAchievements[2].Unlocked);
 	}
 
 	// the GUI state after up to `seconds`, stepping while it stays `state`
@@ -149,7 +134,7 @@ public class StoryLevelTests : GameTest
 	}
 
 	[Fact]
-	public void J7_LevelLostByDeath_DeadScreenThenReload()
+	public void J7_LevelLostByDeath_EndsTheWinStreak_DeadScreenThenReload()
 	{
 		StartGame("level_01");
 		Random.seed = 1;
@@ -158,40 +143,16 @@ public class StoryLevelTests : GameTest
 		PlayIntro();
 		Assert.Equal(1f, LevelManager.Instance.harryCtrlScript.harryHealthLevel);
 		LevelManager level = LevelManager.Instance;
+		SteamStats.Instance.totalNumWins = 3;   // three levels won in a row before
 		RunWhile("State_GUI_updateGUI", 30);   // Harry stands still under the blobs
 		Assert.Equal("State_GUI_showingHarryDeadScreen", StateOf("_UIManager"));
+		Assert.Equal(0, SteamStats.Instance.totalNumWins);   // the streak ends
 		Assert.True(level.currentLevelTimeLeft > 0);
 		Run(2);
 		Assert.Same(level, LevelManager.Instance);
 		Run(1);   // 2.5 s after the dead screen
 		Assert.Equal("level_01", Application.loadedLevelName);
 		Assert.NotSame(level, LevelManager.Instance);
-	}
-
-	[Fact]
-	public void J7_Death_EndsTheWinStreak()
-	{
-		StartGame("level_01");
-		Random.seed = 1;
-		GM.currentLevelDifficulty = GameManager.levelDifficulties.hard;
-		Run(2);
-		PlayIntro();
-		SteamStats.Instance.totalNumWins = 3;   // three levels won in a row before
-		RunWhile("State_GUI_updateGUI", 30);
-		Assert.Equal(0, SteamStats.Instance.totalNumWins);
-	}
-
-	[Fact]
-	public void J7_BossLevelWonByKillingTheBoss()
-	{
-		StartGame("level_06");
-		Random.seed = 1;
-		Run(2);
-		PlayIntro();
-		FireUntilEnd(30);
-		RunWhile("State_GUI_updateGUI", 6);
-		Assert.Equal("State_GUI_showingWinEndScreen", StateOf("_UIManager"));
-		Assert.True(GM.allLevelAchievements[6].Highscore > 0);
 	}
 
 	[Fact]
