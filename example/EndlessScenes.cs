@@ -49,6 +49,15 @@ public static partial class LevelScenes
 		// the end screen (EndlessWinMenu) and the leaderboard it opens
 		ui.winMenuScript = Kit.Fill(Kit.Add<EndlessWinMenu>("endlessWinMenu", ui.transform));
 		ui.endlessLeaderboardPrefab = MenuScenes.EndlessLeaderboardPrefab();
+		// its rank effect, hidden until the rank is in, plays when shown (tk2d's Play Automatically); Retry's confirmation box;
+		// the keys' way along Home, Retry and the leaderboard button (Back: the pause screen's)
+		ui.winMenuScript.rankEffect.gameObject.SetActive(false);
+		ui.winMenuScript.rankEffect.Play();
+		ui.messageMenuObj = MenuScenes.MessageMenuPrefab();
+		ui.winEndEndlessHomeSelector = Kit.Sel(ui.homeButton);
+		ui.winEndEndlessRetrySelector = Kit.Sel(ui.reloadButton);
+		ui.winEndEndlessBackSelector = Kit.Sel(ui.pauseBackButton);
+		ui.winEndEndlessMenuSelectors = Kit.Row(false, ui.winEndEndlessHomeSelector, ui.winEndEndlessRetrySelector, Kit.Sel(ui.winMenuScript.leaderboardButton));
 		// the pause screen's upgrade menus (one player; players 1 and 2): an icon per upgrade of EndlessManager, in its order
 		UpgradeMenu(ui.pauseEndlessUpgradeMenuSingle, 1, em);
 		UpgradeMenu(ui.pauseEndlessUpgradeMenuPlayer1, 1, em);

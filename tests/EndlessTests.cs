@@ -45,6 +45,21 @@ public class EndlessTests : GameTest
 		Run(0.1f);
 		Prime31.GPGManager.loadScoresSucceededEvent -= got;
 		Assert.Contains(scores, s => s.displayName == Prime31.PlayGameServices.playerName);
+		// by keys: Retry, confirmed, reloads the map; the next end screen shows the rank of the score submitted, Home leads to the menu
+		Press(KeyCode.RightArrow);
+		Press(KeyCode.Return);
+		Run(0.5f);
+		Press(KeyCode.LeftArrow);   // the box opens on No
+		Press(KeyCode.Return);
+		Run(1);
+		Press(KeyCode.RightShift);
+		Run(4);
+		Harry.updateHarryHealth(-3f); // the hit an enemy deals
+		Run(8);
+		Assert.Equal("1", Ui.winMenuScript.rankTextMesh.text);
+		Press(KeyCode.Return);      // Home
+		Run(2);
+		Assert.Equal("State_mainGUI_showEndlessMenu", StateOf("mainMenu"));
 	}
 
 	[Fact]

@@ -255,7 +255,7 @@ public class State_GUI_endless_showingWinEndScreen : FSM_GameState {
 	
 	private IEnumerator getAndSetScoreOnSteam() {
 		downloadScoreIsDone = false;
-        Prime31.PlayGameServices.loadCurrentPlayerLeaderboardScore(GameManager.Instance.getEndlessLeaderboardMapName(),Prime31.GPGLeaderboardTimeScope.AllTime,false);
+        Prime31.PlayGameServices.loadCurrentPlayerLeaderboardScore(GameManager.Instance.getEndlessLeaderboardAndroidID(),Prime31.GPGLeaderboardTimeScope.AllTime,false);
 		while(!downloadScoreIsDone)
 		{
 			yield return new WaitForEndOfFrame();
