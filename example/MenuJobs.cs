@@ -11,6 +11,8 @@ public static partial class MenuScenes
 		foreach (LevelButtonBehavoiur level in m.allLevelButtonScripts) Kit.Sel(level).bottomSelScript = play;
 		Kit.Sel(m.allMissionButtons[0]).bottomSelScript = play;
 		m.allMissionMapUIContainer.Add(play);
+		// while a level's performance popup is up its buttons take the map buttons' place in the keys' container: Up reaches them
+		m.allMapButtonsUIContainer = m.allMissionButtons.ConvertAll(Kit.Sel);
 	}
 
 	// The endless menu's difficulty: Normal and Hard are toggle buttons of one group (the menu reads the group from Hard's parent).
@@ -82,11 +84,13 @@ public static partial class MenuScenes
 		return menu.gameObject;
 	}
 
-	// The per-level performance popup: what the keys reach (leaderboard, friends, world, reload, close).
+	// The per-level performance popup: what the keys reach (reload in the leaderboard button's place, shown instead of it; friends, world,
+	// close); Left from the board's close back to the popup's leaderboard button (a closed board keeps the keys).
 	static void PerformanceParts(PerformanceMenu menu)
 	{
-		menu.performanceUIContainer = Kit.Row(false, menu.leaderboardButton, menu.friendsButton, menu.worldButton, menu.reloadButton, menu.closeButton);
+		menu.performanceUIContainer = Kit.Row(false, menu.reloadButton, menu.leaderboardButton, menu.friendsButton, menu.worldButton, menu.closeButton);
 		menu.leaderBoardCloseBtnSelector = menu.leaderBoardScript.closeSelector;
 		menu.leaderBoardButtonSel = Kit.Sel(menu.leaderboardButton);
+		menu.leaderBoardCloseBtnSelector.leftSelScript = menu.leaderBoardButtonSel;
 	}
 }

@@ -43,11 +43,12 @@ public static partial class MenuScenes
 		Kit.Fill(credits);
 	}
 
-	// The camera (tagged MainCamera) and the UI anchor every menu hangs under.
+	// The camera (tagged MainCamera, pixel-perfect on the 1280x720 screen: the keys find a popup's buttons by position in its view)
+	// and the UI anchor every menu hangs under.
 	public static Transform UIRoot()
 	{
 		GameObject cam = Kit.Go("Main Camera", null, "MainCamera");
-		cam.AddComponent<Camera>();
+		cam.AddComponent<Camera>().orthographicSize = 360;
 		return Kit.Go("middleCenterUIAnchor", cam.transform).transform;
 	}
 
@@ -84,14 +85,12 @@ public static partial class MenuScenes
 
 	public static GameObject EndlessLeaderboardPrefab()
 	{
-		LeaderBoardScores_endless board = Board<LeaderBoardScores_endless>("LeaderBoardScores_endless", Kit.PrefabRoot());
-		board.gameObject.tag = "leaderBoardMenu";
-		return board.gameObject;
+		return Board<LeaderBoardScores_endless>("LeaderBoardScores_endless", Kit.PrefabRoot()).gameObject;
 	}
 
 	static T Board<T>(string name, Transform parent) where T : LeaderBoard
 	{
-		T board = Kit.Add<T>(name, parent);
+		T board = Kit.Add<T>(name, parent, "leaderBoardMenu"); // a new board destroys the one before it (found by this tag)
 		board.rankItemPrefab = Kit.Fill(Kit.Prefab("rankItem").AddComponent<LeaderBoard_rankItem>()).gameObject;
 		BoardParts(board);
 		return Kit.Fill(board);

@@ -152,6 +152,39 @@ public class MenuFlowTests : GameTest
 	}
 
 	[Fact]
+	public void J14_SecondLevelsPopupReplacesTheFirst_KeysToggleAndCloseIt()
+	{
+		StartAfterTutorial();
+		_GameCenterManager.Instance.signInGooglePlay();
+		GameManager.Instance.allLevelAchievements[2].Unlocked = true;
+		Submit("Alice", "LEADERBOARD_ID_LEVEL_01", 9000);
+		Submit("Bob", "LEADERBOARD_ID_LEVEL_02", 3000);
+		OpenMissionMap();
+		PickLevel(0, 0);            // level 1's popup
+		Press(KeyCode.RightArrow);
+		Press(KeyCode.Return);      // then level 2's
+		Run(1);
+		Assert.Equal(new[] { "Bob", "Bob" }, EngineHost.AllObjects.Select(o => o.GetComponent<LeaderBoard_rankItem>())
+			.Where(r => r != null && r.gameObject.activeInHierarchy).Select(r => r.userNameText.text).ToArray());   // its friends and world lists
+		LeaderBoardScores board = GameObject.FindGameObjectWithTag("leaderBoardMenu").GetComponent<LeaderBoardScores>();
+		Press(KeyCode.UpArrow);     // the popup's leaderboard button
+		Press(KeyCode.Return);      // the board, on the world list
+		Run(0.5f);
+		Press(KeyCode.RightArrow);
+		Press(KeyCode.Return);      // friends
+		Assert.True(board.friendsObj.activeSelf && !board.worldObj.activeSelf);
+		Press(KeyCode.LeftArrow);
+		Press(KeyCode.Return);      // the board closes
+		Run(0.5f);
+		Press(KeyCode.LeftArrow);   // back on the popup
+		for (int i = 0; i < 3; i++) Press(KeyCode.RightArrow);
+		Press(KeyCode.Return);      // its close button
+		Run(0.5f);
+		Assert.Null(GameObject.FindGameObjectWithTag("performanceMenu"));
+		Assert.Null(GameObject.FindGameObjectWithTag("leaderBoardMenu"));
+	}
+
+	[Fact]
 	public void J14_EndlessMenuLooksUpThePlayersRank()
 	{
 		StartAfterTutorial();
