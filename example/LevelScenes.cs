@@ -30,7 +30,7 @@ public static partial class LevelScenes
 	static void Story(int level)
 	{
 		GameManager fresh = Common(level);
-		if (fresh != null) fresh.currentLevelNumber = level; // the level button would have set it
+		if (fresh != null) { fresh.currentLevelNumber = level; fresh.currentMapNumber = (level + 5) / 6; } // as the mission map would
 		LevelManager lm = Level(typeof(State_Level_init));
 		lm.currentLevelMode = level == 0 ? LevelManager.levelModes.tutorialLevel : level % 6 == 0 ? LevelManager.levelModes.bossFight : LevelManager.levelModes.normal;
 		lm.currentLevelNumber = level;

@@ -31,8 +31,7 @@ public class StoryLevelTests : GameTest
 	[Fact]
 	public void J7_LevelWonByClearingTheWaves_SavesItsResults()
 	{
-		StartGame("level_03");   // its win unlocks the rail gun
-		_GameCenterManager.Instance.signInGooglePlay();   // the win screen then shows the leaderboard
+		StartGame("level_03");   // its win unlocks the rail gun; not signed in, the popup's OK brings the leaderboard
 		Random.seed = 1;
 		Run(2);
 		Assert.True(LevelManager.Instance.harryMoveScript.hasTouchedTargetPos); // Harry walked in

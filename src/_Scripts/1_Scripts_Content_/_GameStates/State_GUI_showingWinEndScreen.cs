@@ -239,14 +239,13 @@ public class State_GUI_showingWinEndScreen : FSM_GameState
 
 	private void showUnlockMenu(GameObject menuObj){
 		UnlockMenuBehaviour selScript=menuObj.GetComponent<UnlockMenuBehaviour>();
-		
+		UIManager.Instance.unhideAndScale(menuObj, Vector3.zero,Vector3.one, 0.15F, iTween.EaseType.easeOutBack, "none", this.gameObject);
 		UIManager.Instance.uiControllerManager.currentSelScript=selScript.selectorScript;
 		UIManager.Instance.uiControllerManager.gameObject.SetActive(true);
 		UIManager.Instance.uiControllerManager.currentExitScript=selScript.selectorScript;
 		SoundManager.Instance.playSoundUI(UIManager.Instance.weaponUnlockedSFX);
 		SoundManager.Instance.playSoundUI(UIManager.Instance.weaponUnlockedHolySFX);
 		SoundManager.Instance.playSoundUI(UIManager.Instance.menuSwipeSFX);
-		UIManager.Instance.unhideAndScale(menuObj, Vector3.zero,Vector3.one, 0.15F, iTween.EaseType.easeOutBack, "none", this.gameObject);
 	}
 	
 	IEnumerator animateStars(int starIndex,float bgSpeed){
