@@ -455,8 +455,8 @@ public static partial class LevelScenes
 
 	// ---------------------------------------------------------------- tutorial and versus
 
-	// The boot managers (GameManager, SettingsManager, SoundManager, UIControllerManager) when a gameplay scene is played first.
-	static GameManager EnsureManagers()
+	// The boot managers (GameManager, SettingsManager, SoundManager, UIControllerManager) when a scene other than mainUI is played first.
+	public static GameManager EnsureManagers()
 	{
 		return GameObject.Find("_GameManager") == null ? MenuScenes.BootManagers() : null;
 	}

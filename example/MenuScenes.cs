@@ -25,6 +25,7 @@ public static partial class MenuScenes
 
 	static void LoadingUI()
 	{
+		LevelScenes.EnsureManagers(); // played first: the managers mainUI keeps
 		Transform anchor = UIRoot();
 		LoadingScreenBehaviour loading = Kit.Empty(Kit.Add<LoadingScreenBehaviour>("loadingUI", anchor));
 		for (int i = 0; i < 3; i++) loading.allProTipTextObjs.Add(Hidden("proTip_" + i, loading.transform));
@@ -36,6 +37,7 @@ public static partial class MenuScenes
 
 	static void Credits()
 	{
+		LevelScenes.EnsureManagers(); // played first: the managers mainUI keeps
 		Transform anchor = UIRoot();
 		SoundPools();
 		CreditRoll credits = Kit.Add<CreditRoll>("creditRoll", anchor);

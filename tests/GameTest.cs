@@ -30,6 +30,12 @@ public abstract class GameTest : IDisposable
 	protected void Press(KeyCode key) { EngineHost.Press(key); }
 	protected void Run(float seconds) { EngineHost.Run(seconds); }
 
+	// a story level's start dialogue, mission box and countdown, skipped with Return until the level plays
+	protected void PlayIntro()
+	{
+		for (int i = 0; i < 40 && StateOf("_UIManager") != "State_GUI_updateGUI"; i++) { Press(KeyCode.Return); Run(0.5f); }
+	}
+
 	protected static string StateOf(string owner)
 	{
 		GameObject go = GameObject.Find(owner);

@@ -209,8 +209,17 @@ public class MenuTests : GameTest
 	{
 		StartGame();
 		GM.totalCoinsCollected = 777;
+		GM.hasPlayedTutorial = GM.hasBeenPlayedBefore = true;
 		GM.saveSettings(1);
-		Portal();
+		StoryHub();                                         // level 1 from the mission map, then Home from its pause and back to the portal
+		Right_(4); Press(Enter); Run(2);
+		Press(Enter); Run(1); Press(Enter); Run(1);
+		Keys(Down, Enter); Run(3);
+		Press(KeyCode.Space); Run(2);
+		PlayIntro();
+		Press(KeyCode.Escape); Run(0.5f);
+		Press(Enter); Run(2);
+		for (int i = 0; i < 3; i++) { Press(KeyCode.Escape); Run(2); }
 		Right_(15);
 		for (int i = 0; i < 6; i++) Press(Enter);
 		Then();
@@ -221,6 +230,7 @@ public class MenuTests : GameTest
 		Then();
 		Keys(Left, Enter); Then();
 		Assert.Equal(100100100, (int)GM.totalCoinsCollected);
+		Run(3);
 		Assert.False(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.HasKey("PreviouslyLaunched"));
 	}
 }

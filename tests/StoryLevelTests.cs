@@ -7,12 +7,6 @@ public class StoryLevelTests : GameTest
 {
 	static GameManager GM { get { return GameManager.Instance; } }
 
-	// the start dialogue, mission box and countdown, skipped with Return until the level plays
-	void PlayIntro()
-	{
-		for (int i = 0; i < 40 && StateOf("_UIManager") != "State_GUI_updateGUI"; i++) { Press(KeyCode.Return); Run(0.5f); }
-	}
-
 	// fire (RightShift) held until the GUI leaves updateGUI (won, lost) or the seconds run out
 	void FireUntilEnd(float seconds)
 	{

@@ -227,6 +227,7 @@ namespace UnityEngine
 				}
 				else op.m_Progress = 0.9f;
 			}
+			ProcessDestroys();
 		}
 
 		// ---- life cycle ----
