@@ -30,6 +30,18 @@ public abstract class GameTest : IDisposable
 	protected void Press(KeyCode key) { EngineHost.Press(key); }
 	protected void Run(float seconds) { EngineHost.Run(seconds); }
 
+	// a launch after the tutorial: main menu -> story -> mission map, floor 1
+	protected void OpenFloor1()
+	{
+		StartGame();
+		Run(2);
+		GameManager.Instance.hasPlayedTutorial = GameManager.Instance.hasBeenPlayedBefore = true;
+		Press(KeyCode.Return); Run(2); Press(KeyCode.Return); Run(2);
+		for (int i = 0; i < 4; i++) Press(KeyCode.RightArrow);
+		Press(KeyCode.Return); Run(2);
+		Press(KeyCode.Return); Run(1);
+	}
+
 	// a story level's start dialogue, mission box and countdown, skipped with Return until the level plays
 	protected void PlayIntro()
 	{

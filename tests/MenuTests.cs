@@ -207,13 +207,9 @@ public class MenuTests : GameTest
 	[Fact]
 	public void CheatNeedsItsConfirmationAndResetWipesTheData()
 	{
-		StartGame();
+		OpenFloor1();                                       // level 1 from the mission map, then Home from its pause and back to the portal
 		GM.totalCoinsCollected = 777;
-		GM.hasPlayedTutorial = GM.hasBeenPlayedBefore = true;
-		GM.saveSettings(1);
-		StoryHub();                                         // level 1 from the mission map, then Home from its pause and back to the portal
-		Right_(4); Press(Enter); Run(2);
-		Press(Enter); Run(1); Press(Enter); Run(1);
+		Press(Enter); Run(1);
 		Keys(Down, Enter); Run(3);
 		Press(KeyCode.Space); Run(2);
 		PlayIntro();

@@ -172,18 +172,6 @@ public class StoryLevelTests : GameTest
 		Assert.Equal("State_GUI_showingWinEndScreen", StateOf("_UIManager"));
 	}
 
-	// a launch after the tutorial: main menu -> story -> mission map, floor 1
-	void OpenFloor1()
-	{
-		StartGame();
-		Run(2);
-		GM.hasPlayedTutorial = GM.hasBeenPlayedBefore = true;
-		Press(KeyCode.Return); Run(2); Press(KeyCode.Return); Run(2);
-		for (int i = 0; i < 4; i++) Press(KeyCode.RightArrow);
-		Press(KeyCode.Return); Run(2);
-		Press(KeyCode.Return); Run(1);
-	}
-
 	[Fact]
 	public void J15_WinSavesStarsBestTimeAndCoins_ShownInTheMissionMap()
 	{
