@@ -45,6 +45,15 @@ public static partial class LevelScenes
 			ui.allScientistSpeechSFX.Add(Kit.Sound("scientistSpeech_" + i, ui.transform));
 			ui.allHarrySpeechSFX.Add(Kit.Sound("harrySpeech_" + i, ui.transform));
 		}
+		// the pause and win screens: no message box on screen at the start (the pause screen's Escape waits for none), Retry's
+		// confirmation box, and the keys' way along Home, Retry, Back and Next
+		ui.activeMessageMenu = null;
+		ui.messageMenuObj = MenuScenes.MessageMenuPrefab();
+		ui.homeSelector = Kit.Sel(ui.homeButton);
+		ui.retrySelector = Kit.Sel(ui.reloadButton);
+		ui.backSelector = Kit.Sel(ui.pauseBackButton);
+		ui.nextSelector = Kit.Sel(ui.nextButton);
+		ui.inGameUIContainer = Kit.Row(false, ui.homeSelector, ui.retrySelector, ui.backSelector, ui.nextSelector);
 		if (level == 0) { Tutorial(harry); return; }
 		// a level of map m plays the waves of m's difficulty: 2..7 sub waves, more the later in the map
 		WaveManager wm = Kit.Add<WaveManager>("_WaveManager");

@@ -18,15 +18,6 @@ public static partial class LevelScenes
 		foreach (GameObject part in new[] { crate.crateObj, crate.crateDustObj, crate.weaponSymbolObj, crate.weaponCircleObj })
 			part.AddComponent<tk2dSpriteAnimator>();
 		if (crate.crateObj.GetComponent<Renderer>() == null) crate.crateObj.AddComponent<Renderer>();
-		// the pause and win screens: no message box on screen at the start (the pause screen's Escape waits for none), Retry's
-		// confirmation box, and the keys' way along Home, Retry, Back and Next
-		ui.activeMessageMenu = null;
-		ui.messageMenuObj = MenuScenes.MessageMenuPrefab();
-		ui.homeSelector = Kit.Sel(ui.homeButton);
-		ui.retrySelector = Kit.Sel(ui.reloadButton);
-		ui.backSelector = Kit.Sel(ui.pauseBackButton);
-		ui.nextSelector = Kit.Sel(ui.nextButton);
-		ui.inGameUIContainer = Kit.Row(false, ui.homeSelector, ui.retrySelector, ui.backSelector, ui.nextSelector);
 		// the win screen's leaderboard (it shows a copy of this prefab) and its unlock popups, hidden, each closed by its OK button
 		ui.leaderBoardMenuObj = MenuScenes.PerformanceMenuPrefab();
 		GameObject[] unlocks = { ui.unlockRailGunMenuObj, ui.unlockRocketLauncherMenuObj, ui.unlockLightningGunMenuObj, ui.unlockGatlingGunMenuObj, ui.unlockFreezeMenuObj, ui.unlockRocketsMenuObj, ui.unlockBossMenuObj };

@@ -49,6 +49,9 @@ public class TutorialTests : GameTest
 		Assert.Equal("loadingUI", Application.loadedLevelName);
 		Press(KeyCode.Return);
 		RunUntil(() => Tutorial == "State_StartLevel_harryCanWalkOnly", 8);   // the ship has landed
+		Press(KeyCode.Escape); Run(0.5f);   // the pause screen, and Escape again resumes
+		Press(KeyCode.Escape); Run(0.5f);
+		Assert.Equal("State_GUI_updateGUI", StateOf("_UIManager"));
 		HoldUntil(KeyCode.D, () => Tutorial == "State_StartLevel_explainingDash", 8);
 		Press(KeyCode.Slash);
 		HoldUntil(KeyCode.D, () => Tutorial == "State_StartLevel_explainingWeapon", 8);
