@@ -1,5 +1,5 @@
 // The story level's own parts (level_01..level_30, built by LevelScenes.Story on top of the shared level parts): what Harry's hits, the crate,
-// the pause and win screens and the level's end need that the shared builders leave blank; the boss of the boss levels (6, 12, .. 30).
+// the win screen and the level's end need that the shared builders leave blank; the boss of the boss levels (6, 12, .. 30).
 using System.Linq;
 using PathologicalGames;
 using UnityEngine;
