@@ -202,6 +202,8 @@ public class CustomCtrlSlotBehaviour : MonoBehaviour
 	{
 		print("turn key listening OFF");
 
+		isActive = false;
+
 		inActiveStateObj.SetActive(true);
 		activeStateObj.SetActive(false);
 	}
