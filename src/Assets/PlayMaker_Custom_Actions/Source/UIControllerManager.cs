@@ -48,6 +48,16 @@ public class UIControllerManager : MonoBehaviour
 	private InputDevice inputDevice, inputDeviceOne, inputDeviceTwo;
 	[HideInInspector]
 	public bool stickLeftIsOn, stickRightIsOn, stickDownIsOn, stickUpIsOn;
+	private bool stickLeftIsOn2, stickRightIsOn2, stickDownIsOn2, stickUpIsOn2;
+
+	private void swapStickFlags()
+	{
+		bool t;
+		t = stickLeftIsOn; stickLeftIsOn = stickLeftIsOn2; stickLeftIsOn2 = t;
+		t = stickRightIsOn; stickRightIsOn = stickRightIsOn2; stickRightIsOn2 = t;
+		t = stickDownIsOn; stickDownIsOn = stickDownIsOn2; stickDownIsOn2 = t;
+		t = stickUpIsOn; stickUpIsOn = stickUpIsOn2; stickUpIsOn2 = t;
+	}
 
 	public KeyCode leftKey_Player1;
 	public KeyCode rightKey_Player1;
@@ -137,7 +147,9 @@ public class UIControllerManager : MonoBehaviour
 				handleInputSinglePlayer(currentUIContainer, 0, leftKey_Player1, rightKey_Player1, upKey_Player1, downKey_Player1, escapeKey_Player1, confirmKeys_Player1);
 
 				// player 2
+				swapStickFlags();
 				handleInputSinglePlayer(currentUIContainerPlayer2, 1, leftKey_Player2, rightKey_Player2, upKey_Player2, downKey_Player2, escapeKey_Player2, confirmKeys_Player2);
+				swapStickFlags();
 			}
 
 				
@@ -161,11 +173,12 @@ public class UIControllerManager : MonoBehaviour
 
 		if(currentSelScript != null) 
 		{
+			UIControllerSelector navSelScript = (playerIndex == 1) ? currentSelScriptPlayer2 : currentSelScript;
 			if (Input.GetKeyUp(inputLeftKey) || inputDevice.DPad.Left.WasReleased) 
 			{
-				if(currentSelScript.leftSelScript != null)
+				if(navSelScript.leftSelScript != null)
 				{
-					setSelectorTo(currentSelScript.leftSelScript, playerIndex);
+					setSelectorTo(navSelScript.leftSelScript, playerIndex);
 				}
 				else
 				{
@@ -180,9 +193,9 @@ public class UIControllerManager : MonoBehaviour
 				{
 					stickLeftIsOn = true;
 					
-					if(currentSelScript.leftSelScript != null)
+					if(navSelScript.leftSelScript != null)
 					{
-						setSelectorTo(currentSelScript.leftSelScript, playerIndex);
+						setSelectorTo(navSelScript.leftSelScript, playerIndex);
 					}
 					else
 					{
@@ -198,9 +211,9 @@ public class UIControllerManager : MonoBehaviour
 
 			if (Input.GetKeyUp(inputRightKey) || inputDevice.DPad.Right.WasReleased)
 			{
-				if(currentSelScript.rightSelScript != null)
+				if(navSelScript.rightSelScript != null)
 				{
-					setSelectorTo(currentSelScript.rightSelScript, playerIndex);
+					setSelectorTo(navSelScript.rightSelScript, playerIndex);
 				}
 				else
 				{
@@ -215,9 +228,9 @@ public class UIControllerManager : MonoBehaviour
 				{
 					stickRightIsOn = true;
 					
-					if(currentSelScript.rightSelScript != null)
+					if(navSelScript.rightSelScript != null)
 					{
-						setSelectorTo(currentSelScript.rightSelScript, playerIndex);
+						setSelectorTo(navSelScript.rightSelScript, playerIndex);
 					}
 					else
 					{
@@ -233,9 +246,9 @@ public class UIControllerManager : MonoBehaviour
 
 			if (Input.GetKeyUp(inputDownKey) || inputDevice.DPad.Down.WasReleased)
 			{
-				if(currentSelScript.bottomSelScript != null)
+				if(navSelScript.bottomSelScript != null)
 				{
-					setSelectorTo(currentSelScript.bottomSelScript, playerIndex);
+					setSelectorTo(navSelScript.bottomSelScript, playerIndex);
 				}
 				else
 				{
@@ -250,9 +263,9 @@ public class UIControllerManager : MonoBehaviour
 				{
 					stickDownIsOn = true;
 					
-					if(currentSelScript.bottomSelScript != null)
+					if(navSelScript.bottomSelScript != null)
 					{
-						setSelectorTo(currentSelScript.bottomSelScript, playerIndex);
+						setSelectorTo(navSelScript.bottomSelScript, playerIndex);
 					}
 					else
 					{
@@ -268,9 +281,9 @@ public class UIControllerManager : MonoBehaviour
 
 			if (Input.GetKeyUp(inputUpKey) || inputDevice.DPad.Up.WasReleased)
 			{
-				if(currentSelScript.topSelScript != null)
+				if(navSelScript.topSelScript != null)
 				{
-					setSelectorTo(currentSelScript.topSelScript, playerIndex);
+					setSelectorTo(navSelScript.topSelScript, playerIndex);
 				}
 				else
 				{
@@ -285,9 +298,9 @@ public class UIControllerManager : MonoBehaviour
 				{
 					stickUpIsOn = true;
 					
-					if(currentSelScript.topSelScript != null)
+					if(navSelScript.topSelScript != null)
 					{
-						setSelectorTo(currentSelScript.topSelScript, playerIndex);
+						setSelectorTo(navSelScript.topSelScript, playerIndex);
 					}
 					else
 					{
