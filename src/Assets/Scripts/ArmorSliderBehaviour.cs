@@ -166,6 +166,16 @@ public class ArmorSliderBehaviour : SliderBehaviour
         setUnlockData();
         updateInformation(currentIndex);
 
+        foreach (var allUnlocks in GameManager.Instance.allArmorUnlocks)
+        {
+            allUnlocks.isSelected = false;
+        }
+
+        foreach (var armorToggle in MainMenuBehaviour.Instance.allArmorEquipButtons){
+            armorToggle.IsOn = false;
+        }
+        equipButton.IsOn = true;
+
         GameManager.Instance.allArmorUnlocks[currentIndex].isSelected = true;
         GameManager.Instance.currentHarrySuit = (GameManager.harrySuits)(currentIndex + 1);
         MainMenuBehaviour.Instance.updateSuitProfileInfo();
