@@ -21,7 +21,7 @@ public class CageBehaviour : MonoBehaviour {
 				this.transform.position = new Vector3(leftWall.transform.position.x+this.GetComponent<Collider>().bounds.extents.x, this.transform.position.y, this.transform.position.z);
 			}
 			if (this.GetComponent<Collider>().bounds.max.x > 0){
-				this.transform.position = new Vector3(-this.GetComponent<Collider>().bounds.extents.x+100, this.transform.position.y, this.transform.position.z);
+				this.transform.position = new Vector3(-this.GetComponent<Collider>().bounds.extents.x-100, this.transform.position.y, this.transform.position.z);
 			}
 		}
 		
