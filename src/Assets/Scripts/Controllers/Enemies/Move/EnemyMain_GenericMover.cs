@@ -86,8 +86,8 @@ public class EnemyMain_GenericMover : MonoBehaviour {
 
         //Hover Movement
         if(currentMoveType == moveTypes.hover && !LevelManager.Instance.freezeIsOn ){
-            transform.position = new Vector3(transform.position.x + Mathf.Cos(randOffset + Time.time * hoverSpeedX) * xPower,
-                                             transform.position.y + Mathf.Cos(randOffset + Time.time * hoverSpeedY) * yPower,
+            transform.position = new Vector3(transform.position.x + Mathf.Cos(randOffset + Time.time * hoverSpeedX) * xPower * Time.deltaTime,
+                                             transform.position.y + Mathf.Cos(randOffset + Time.time * hoverSpeedY) * yPower * Time.deltaTime,
                                              transform.position.z);
         }
 
@@ -95,8 +95,8 @@ public class EnemyMain_GenericMover : MonoBehaviour {
         if(currentMoveType == moveTypes.random && !LevelManager.Instance.freezeIsOn){
             transform.position = Vector3.SmoothDamp(transform.position, targetPos, ref velocity, currentRandomSpeed);
 
-            transform.position = new Vector3(transform.position.x + Mathf.Cos(randOffset + Time.time * hoverSpeedX) * xPower,
-                                             transform.position.y + Mathf.Cos(randOffset + Time.time * hoverSpeedY) * yPower,
+            transform.position = new Vector3(transform.position.x + Mathf.Cos(randOffset + Time.time * hoverSpeedX) * xPower * Time.deltaTime,
+                                             transform.position.y + Mathf.Cos(randOffset + Time.time * hoverSpeedY) * yPower * Time.deltaTime,
                                              transform.position.z);
 
         }
