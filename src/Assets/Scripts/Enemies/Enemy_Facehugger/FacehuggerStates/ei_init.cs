@@ -27,6 +27,8 @@ public class State_facehugger_init : FSM_GameState
             baseScript.currentYSpeed = baseScript.roofSpawnSpeed;
             baseScript.setMotionSpeedGraph(-300, baseScript.roofSpawnGraph);
         }
+
+        setToFreeze();
     }
 
     private void setToFreeze()
