@@ -14,6 +14,10 @@ public class State_facehugger_isAnticipating : FSM_GameState
     private void FixedUpdate()
     {
         setToFreeze();
+        if (LevelManager.Instance.freezeIsOn)
+        {
+            return;
+        }
 
         if (baseScript.checkIfGrounded() == false)
         {

@@ -24,6 +24,10 @@ public class State_facehugger_isAttacking : FSM_GameState
     private void FixedUpdate()
     {
         setToFreeze();
+        if (LevelManager.Instance.freezeIsOn)
+        {
+            return;
+        }
 
         baseScript.moveAlongY();
 

@@ -14,6 +14,10 @@ public class State_facehugger_isWalking : FSM_GameState
     private void FixedUpdate()
     {
         setToFreeze();
+        if (LevelManager.Instance.freezeIsOn)
+        {
+            return;
+        }
 
         baseScript.transform.Translate(new Vector3(1f, 0f, 0f) * baseScript.animator.Sprite.scale.x * baseScript.walkSpeed * Time.fixedDeltaTime);
 
