@@ -8,9 +8,22 @@ public class FireBallCollider : MonoBehaviour {
 	
 	public int hitPoints = 2;
 	
+	private int startHitPoints;
+	private bool startUseGravity;
+	
+	void Awake(){
+		startHitPoints	= hitPoints;
+		startUseGravity	= anim.GetComponent<Rigidbody>().useGravity;
+	}
+	
 	void OnSpawned(){
 		GetComponent<Collider>().enabled		= true;
 		anim.GetComponent<Collider>().enabled	= true;
+		hitPoints = startHitPoints;
+		Rigidbody rbodyObj = anim.GetComponent<Rigidbody>();
+		rbodyObj.useGravity			= startUseGravity;
+		rbodyObj.detectCollisions	= true;
+		particles.gameObject.SetActive(true);
 	}
 	
 	public virtual void OnTriggerEnter(Collider coll){
