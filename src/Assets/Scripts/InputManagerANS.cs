@@ -314,7 +314,7 @@ public class InputManagerANS : MonoBehaviour {
 					callLeftOrRightReleased ();
 				}
 
-				if (!inputDevice.DPad.IsPressed && (!Input.GetKey (left) && !Input.GetKey (right))) {
+				if (!inputDevice.DPad.IsPressed && !Input.GetMouseButton (0) && (!Input.GetKey (left) && !Input.GetKey (right))) {
 					if (Mathf.Abs (inputDevice.LeftStick.Value.x) < deadZoneValue) {
 						callLeftOrRightReleased ();
 					}
