@@ -84,6 +84,11 @@ public class LeaderBoardScores : LeaderBoard
 
     public virtual void OnDisable()
     {
+        closeBtn.OnRelease -= new System.Action(this.closeMenu);
+        addFriendsBtn.OnRelease -= new System.Action(this.callFriendsMenu);
+        LeaderBoardAddFriends.friendsListUpdated -= new LeaderBoardAddFriends.FriendsLeaderboardEvent(this.friendsListUpdated);
+        friendsWorldToggleBtn.OnRelease -= new System.Action(this.toggleWorldFriends);
+        Prime31.GPGManager.loadScoresSucceededEvent -= new System.Action<List<Prime31.GPGScore>>(this.androidGlobalScoresLoaded);
         Prime31.GPGManager.loadScoresSucceededEvent -= new System.Action<List<Prime31.GPGScore>>(this.androidFriendScoresLoaded);
         Prime31.GPGManager.loadScoresFailedEvent -= new System.Action<string, string>(this.retrieveAndroidScoresFailed);
     }
@@ -119,7 +124,7 @@ public class LeaderBoardScores : LeaderBoard
         {
             Prime31.GPGManager.loadScoresSucceededEvent -= new System.Action<List<Prime31.GPGScore>>(this.androidGlobalScoresLoaded);
             Prime31.GPGManager.loadScoresSucceededEvent += new System.Action<List<Prime31.GPGScore>>(this.androidFriendScoresLoaded);
-
+            retrieveAndroidScoresFailed("Unknown", "Global scores empty");
             return;
         }
 
@@ -186,6 +191,9 @@ public class LeaderBoardScores : LeaderBoard
 
     public void retrieveAndroidScoresFailed(string leaderboardID, string error)
     {
+        Prime31.GPGManager.loadScoresSucceededEvent -= new System.Action<List<Prime31.GPGScore>>(this.androidGlobalScoresLoaded);
+        Prime31.GPGManager.loadScoresSucceededEvent -= new System.Action<List<Prime31.GPGScore>>(this.androidFriendScoresLoaded);
+        Prime31.GPGManager.loadScoresSucceededEvent += new System.Action<List<Prime31.GPGScore>>(this.androidFriendScoresLoaded);
         hasError = true;
         isLoadingFriendsLeaderboard = false;
         isLoadingGlobalLeaderboard = false;
