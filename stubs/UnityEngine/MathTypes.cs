@@ -411,7 +411,7 @@ namespace UnityEngine
 			return value;
 		}
 
-		internal static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
+		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 

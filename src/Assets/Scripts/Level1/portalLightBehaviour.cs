@@ -30,7 +30,7 @@ public class portalLightBehaviour : MonoBehaviour
 		while (counter <= stepSize)
 		{
 			//dynamically change alpha of materials
-			setAlpha(spriteColor, sprite, sprite.color.a + Time.fixedDeltaTime);
+			setAlpha(spriteColor, sprite, Mathf.Clamp01(sprite.color.a + Time.fixedDeltaTime / fadeInDuration));
 			counter++;
 			yield return new WaitForEndOfFrame();
 		}
@@ -47,7 +47,7 @@ public class portalLightBehaviour : MonoBehaviour
 		while (counter <= stepSize)
 		{
 			//dynamically change alpha of materials
-			setAlpha(spriteColor, sprite, sprite.color.a - Time.fixedDeltaTime);
+			setAlpha(spriteColor, sprite, Mathf.Clamp01(sprite.color.a - Time.fixedDeltaTime / fadeOutDuration));
 			counter++;
 			yield return new WaitForEndOfFrame();
 		}
