@@ -94,7 +94,10 @@ public class LevelManager : MonoBehaviour {
 
 	void Awake () {
 
-		if(Instance != null && Instance != this) Destroy(gameObject);
+		if(Instance != null && Instance != this) {
+			Destroy(gameObject);
+			return;
+		}
 
 		Instance = this;
 
