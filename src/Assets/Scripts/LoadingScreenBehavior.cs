@@ -61,6 +61,7 @@ public class LoadingScreenBehaviour : MonoBehaviour
         {
             // If that is the case, we destroy other instances
             Destroy(gameObject);
+            return;
         }
 
         // Here we save our singleton instance
