@@ -144,7 +144,7 @@ public string _____SETUP_________ = "_________________________";
 
 	public virtual void Update () {
 		if (portalIsOpen) {
-			if (enemyToSpawnString.Contains("Spider") || enemyToSpawnString.Contains("Worm")) {
+			if ((enemyToSpawnString.Contains("Spider") || enemyToSpawnString.Contains("Worm")) && !closingDoorIsActivated) {
 				float closeTime = (distBetweenEnemies+0.35f)*totalEnemiesToSpawn;
 				callCloseDoor(Mathf.Clamp(closeTime, 2.5f, 30));
 			}else {
@@ -181,7 +181,7 @@ public string _____SETUP_________ = "_________________________";
 		while (enemyCounter<=totalEnemiesToSpawn)
 		{
 			createEnemy(enemyToSpawnString);
-			if (enemyCounter==enemiesToSpawn && repeatWaves>1) {
+			if (enemyCounter%enemiesToSpawn==0 && repeatWaves>1) {
 				calcEnemyOffset(repeatWeavesAfterDist);
 			}else {
 				calcEnemyOffset(distBetweenEnemies);
