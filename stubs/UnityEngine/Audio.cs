@@ -19,6 +19,7 @@ namespace UnityEngine
 
 		public void Play() { }
 		public void Pause() { }
+		public void UnPause() { }
 		public void Stop() { }
 	}
 

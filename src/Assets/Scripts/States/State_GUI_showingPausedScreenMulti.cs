@@ -79,7 +79,7 @@ public class State_GUI_showingPausedScreenMulti : FSM_GameState {
 		UIManager.Instance.uiControllerManager.gameObject.SetActive(false);
 
 		foreach (AudioSource curSFX in allSFX) {
-			curSFX.Play();
+			curSFX.UnPause();
 		}
 	}
 }
