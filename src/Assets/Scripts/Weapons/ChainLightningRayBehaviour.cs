@@ -44,7 +44,9 @@ public class ChainLightningRayBehaviour : BulletBehaviour {
 		lineRenderer.SetPosition(1, lerpPos);
 		
 		if (chainLerp >= 1) {
-			callBulletHit(targetTrans.gameObject);
+			if (targetTrans != null) {
+				callBulletHit(targetTrans.gameObject);
+			}
 			PoolManager.Pools["bullets"].Despawn(transform);
 		}
 	}
