@@ -820,10 +820,10 @@ public class HarryController : MonoBehaviour
 			}
 			else
 			{
-				this.currentWeaponType = weaponTypes;
 				WeaponCreate_endless component2 = coll.transform.GetComponent<WeaponCreate_endless>();
 				if (component2.isGrounded)
 				{
+					this.currentWeaponType = weaponTypes;
 					SoundManager.Instance.playSoundSFX(this.audioWeaponPickup, false, 0f, default(Vector3));
 					this.moveScript.currentXSpeed = this.moveScript.getCurrentWalkingSpeed();
 					this.callWeaponPickup();
@@ -862,6 +862,7 @@ public class HarryController : MonoBehaviour
 			this.adrenalineParticles.gameObject.SetActive(false);
 			this.currentMainAnimator.Sprite.color = new Color(0f, 0f, 0f, 1f);
 			this.speedUpPowerupIsOn = false;
+			this.harryIsInvincible = false;
 			if (this.currentMainAnimator.IsPlaying("Sprint"))
 			{
 				SpriteHelper.playClip(this.currentMainAnimator, "Run_Idle");
@@ -1110,8 +1111,14 @@ public class HarryController : MonoBehaviour
 		UIManager.Instance.freezeScreenLeft.SetActive(false);
 		UIManager.Instance.freezeScreenRight.SetActive(false);
 		UIManager.Instance.freezeBlueScreen.gameObject.SetActive(false);
-		UIManager.Instance.powerupMeterCoolDown.gameObject.SetActive(false);
-		UIManager.Instance.freezeTimeFrame.gameObject.SetActive(false);
+		if (UIManager.Instance.powerupMeterCoolDown != null)
+		{
+			UIManager.Instance.powerupMeterCoolDown.gameObject.SetActive(false);
+		}
+		if (UIManager.Instance.freezeTimeFrame != null)
+		{
+			UIManager.Instance.freezeTimeFrame.gameObject.SetActive(false);
+		}
 		if (!this.speedUpPowerupIsOn)
 		{
 			this.harryIsInvincible = false;
