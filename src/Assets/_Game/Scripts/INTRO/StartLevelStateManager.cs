@@ -106,7 +106,7 @@ public class StartLevelStateManager : MonoBehaviour {
 
 	void Awake () {
 
-		if(Instance != null && Instance != this) Destroy(gameObject);
+		if(Instance != null && Instance != this) { Destroy(gameObject); return; }
 
 		Instance 							= this;
 
@@ -357,6 +357,8 @@ public class StartLevelStateManager : MonoBehaviour {
 	
 	void skipIntroPressed() {
 		StopCoroutine("animateComicPanels");
+		comicIsActive = false;
+		comicIndexCounter = 0;
 		comicPanelMoverObj.SetActive(false);
 		fsmManager.changeState<State_StartLevel_isAnimatingSpaceShip>();
 	}
