@@ -254,6 +254,7 @@ public class MainMenuBehaviour : MonoBehaviour {
 		if(Instance != null && Instance != this)
 		{
 			Destroy(gameObject);
+			return;
 		}
 
 		Instance = this;
