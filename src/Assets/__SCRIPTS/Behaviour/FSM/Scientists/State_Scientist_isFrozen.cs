@@ -12,6 +12,7 @@ public class State_Scientist_isFrozen : State_GEN_frozen {
 		if(!LevelManager.Instance.freezeIsOn){
 
 			PathologicalGames.PoolManager.Pools["effects"].Spawn(enemyScript.unFreezeHitTrans, enemyScript.animator.transform.position, new Quaternion(0,0,0,0));
+			enabled = false;
 
 		}
 	}
