@@ -270,6 +270,7 @@ public class EndlessManager : MonoBehaviour {
 
 		if (Instance != null && Instance != this) {
 			Destroy(this.gameObject);
+			return;
 		}
 		Instance = this;
 
