@@ -160,6 +160,10 @@ public class State_Harry_isWaitingToBeRevived : FSM_GameState
             foreach (HarryController currHarryCrtlScript in LevelManager.Instance.allHarryCtrlScripts)
             {
                 currHarryCrtlScript.reviveCountdownText.gameObject.SetActive(false);
+                foreach (State_Harry_isWaitingToBeRevived waitState in currHarryCrtlScript.GetComponentsInChildren<State_Harry_isWaitingToBeRevived>(true))
+                {
+                    waitState.StopAllCoroutines();
+                }
             }
             //call win menu
             StartCoroutine(uiScript.callWinMenuAfter(harryCtrlScript));
