@@ -253,6 +253,7 @@ public class PowerupBubbleBehaviour : MonoBehaviour
 				}
 				else
 				{
+					hasHitGround = false;
 					currentGravity = gravity * 3;
 					currentYSpeed = 300;
 				}
