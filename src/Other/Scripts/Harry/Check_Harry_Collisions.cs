@@ -134,10 +134,14 @@ public class CheckCharacterCollisions : MonoBehaviour {
 		RaycastHit hit = RayHelper.getClosestRayHit( topPos, direction, collTagsForSides);
 		RaycastHit hitLower = RayHelper.getClosestRayHit( bottomPos, direction, collTagsForSides);
 
-		if(hit.transform != null && hitLower.transform != null) {
+		if(hit.transform == null && hitLower.transform == null) {
 
-			float dist = Mathf.Abs((hit.point - topPos).magnitude);
-			float distLower = Mathf.Abs((hitLower.point - bottomPos).magnitude);
+			canMoveBool = true;
+
+		} else {
+
+			float dist = hit.transform != null ? Mathf.Abs((hit.point - topPos).magnitude) : Mathf.Infinity;
+			float distLower = hitLower.transform != null ? Mathf.Abs((hitLower.point - bottomPos).magnitude) : Mathf.Infinity;
 
             if ( dist > collisionTolerance*2 )
             {
