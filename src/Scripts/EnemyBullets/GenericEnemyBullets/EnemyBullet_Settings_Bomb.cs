@@ -19,6 +19,7 @@ public class EnemyBullet_Settings_Bomb : EnemyBullet_Settings_Base
 		if (LevelManager.Instance.freezeIsOn == true)
 		{
 			destroyEnemy();
+			return;
 		}
 		setAnimationClip(EnemyBullet_Settings_Base.animationStates.enemyIsHit);
 	}
