@@ -22,7 +22,7 @@ public class State_Harry_isShooting : FSM_GameState {
 	void Update () {
 
 		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
-			if (!SettingsManager.Instance.pauseIsOn || 
+			if (!SettingsManager.Instance.pauseIsOn && 
 			    !(UIManager.Instance.levelTimeHasFinished)) {
 				triggerScript.fireInit();
 
