@@ -53,6 +53,21 @@ public class StoryLevelTests : GameTest
 	}
 
 	[Fact]
+	public void J7_StarsOfTheWinItselfUnlockTheNextLevel()
+	{
+		StartGame("level_06");   // level 7 asks for 2 stars
+		GM.allLevelAchievements[0].StarsAchieved = 3;
+		GM.allLevelAchievements[1].StarsAchieved = 1;   // 1 star counted before this win
+		Random.seed = 1;
+		Run(2);
+		PlayIntro();
+		FireUntilEnd(60);
+		Run(10);
+		Assert.True(GM.allLevelAchievements[6].StarsAchieved >= 1);
+		Assert.True((bool)GM.allLevelAchievements[7].Unlocked);
+	}
+
+	[Fact]
 	public void J8_PauseResumeAndHome()
 	{
 		StartGame("level_01");

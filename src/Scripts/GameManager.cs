@@ -148,7 +148,10 @@ public class GameManager : MonoBehaviour
 
     void OnDisable()
     {
-        turnOffGame();
+        if (Instance == this)
+        {
+            turnOffGame();
+        }
     }
 
     public void OnApplicationQuit()
@@ -761,20 +764,6 @@ public class GameManager : MonoBehaviour
     {
 
 
-        // Check for Unlock Level
-        int totalStarsEarned = getTotalStarsEarned();
-
-        if ((currentLevelNumber + 1) <= 30)
-        {
-            int starUnlockLevel = (int)getUnlockLevelAtStar(currentLevelNumber + 1);
-
-            if (totalStarsEarned >= starUnlockLevel)
-            {
-                allLevelAchievements[currentLevelNumber + 1].Unlocked = true;
-            }
-
-        }
-
         // Check for Highscore
         if (lvlScore > allLevelAchievements[currentLevelNumber].Highscore)
         {
@@ -830,7 +819,19 @@ public class GameManager : MonoBehaviour
         }
 
         // Get Total Stars Achieved
-        getTotalStarsEarned();
+        // Check for Unlock Level
+        int totalStarsEarned = getTotalStarsEarned();
+
+        if ((currentLevelNumber + 1) <= 30)
+        {
+            int starUnlockLevel = (int)getUnlockLevelAtStar(currentLevelNumber + 1);
+
+            if (totalStarsEarned >= starUnlockLevel)
+            {
+                allLevelAchievements[currentLevelNumber + 1].Unlocked = true;
+            }
+
+        }
 
         // Save Settings
         saveSettings(currentActivatedSaveSlot);
