@@ -186,10 +186,8 @@ public class MultiplayerElevatorBehaviour : MonoBehaviour {
 	}
 	
 	private void showRaiseEffects() {
-		tk2dSpriteAnimator steamAnim;
-
 		foreach (tk2dSpriteAnimator a in allSmokeSteams) {
-			steamAnim = a;
+			tk2dSpriteAnimator steamAnim = a;
 			steamAnim.gameObject.SetActive(true);
 			steamAnim.Play();
 			
