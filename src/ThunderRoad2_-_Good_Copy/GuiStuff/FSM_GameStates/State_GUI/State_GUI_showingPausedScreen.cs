@@ -7,7 +7,7 @@ public class State_GUI_showingPausedScreen : FSM_GameState {
 	void Update () {
 		InControl.InputDevice inputDevice = InControl.InputManager.ActiveDevice;
 
-		if(inputDevice.Action2.WasPressed == true || inputDevice.MenuWasPressed == true || Input.GetKeyUp(KeyCode.Escape) == true && UIManager.Instance.activeMessageMenu == null)
+		if((inputDevice.Action2.WasPressed == true || inputDevice.MenuWasPressed == true || Input.GetKeyUp(KeyCode.Escape) == true) && UIManager.Instance.activeMessageMenu == null)
 		{
 			UIManager.Instance.callHidePauseMenu();
 			UIManager.Instance.fsmManager.changeState<State_GUI_updateGUI>();
@@ -120,7 +120,7 @@ public class State_GUI_showingPausedScreen : FSM_GameState {
 
 		foreach(AudioSource sfx in allSFX)
 		{
-			sfx.Play();
+			sfx.UnPause();
 		}
 
 		MessageMenu.yesPressed -= messageConfirmed;

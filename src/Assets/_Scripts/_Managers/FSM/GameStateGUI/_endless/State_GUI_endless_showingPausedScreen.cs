@@ -257,7 +257,7 @@ public class State_GUI_endless_showingPausedScreen : FSM_GameState {
 	 
 	 
 	 foreach(AudioSource source in allSFX){
-		 source.Play();
+		 source.UnPause();
 	 }
 	 
 	MessageMenu.yesPressed -= messageConfirmed;
