@@ -312,6 +312,7 @@ public class UIManager : MonoBehaviour {
     {
       print("now destroying existing uiManager");
       Destroy(gameObject);
+      return;
     }
 
     UIManager.Instance = this;
@@ -692,11 +693,11 @@ public class UIManager : MonoBehaviour {
     showSideNotification(comboExtraNotificationMover, new Vector3(-440, -150, 25), sideBarMoveInMoveOutTime, "showExtraComboText");
 
     SoundManager.Instance.playSoundSFX(LevelManager.Instance.harryCtrlScript.aodioHarryExcited[harryExcitedSFXIndex]);
-    if (harryExcitedSFXIndex >= LevelManager.Instance.harryCtrlScript.aodioHarryExcited.Count - 1)
+    harryExcitedSFXIndex++;
+    if (harryExcitedSFXIndex >= LevelManager.Instance.harryCtrlScript.aodioHarryExcited.Count)
     {
       harryExcitedSFXIndex = 0;
     }
-    harryExcitedSFXIndex++;
   }
 
   void showExtraComboText()
