@@ -35,6 +35,7 @@ public class NotificationManager : MonoBehaviour {
 		if(Instance != null && Instance != this) 
 		{ 
 			Destroy(this.gameObject); 
+			return;
 		} 
 		Instance = this; 
 		
