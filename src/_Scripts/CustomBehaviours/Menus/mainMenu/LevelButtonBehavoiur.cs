@@ -169,7 +169,7 @@ public class LevelButtonBehavoiur : MonoBehaviour
 	{
 		this.currentLevelNumber = levelInputNumber;
 		this.levelText.text = this.getLevelNumber(this.currentLevelNumber).ToString("00");
-		this.levelToLoad = "level_" + this.currentLevelNumber.ToString("00");
+		this.levelToLoad = "level_" + this.getLevelNumber(this.currentLevelNumber).ToString("00");
 		if (GameManager.Instance.currentLevelNumber != this.currentLevelNumber)
 		{
 			this.updateBgFrameColor();
