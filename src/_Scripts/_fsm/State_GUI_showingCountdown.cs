@@ -14,7 +14,7 @@ public class State_GUI_showingCountdown : FSM_GameState {
 	}
 
 	void Update() {
-		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer || GameManager.Instance.currentPlayers == GameManager.players.twoPlayer) {
 			if (NotificationManager.Instance.countDownHasFinished) {
 				
 				if (GameManager.Instance.currentPlayers == GameManager.players.twoPlayer) {
