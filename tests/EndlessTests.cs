@@ -185,6 +185,10 @@ public class EndlessTests : GameTest
 		Assert.False(EndlessManager.Instance.isUnlocked(1, HarryController.weaponTypes.none, HarryController.powerupTypes.none, HarryController.perkTypes.faster));
 		Assert.True(p2.activatedEndlessSpeed && !p1.activatedEndlessSpeed);
 		Press(KeyCode.S); Press(KeyCode.LeftShift);           // player 1: down to his done button
+		List<string> log = new List<string>();
+		EngineHost.LogHandler = s => log.Add(s);
+		Press(KeyCode.LeftShift);                             // pressed again while player 2 still buys
+		Assert.DoesNotContain(log, l => l.StartsWith("Error"));
 		Press(KeyCode.DownArrow); Press(KeyCode.Return);      // player 2: his
 		Run(0.5f);
 		Assert.Equal("State_GUI_endless_updateGUI", StateOf("_UIManager_endless"));

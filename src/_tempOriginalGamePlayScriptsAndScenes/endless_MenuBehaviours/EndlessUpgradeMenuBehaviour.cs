@@ -46,6 +46,8 @@ public class EndlessUpgradeMenuBehaviour : MonoBehaviour
 
 	void showWaitingScreen()
 	{
+		allplayer1Selectors = new List<UIControllerSelector>();
+		allplayer2Selectors = new List<UIControllerSelector>();
 
 		foreach (UIControllerSelector currentSelector in UIControllerManager.Instance.currentUIContainer)
 		{
