@@ -26,7 +26,7 @@ public class WaveManager : MonoBehaviour {
 
 	void Awake() {
 
-		if(Instance != null && Instance != this) Destroy(gameObject);
+		if(Instance != null && Instance != this) { Destroy(gameObject); return; }
 
 		Instance = this;
 	}
