@@ -59,6 +59,7 @@ public class PerformanceMenu : MonoBehaviour {
 	public UIControllerSelector oldBSel;
 
 	private UIControllerSelector oldSel;
+	private UIControllerSelector preMenuBSel;
 
 	void OnEnable()
 	{
@@ -81,6 +82,7 @@ public class PerformanceMenu : MonoBehaviour {
         }
 
         oldBSel = UIControllerManager.Instance.currentSelB;
+		preMenuBSel = oldBSel;
 		oldSel = UIControllerManager.Instance.currentSelScript;
 
 		UIControllerSelector closeSelector = closeButton.GetComponent<UIControllerSelector>();
@@ -114,6 +116,11 @@ public class PerformanceMenu : MonoBehaviour {
 	{
 		UIControllerManager.Instance.currentSelScript = oldSel;
 
+		foreach(UIControllerSelector singleSel in performanceUIContainer)
+		{
+			UIControllerManager.Instance.currentUIContainer.Remove(singleSel);
+		}
+
 	    if(MainMenuBehaviour.Instance != null)
 	    {
 	    	foreach(UIControllerSelector singleSel in MainMenuBehaviour.Instance.allMapButtonsUIContainer)
@@ -122,7 +129,7 @@ public class PerformanceMenu : MonoBehaviour {
 	    	}
 	    }
 
-		UIControllerManager.Instance.currentSelB = oldBSel;
+		UIControllerManager.Instance.currentSelB = preMenuBSel;
 
 		leaderboardButton.OnRelease -= showLeaderboardWorld;
 		friendsButton.OnRelease -= showLeaderboardFriends;
