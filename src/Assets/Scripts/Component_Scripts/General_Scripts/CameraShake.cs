@@ -7,7 +7,7 @@ public class CameraShake : MonoBehaviour {
 
 	void Awake () {
 
-		if(Instance != null && Instance != this) Destroy(gameObject);
+		if(Instance != null && Instance != this) { Destroy(gameObject); return; }
 
 		Instance = this;
 	}
