@@ -1,4 +1,4 @@
-// The mission map, endless menu, leaderboard and credits parts of the menu scenes (jobs J6, J9, J14, J21).
+// The mission map, endless menu, leaderboard and credits parts of the menu scenes.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -4,7 +4,7 @@ using InControl;
 using UnityEngine;
 using Xunit;
 
-// The endless runs (J10-J12): a map played from its ready menu to its end screen, an upgrade bought in the pause screen,
+// The endless runs: a map played from its ready menu to its end screen, an upgrade bought in the pause screen,
 // two players in co-op (ready, revive, per-player end screen and upgrade menus).
 public class EndlessTests : GameTest
 {

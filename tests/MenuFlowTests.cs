@@ -2,10 +2,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J6 start a story level, J9 set up an endless run, J14 leaderboards; played with keys from the main menu.
+// A story level started, an endless run set up, the leaderboards; played with keys from the main menu.
 public class MenuFlowTests : GameTest
 {
-	// A launch after the tutorial (J2) has been played and the difficulty chosen (J5): the portal opens on Return.
+	// A launch after the tutorial has been played and the difficulty chosen: the portal opens on Return.
 	void StartAfterTutorial()
 	{
 		StartGame();
@@ -53,7 +53,7 @@ public class MenuFlowTests : GameTest
 	}
 
 	[Fact]
-	public void J6_PickedLevelOfSecondMapStartsThroughLoadingScreen()
+	public void PickedLevelOfSecondMapStartsThroughLoadingScreen()
 	{
 		StartAfterTutorial();
 		GameManager.Instance.allMapUnlocks[2].IsUnlocked = true;
@@ -72,7 +72,7 @@ public class MenuFlowTests : GameTest
 	}
 
 	[Fact]
-	public void J6_LockedLevelDoesNotStart()
+	public void LockedLevelDoesNotStart()
 	{
 		StartAfterTutorial();
 		OpenMissionMap();
@@ -86,7 +86,7 @@ public class MenuFlowTests : GameTest
 	}
 
 	[Fact]
-	public void J6_LockedMapCannotBeChosen()
+	public void LockedMapCannotBeChosen()
 	{
 		StartAfterTutorial();
 		OpenMissionMap();
@@ -99,7 +99,7 @@ public class MenuFlowTests : GameTest
 	}
 
 	[Fact]
-	public void J9_EndlessMapShowsItsBestsAndStartsInEndlessMode()
+	public void EndlessMapShowsItsBestsAndStartsInEndlessMode()
 	{
 		StartAfterTutorial();
 		EndlessAchievements best = GameManager.Instance.allEndlessAchievements[1];
@@ -122,7 +122,7 @@ public class MenuFlowTests : GameTest
 	}
 
 	[Fact]
-	public void J9_HardSwitchesDifficultyAndLeaderboard()
+	public void HardSwitchesDifficultyAndLeaderboard()
 	{
 		StartAfterTutorial();
 		EnterEndless();
@@ -134,7 +134,7 @@ public class MenuFlowTests : GameTest
 	}
 
 	[Fact]
-	public void J14_SubmittedLevelScoresAreListedRankedWhenALevelIsPicked()
+	public void SubmittedLevelScoresAreListedRankedWhenALevelIsPicked()
 	{
 		StartAfterTutorial();
 		_GameCenterManager.Instance.signInGooglePlay();
@@ -152,7 +152,7 @@ public class MenuFlowTests : GameTest
 	}
 
 	[Fact]
-	public void J14_SecondLevelsPopupReplacesTheFirst_KeysToggleAndCloseIt()
+	public void SecondLevelsPopupReplacesTheFirst_KeysToggleAndCloseIt()
 	{
 		StartAfterTutorial();
 		_GameCenterManager.Instance.signInGooglePlay();
@@ -185,7 +185,7 @@ public class MenuFlowTests : GameTest
 	}
 
 	[Fact]
-	public void J14_EndlessMenuLooksUpThePlayersRank()
+	public void EndlessMenuLooksUpThePlayersRank()
 	{
 		StartAfterTutorial();
 		_GameCenterManager.Instance.signInGooglePlay();
@@ -200,7 +200,7 @@ public class MenuFlowTests : GameTest
 	}
 
 	[Fact]
-	public void J14_NotSignedInNoPerformancePopup()
+	public void NotSignedInNoPerformancePopup()
 	{
 		StartAfterTutorial();
 		OpenMissionMap();

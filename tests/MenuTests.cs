@@ -31,7 +31,7 @@ public class MenuTests : GameTest
 	// ---------- one test per job ----------
 
 	[Fact]
-	public void J1_BootLoadsTheSaveAndShowsThePortal()
+	public void BootLoadsTheSaveAndShowsThePortal()
 	{
 		StartGame();
 		GM.totalCoinsCollected = 4321;
@@ -43,7 +43,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J3_RotatingToTwoPlayersOpensTheEndlessMenuForTwo()
+	public void RotatingToTwoPlayersOpensTheEndlessMenuForTwo()
 	{
 		Portal();
 		Press(Enter); Run(1f);
@@ -55,7 +55,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J4_BuyingAWeaponAndAPowerupCostsCoinsRaisesThemAndIsSaved()
+	public void BuyingAWeaponAndAPowerupCostsCoinsRaisesThemAndIsSaved()
 	{
 		StoryHub();
 		int coins = GM.totalCoinsCollected;
@@ -72,7 +72,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J5_HardDifficultyLeavesOneHealthTankAndIsSaved()
+	public void HardDifficultyLeavesOneHealthTankAndIsSaved()
 	{
 		StoryHub();
 		Assert.Equal("easyBtn", UIControllerManager.Instance.currentSelScript.name);
@@ -83,7 +83,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J16_GermanIsShownAndKeptForTheNextStart()
+	public void GermanIsShownAndKeptForTheNextStart()
 	{
 		Portal();
 		Right_(4); Press(Enter); Run(1f);
@@ -95,7 +95,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J17_AReboundKeyIsSaved()
+	public void AReboundKeyIsSaved()
 	{
 		Portal();
 		Right_(5); Press(Enter); Run(1f);
@@ -105,7 +105,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J18_TheNameTypedInASlotIsTheSavedProfileName()
+	public void TheNameTypedInASlotIsTheSavedProfileName()
 	{
 		Portal();
 		Right_(6); Press(Enter); Run(1f);
@@ -117,7 +117,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J19_SoundOffAndVolumeAreSaved()
+	public void SoundOffAndVolumeAreSaved()
 	{
 		Portal();
 		Keys(Right, Enter);            // sound effects off
@@ -128,7 +128,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J20_GooglePlaySignsInAndOutTheLinksAndExitGoOut()
+	public void GooglePlaySignsInAndOutTheLinksAndExitGoOut()
 	{
 		Portal();
 		Listen();
@@ -143,7 +143,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J22_FivePressesAndYesUnlockAllWith200000Coins()
+	public void FivePressesAndYesUnlockAllWith200000Coins()
 	{
 		Portal();
 		Right_(15);

@@ -8,7 +8,7 @@ using Xunit;
 // ScoreFrameBehaviour, PowerupButtonBehaviour, EnemyMain_Settings_Gen_Collider), played through the example's scenes.
 public class RulesTests : GameTest
 {
-	// ---------------------------------------------------------------- FSM (issue 5)
+	// ---------------------------------------------------------------- FSM
 
 	[Fact]
 	public void MainMenuFsm_EntersItsStartState_AndFollowsTheStatesChanges()
@@ -41,7 +41,7 @@ public class RulesTests : GameTest
 		Assert.Equal(new[] { fsm.currentState }, enabled);
 	}
 
-	// ---------------------------------------------------------------- LevelManager and its services (issue 6)
+	// ---------------------------------------------------------------- LevelManager and its services
 
 	[Fact]
 	public void Combo_CountsEachKill_ResetsOnDemandAndWhenItsTimeRunsOut()
@@ -86,7 +86,7 @@ public class RulesTests : GameTest
 		Assert.Empty(LevelManager.Instance.getAllVincibleEnemies(true, null)); // friendly ones carry a marine: none here
 	}
 
-	// ---------------------------------------------------------------- HUD widgets and the enemy collider (issue 7)
+	// ---------------------------------------------------------------- HUD widgets and the enemy collider
 
 	[Fact]
 	public void Score_IsMultipliedByTheCombo_WhenAsked()

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J7 / J8 / J15 / J21: a story level played with keys, from Harry walking in to its end (won, lost on time, lost by death, the boss).
+// A story level played with keys, from Harry walking in to its end (won, lost on time, lost by death, the boss).
 public class StoryLevelTests : GameTest
 {
 	static GameManager GM { get { return GameManager.Instance; } }
@@ -23,7 +23,7 @@ public class StoryLevelTests : GameTest
 	}
 
 	[Fact]
-	public void J7_LevelWonByClearingTheWaves_SavesItsResults()
+	public void LevelWonByClearingTheWaves_SavesItsResults()
 	{
 		StartGame("level_03");   // its win unlocks the rail gun; not signed in, the popup's OK brings the leaderboard
 		Random.seed = 1;
@@ -53,7 +53,7 @@ public class StoryLevelTests : GameTest
 	}
 
 	[Fact]
-	public void J7_StarsOfTheWinItselfUnlockTheNextLevel()
+	public void StarsOfTheWinItselfUnlockTheNextLevel()
 	{
 		StartGame("level_06");   // level 7 asks for 2 stars
 		GM.allLevelAchievements[0].StarsAchieved = 3;
@@ -68,7 +68,7 @@ public class StoryLevelTests : GameTest
 	}
 
 	[Fact]
-	public void J8_PauseResumeAndHome()
+	public void PauseResumeAndHome()
 	{
 		StartGame("level_01");
 		Run(2);
@@ -106,7 +106,7 @@ public class StoryLevelTests : GameTest
 	}
 
 	[Fact]
-	public void J7_LevelLostOnTime_SmokeThenDeathScreenThenReload()
+	public void LevelLostOnTime_SmokeThenDeathScreenThenReload()
 	{
 		StartGame("level_01");
 		Random.seed = 1;
@@ -125,7 +125,7 @@ public class StoryLevelTests : GameTest
 	}
 
 	[Fact]
-	public void J7_TimeUp_ClockStandsStillWhilePaused()
+	public void TimeUp_ClockStandsStillWhilePaused()
 	{
 		StartGame("level_01");
 		Random.seed = 1;
@@ -142,7 +142,7 @@ public class StoryLevelTests : GameTest
 	}
 
 	[Fact]
-	public void J7_LevelLostByDeath_EndsTheWinStreak_DeadScreenThenReload()
+	public void LevelLostByDeath_EndsTheWinStreak_DeadScreenThenReload()
 	{
 		StartGame("level_01");
 		Random.seed = 1;
@@ -164,7 +164,7 @@ public class StoryLevelTests : GameTest
 	}
 
 	[Fact]
-	public void J7_Boss_ItsDeathClearsTheFieldAndWinsWithoutCheering()
+	public void Boss_ItsDeathClearsTheFieldAndWinsWithoutCheering()
 	{
 		StartGame("level_06");
 		Random.seed = 1;
@@ -188,7 +188,7 @@ public class StoryLevelTests : GameTest
 	}
 
 	[Fact]
-	public void J15_WinSavesStarsBestTimeAndCoins_ShownInTheMissionMap()
+	public void WinSavesStarsBestTimeAndCoins_ShownInTheMissionMap()
 	{
 		OpenFloor1();
 		_GameCenterManager.Instance.signInGooglePlay();   // the win screen then shows the leaderboard (and counts the coins)
@@ -228,7 +228,7 @@ public class StoryLevelTests : GameTest
 	}
 
 	[Fact]
-	public void J8_RetryAsksFirst_NoKeepsThePause_YesReloads()
+	public void RetryAsksFirst_NoKeepsThePause_YesReloads()
 	{
 		StartGame("level_01");
 		Random.seed = 1;
@@ -255,7 +255,7 @@ public class StoryLevelTests : GameTest
 	}
 
 	[Fact]
-	public void J21_WinningLevel30LeadsToTheCreditsAndBackToTheMissionMap()
+	public void WinningLevel30LeadsToTheCreditsAndBackToTheMissionMap()
 	{
 		StartGame("level_30");
 		Random.seed = 1;

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J2 the tutorial (level_00), played with keys: the first launch goes there, the ship lands, Harry walks (D), dashes (Slash),
+// The tutorial (level_00), played with keys: the first launch goes there, the ship lands, Harry walks (D), dashes (Slash),
 // talks (Return), shoots the scientist's mugs (Right Shift), fires the power-up (Space) and walks through the opened gate to level_01.
 public class TutorialTests : GameTest
 {
@@ -42,7 +42,7 @@ public class TutorialTests : GameTest
 	}
 
 	[Fact]
-	public void J2_FirstLaunchPlaysTheTutorialSavesItAndGoesOnToLevel01()
+	public void FirstLaunchPlaysTheTutorialSavesItAndGoesOnToLevel01()
 	{
 		StartGame("mainUI", firstLaunch: true);
 		Run(1.5f);

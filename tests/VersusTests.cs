@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J13: the versus duel on two elevators (scene "versus" of the example), started as Unity plays a scene first.
+// The versus duel on two elevators (scene "versus" of the example), started as Unity plays a scene first.
 public class VersusTests : GameTest
 {
 	// Return twice passes the two intro pages; the camera's intro calls the round and the fight.
