@@ -55,8 +55,8 @@ public class State_GUI_showingPausedScreenMulti : FSM_GameState {
 		UIManager.Instance.showPauseMenu();
 	}
 	private void updateSoundSFXToggles() {
-		tk2dUIToggleButton musicToggleButton = (tk2dUIToggleButton)UIManager.Instance.musicButton.gameObject.GetComponent<tk2dUIToggleButton>();
-		tk2dUIToggleButton soundSFXToggleButton = (tk2dUIToggleButton)UIManager.Instance.soundSFXButton.gameObject.GetComponent<tk2dUIToggleButton>();
+		tk2dUIToggleButton musicToggleButton = UIManager.Instance.musicButton.gameObject.GetComponent<tk2dUIToggleButton>();
+		tk2dUIToggleButton soundSFXToggleButton = UIManager.Instance.soundSFXButton.gameObject.GetComponent<tk2dUIToggleButton>();
 		if (GameManager.Instance.musicMultiplier <= 0.0001f) {
 			musicToggleButton.onStateGO.SetActive(false);
 			musicToggleButton.offStateGO.SetActive(true);

@@ -95,8 +95,7 @@ public class State_Blob_init : FSM_GameState
 			frozenAtCurrentYSpeed = baseScript.currentYSpeed;
 			frozenAtCurrentGravity = baseScript.currentGravity;
 			frozenWithGraph = baseScript.currentYGraph;
-			State_Blob_init currentState = this;
-			baseScript.unFrozenState = currentState;
+			baseScript.unFrozenState = this;
 			fsmManager.changeState<State_Blob_isFrozen>();
 		}
 	}

@@ -86,8 +86,7 @@ public class State_Blob_isBouncing : FSM_GameState
 			frozenAtCurrentYSpeed = baseScript.currentYSpeed;
 			frozenWithGraph = baseScript.currentYGraph;
 			frozenAtLerpValue = baseScript.currentLerpValueY;
-			State_Blob_isBouncing currentState = this;
-			baseScript.unFrozenState = currentState;
+			baseScript.unFrozenState = this;
 			fsmManager.changeState<State_Blob_isFrozen>();
 		}
 	}

@@ -40,8 +40,7 @@ public class State_facehugger_init : FSM_GameState
             frozenAtCurrentYSpeed = baseScript.currentYSpeed;
             frozenWithGraph = baseScript.currentYGraph;
 
-            State_facehugger_init currentState = this;
-            baseScript.unFrozenState = currentState;
+            baseScript.unFrozenState = this;
             baseScript.fsmManagerScript.changeState<State_facehugger_isFrozen>();
         }
     }

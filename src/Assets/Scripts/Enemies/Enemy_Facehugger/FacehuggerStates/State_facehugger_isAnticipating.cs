@@ -29,8 +29,7 @@ public class State_facehugger_isAnticipating : FSM_GameState
     {
         if (LevelManager.Instance.freezeIsOn)
         {
-            State_facehugger_isAnticipating currentState = this;
-            baseScript.unFrozenState = currentState;
+            baseScript.unFrozenState = this;
             baseScript.fsmManagerScript.changeState<State_facehugger_isFrozen>();
         }
     }

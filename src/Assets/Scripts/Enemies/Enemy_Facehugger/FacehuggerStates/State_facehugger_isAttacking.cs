@@ -66,8 +66,7 @@ public class State_facehugger_isAttacking : FSM_GameState
             frozenAtCurrentLerpValue = currentLerpValue;
             frozenAtHasReachedApex = hasReachedApex;
 
-            State_facehugger_isAttacking currentState = this;
-            baseScript.unFrozenState = currentState;
+            baseScript.unFrozenState = this;
             baseScript.fsmManagerScript.changeState<State_facehugger_isFrozen>();
         }
     }

@@ -37,8 +37,7 @@ public class State_facehugger_isWalking : FSM_GameState
     {
         if (LevelManager.Instance.freezeIsOn)
         {
-            State_facehugger_isWalking currentState = this;
-            baseScript.unFrozenState = currentState;
+            baseScript.unFrozenState = this;
             baseScript.fsmManagerScript.changeState<State_facehugger_isFrozen>();
         }
     }
