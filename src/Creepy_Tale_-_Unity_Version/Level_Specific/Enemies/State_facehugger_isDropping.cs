@@ -55,6 +55,7 @@ public class State_facehugger_isDropping : FSM_GameState {
 			baseScript.currentYSpeed	=	baseScript.roofSpawnSpeed;
 			baseScript.setMotionSpeedGraph(-300, baseScript.dropPlatformGraph);
 		}
+		hadBeenFrozen			=	false;
 		
 		StartCoroutine(turnOffCollFor());
 	}
@@ -68,6 +69,5 @@ public class State_facehugger_isDropping : FSM_GameState {
 	
 	public	override void	onDeactivate(){
 		baseScript.checkColl	=	true;
-		hadBeenFrozen			=	false;
 	}
 }
