@@ -163,8 +163,8 @@ public class EnemyMain_Settings_Spider : EnemyMain_Settings_Base {
 	//---------- Spider ---------------
 	public void deleteTongue(){
 		
-		caughtScientist.transform.parent = null;
 		if (caughtScientist != null) {
+			caughtScientist.transform.parent = null;
             if(caughtScientist.targetScript != null){
 				caughtScientist.targetScript.targetFoundByScientist = false;
             	caughtScientist.transform.parent = null;
