@@ -17,6 +17,7 @@ public class UIManager_endless : UIManager
 	public EndlessUpgradeMenuBehaviour upgradeMenuPlayer1;
 	public EndlessUpgradeMenuBehaviour upgradeMenuPlayer2;
 	public List<UIControllerSelector> upgradeMenuPlayer1Selectors;
+	public List<UIControllerSelector> upgradeMenuPlayer2Selectors;
 	
 	public GameObject vignetteForPauseObj;
 	public GameObject vignetteForUpgrade;

@@ -41,10 +41,15 @@ public class State_GUI_endless_showingUpgradeMenu : FSM_GameState {
 		if(GameManager.Instance.currentPlayers == GameManager.players.twoPlayer){
 			 uiScript.moveMenu(uiScript.upgradeMenuPlayer1.gameObject, new Vector3(-uiScript.upgradeMenuXOffset,0,uiScript.upgradeMenuPlayer1.transform.localPosition.z), 0.3f, iTween.EaseType.easeOutBack, string.Empty, this.gameObject);
 			 uiScript.moveMenu(uiScript.upgradeMenuPlayer2.gameObject, new Vector3(uiScript.upgradeMenuXOffset,0,uiScript.upgradeMenuPlayer2.transform.localPosition.z), 0.3f, iTween.EaseType.easeOutBack, string.Empty, this.gameObject);
+			 uiScript.upgradeMenuPlayer2.updateAllUpgradeIcons();
 		}
 		
 		//enable the correct cursors//
-		UIControllerManager.Instance.setUIContainer(uiScript.upgradeMenuPlayer1Selectors);
+		if(GameManager.Instance.currentPlayers == GameManager.players.twoPlayer){
+			UIControllerManager.Instance.setUIContainerMulti(uiScript.upgradeMenuPlayer1Selectors, uiScript.upgradeMenuPlayer2Selectors);
+		} else {
+			UIControllerManager.Instance.setUIContainer(uiScript.upgradeMenuPlayer1Selectors);
+		}
 		
 		
 		//hide the dialogue advancer if showing and show the main touch controller layouts
